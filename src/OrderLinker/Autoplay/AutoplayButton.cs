@@ -1,0 +1,167 @@
+using System;
+using DG.Tweening;
+using LanroTra.OrderLinker.LevelEnd.Spawn;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Vibration;
+using UnityEngine;
+using UnityEngine.UI;
+using LanroTra.Systems.Autoplay;
+using LanroTra.Systems.Levels.Events;
+using LanroTra.Systems.RemoteConfig.CustomConfigParsers;
+using LanroTra.Systems.RemoteConfig.CustomConfigParsers.LevelSpecificConfigs;
+
+namespace LanroTra.OrderLinker.Autoplay
+{
+    /// <summary>
+    /// A toggle button for autoplay whose visuals follow isActive. The click listener and the
+    /// status event are bound only while the button is enabled.
+    /// </summary>
+    public class AutoplayButton : MonoBehaviour
+    {
+        private Button _button;
+        /// <summary>
+        /// Cached on first access. This requires a Button component on the same GameObject.
+        /// </summary>
+        private Button button => _button ?? (_button = GetComponent<Button>());
+
+
+        [SerializeField] private Image bgImage;
+        [SerializeField] private Sprite activeBGSprite;
+        [SerializeField] private Sprite passiveBGSprite;
+
+        [SerializeField] private Image iconImage;
+        [SerializeField] private Sprite activeIconSprite;
+        [SerializeField] private Sprite passiveIconSprite;
+
+        [SerializeField] private CanvasGroup canvasGroup;
+
+        private VibrationSystem _VibrationSystem;
+        private VibrationSystem VibrationSystem => _VibrationSystem ?? (_VibrationSystem = ReferenceProvider.VibrationSystem);
+        
+        private bool isActive;
+        private Action OnActionCallback;
+
+        #region Callbacks
+
+        private void OnEnable()
+        {
+            button.onClick.AddListener(OnClick);
+
+            // This event is to switch autoplay status
+            // from Skip Level Button or manual status switch
+            // and to save already switched status
+            // after scene reload
+            EventManager.Register<AutoplayStatusChangedEvent>(OnAutoplayStatusChangeEvent);
+        }
+
+
+        private void OnDisable()
+        {
+            button.onClick.RemoveListener(OnClick);
+            EventManager.Unregister<AutoplayStatusChangedEvent>(OnAutoplayStatusChangeEvent);
+        }
+
+        private void OnAutoplayStatusChangeEvent(AutoplayStatusChangedEvent data)
+        {
+            // This re-applies the current local state without animation. It does not read the
+            // status from the event data.
+            SetStatus();
+        }
+
+        private void OnClick()
+        {
+            // The state is flipped first, then listeners are notified. Callbacks therefore see the
+            // new state.
+            var newStatus = !isActive;
+            SetActive(newStatus, true);
+            AutoplayButtonSwitchEvent.Create(newStatus);
+            OnActionCallback?.Invoke();
+        }
+
+        private void SetStatus()
+        {
+            SetActive(isActive, false);
+        }
+        
+        private void SendAutoplayAnalyticsEvent(bool isActive)
+        {
+            // No analytics are sent during the tutorial.
+            if (TutorialSpecificConfigs.IsTutorialActive())
+            {
+                // We will not track the analytics data for stage 1 since it has special tutorial logics
+                return;
+            }
+            
+            // Analytics
+            var eventName = isActive ? "autoplay_on" : "autoplay_off";
+
+            // The level comes from the gameplay database first, with the level data as a fallback.
+            // If both fail, the method logs and sends nothing.
+            if (!ReferenceProvider.AnalyticsGameplayDatabase.TryGetLevelNumber(out int currentLevelNumber))
+            {
+                if (!ReferenceProvider.LevelDataManager.LevelData.TryGetCurrentLevelNumber(out currentLevelNumber))
+                {
+                    Debug.LogError("Autoplay Button - Level number cannot be found!");
+                    return;
+                }
+            }
+                
+            // The level number becomes a prefix to the event name. For example, level 12 turning
+            // autoplay on gives "12autoplay_on".
+            eventName = currentLevelNumber + eventName;
+
+            Firebase.Analytics.FirebaseAnalytics.LogEvent(eventName, new Firebase.Analytics.Parameter[]{
+                new Firebase.Analytics.Parameter("reason", ReferenceProvider.AnalyticsGameplayDatabase.MovementType),
+                new Firebase.Analytics.Parameter("item_id", ReferenceProvider.PlayerInformationProvider.GetShardCounter())
+            });
+        }
+
+        #endregion
+
+
+        public void SetActive(bool isActive, bool animateScaleUp = false)
+        {
+            this.isActive = isActive;
+            // The canvas group is interactable only while autoplay is active.
+            canvasGroup.interactable = isActive;
+
+            if(isActive)
+            {
+                bgImage.sprite = activeBGSprite;
+                iconImage.sprite = activeIconSprite;
+
+                // Any running tween is completed first, so repeated punches don't stack and the
+                // scale doesn't drift.
+                transform.DOComplete();
+                transform.DOPunchScale(Vector3.one * 0.3f, 0.25f);
+            }
+            else
+            {
+                bgImage.sprite = passiveBGSprite;
+                iconImage.sprite = passiveIconSprite;
+
+                // Turning autoplay off animates only when requested. Turning it on always
+                // animates.
+                if(animateScaleUp)
+                {
+                    transform.DOComplete();
+                    transform.DOPunchScale(Vector3.one * 0.3f, 0.25f);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Subscribers added here are invoked after each click.
+        /// </summary>
+        public void RegisterCallback(Action action)
+        {
+            OnActionCallback += action;
+        }
+
+        public void UnregisterCallback(Action action)
+        {
+            OnActionCallback -= action;
+        }
+
+    }
+}

@@ -1,0 +1,149 @@
+using DG.Tweening;
+using LanroTra.OrderLinker.Orders;
+using LanroTra.Systems.InGamePoolSystem;
+using UnityEngine;
+
+namespace LanroTra.OrderLinker.Grids
+{
+    [SelectionBase]
+    public class GridElement : MonoBehaviour
+    {
+        private GridManager _gridManager;
+        [SerializeField] private Vector2Int gridPos;
+        [SerializeField] private Transform gridObjectPoint;
+        [SerializeField] private GridObject gridObject;
+
+        private OrderSystem _OrderSystem;
+        private Tween glowLinkableTween;
+        
+        private GridObjectType _fixedFillObjectType;
+        private bool _isFixedFill;
+        
+        private GridObjectPoolController _gridObjectPoolController;
+        
+        #region init
+
+        private GridManager gridManager => GameManager.Instance.gridManager;
+
+        public Vector2Int GridPos => gridPos;
+        private Vector3 gridObjectPosition => gridObjectPoint.position;
+
+        public bool HasGridObject => gridObject != null;
+        public GridObject GridObject => gridObject;
+
+        private OrderSystem OrderSystem
+        {
+            get { return GameManager.Instance.orderSystem; }
+        }
+
+        private GridObjectPoolController gridObjectPoolController
+        {
+            get
+            {
+                if (_gridObjectPoolController == null)
+                    _gridObjectPoolController = GameManager.Instance.gridObjectPoolController;
+                return _gridObjectPoolController;
+            }
+        }
+
+        #endregion
+
+        public void Init(int x, int z)
+        {
+            gridPos = new Vector2Int(x, z);
+        }
+
+        public void SetEmpty()
+        {
+            gridObject = null;
+        }
+        public void SetGridObject(GridObject gridObject)
+        {
+            this.gridObject = gridObject;
+        }
+        
+        public bool TryGetGridObject(out GridObject gridObject)
+        {
+            gridObject = this.gridObject;
+            return HasGridObject;
+        }
+        
+        public void GlowForLinkable()
+        {
+            glowLinkableTween?.Kill(false);
+            glowLinkableTween = DOVirtual.Float(0.6f, 0.3f, 0.2f, (value) =>
+                {
+                    if (gridObject)
+                    {
+                        gridObject.fakeShadow.alpha = value * 0.3f;
+                        gridObject.shadowLinkableObject.alpha = 1 - value;
+                    }
+                })
+                .SetId(this)
+                .SetLoops(10, LoopType.Yoyo)
+                .SetLink(gameObject);
+        }
+        
+        public void StopGlowForLinkable()
+        {
+            glowLinkableTween?.Kill(false);
+            glowLinkableTween = DOVirtual.Float(1 - gridObject.shadowLinkableObject.alpha, 0, 0.2f, (value) =>
+            {
+                if (gridObject)
+                {
+                    gridObject.fakeShadow.alpha = value * 0.3f;
+                    gridObject.shadowLinkableObject.alpha = 1 - value;
+                }
+            }).SetId(this).SetLink(gameObject);
+        }
+
+        public void DeleteGridObject()
+        {
+            Destroy(gridObject.gameObject);
+            gridObject = null;
+        }
+        
+        public GridObject CreateGridObject()
+        {
+            GridObjectType selectedType = GridObjectType.Blue;
+
+            return CreateGridObject(gridObjectPosition, selectedType);
+        }
+        
+        public GridObject CreateGridObject(Vector3 position)
+        {
+            GridObjectType selectedType = GridObjectType.Blue;
+
+            return CreateGridObject(position, selectedType);
+        }
+
+        public GridObject CreateGridObject(GridObjectType gridObjectType)
+        {
+            return CreateGridObject(gridObjectPosition, gridObjectType);
+        }
+
+        public GridObject CreateGridObject(Vector3 position, GridObjectType gridObjectType)
+        {
+            GridObject gridObject = gridObjectPoolController.Get(position);
+            gridObject.SetGridObjectType(gridObjectType);
+            this.gridObject = gridObject;
+            return gridObject;
+        }
+        
+        private void OnDrawGizmos()
+        {
+#if UNITY_EDITOR
+            if (!Application.isPlaying)
+            {
+                gameObject.name = "GridElement_" + gridPos.x + "_" + gridPos.y;
+            }
+#endif
+        }
+        
+        public void SetAsFixedFill(bool fixedFill, GridObjectType gridObjectType)
+        {
+            _isFixedFill = fixedFill;
+            _fixedFillObjectType = gridObjectType;
+        }
+    }
+}

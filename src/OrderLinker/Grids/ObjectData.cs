@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using LanroTra.Systems.JsonSystem;
+using JetBrains.Annotations;
+using UnityEngine;
+
+namespace LanroTra.OrderLinker.Grids
+{
+    [CreateAssetMenu(fileName = "ObjectData", menuName = "ScriptableObject/ObjectData")]
+    public class ObjectData : ScriptableObject
+    {
+        public GridObjectType GridObjectType;
+        public Sprite Icon;
+        public string Id;
+        public string Name;
+        public float BaseExperience;
+        public double BasePrice;
+        public List<ObjectUpgradeData> UpgradeData;
+
+        /// <summary>
+        /// Reaching UpgradeData.Count counts as final; with 3 entries, level 3 is final.
+        /// </summary>
+        public bool IsFinalUpgradeLevelReached(int savedUpgradeLevel)
+        {
+            return savedUpgradeLevel >= UpgradeData.Count;
+        }
+
+        /// <summary>
+        /// The entry is matched by its UpgradeLevel value, not by list position.
+        /// </summary>
+        public bool TryGetNextUpgradeData(out ObjectUpgradeData upgradeData, int savedUpgradeLevel)
+        {
+            if (savedUpgradeLevel - 1 >= UpgradeData.Count)
+            {
+                upgradeData = null;
+                return false;
+            }
+
+            upgradeData = UpgradeData.Find(item => item.UpgradeLevel == savedUpgradeLevel);
+            return true;
+        }
+        
+        /// <summary>
+        /// Null when no entry has that UpgradeLevel.
+        /// </summary>
+        public ObjectUpgradeData GetCurrentUpgradeData(int savedUpgradeLevel)
+        {
+            var upgrades = UpgradeData.Find(item => item.UpgradeLevel == savedUpgradeLevel);
+            return upgrades;
+        }
+    }
+}

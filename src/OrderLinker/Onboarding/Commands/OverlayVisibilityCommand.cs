@@ -1,0 +1,51 @@
+using System;
+using Cysharp.Threading.Tasks;
+using LanroTra.UI.Onboarding;
+using UnityEngine;
+
+namespace LanroTra.OrderLinker.Onboarding.Commands
+{
+    /// <summary>
+    /// Dims the screen around a target rect. Only the Orders visibility type does anything; All and
+    /// Grids return without showing or hiding.
+    /// </summary>
+    public class OverlayVisibilityCommand : Base.IOnboardingCommand
+    {
+        /// <summary>
+        /// Static so one overlay instance is shared by every command of this type and reused across
+        /// steps.
+        /// </summary>
+        private static GameObject _overlayInstance;
+        private bool _activate;
+        private float _backgroundAlpha;
+        private OverlayVisibilityType _visibilityType;  
+        private RectTransform _targetUIRect;
+        
+        public async UniTask Execute()
+        {
+            switch (_visibilityType)
+            {
+                case OverlayVisibilityType.All:
+                    break;
+                case OverlayVisibilityType.Grids:
+                    break;
+                case OverlayVisibilityType.Orders:
+                    var dialogueCanvas = GameObject.FindGameObjectWithTag("DialogCanvas");
+                    if(!dialogueCanvas)
+                        throw new Exception("Cannot find canvas for dialogues.");
+                    
+                    // Loaded once under the dialogue canvas and left inactive; later steps reuse
+                    // the cached instance and only retarget it.
+                    _overlayInstance ??= await AddressablesManager.LoadFromAddress<GameObject>("Prefabs/Onboarding/Overlay",
+                        parentTransform:dialogueCanvas.transform, activateOnLoad:false);
+                    var view = _overlayInstance.GetComponentInChildren<OverlayView>();
+                    view.SetTargetRect(_targetUIRect);
+                    if (_activate)
+                        await view.Show(_backgroundAlpha);
+                    else
+                        await view.Hide();
+                    break;
+            }
+        }
+    }
+}

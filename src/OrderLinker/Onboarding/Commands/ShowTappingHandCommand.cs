@@ -1,0 +1,25 @@
+using System;
+using Cysharp.Threading.Tasks;
+using UnityEngine;
+
+namespace LanroTra.OrderLinker.Onboarding.Commands
+{
+    /// <summary>
+    /// Starts a hand tap animation. The callback supplies the screen position, so the target can
+    /// move while the animation plays.
+    /// </summary>
+    public class ShowTappingHandCommand : Base.IOnboardingCommand
+    {
+        private Func<Vector2> screenPositionCallbackCallback;
+        private bool _invertX;
+
+        public async UniTask Execute()
+        {
+            var handInstance = await AddressablesManager.LoadFromAddress<GameObject>("Prefabs/Onboarding/TutorialHand", Vector3.zero);
+            var view = handInstance.GetComponentInChildren<TutorialHandView>();
+            // Not awaited and never destroyed here, so the step finishes right away and the hand
+            // stays.
+            view.StartHandTapAnimation(screenPositionCallbackCallback);
+        }
+    }
+}

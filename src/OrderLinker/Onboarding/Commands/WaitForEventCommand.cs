@@ -1,0 +1,28 @@
+using System;
+using Cysharp.Threading.Tasks;
+using LanroTra.OrderLinker.Onboarding.Commands.Base;
+using LanroTra.Systems.EventSystem;
+namespace LanroTra.OrderLinker.Onboarding.Commands
+{
+    /// <summary>
+    /// Completes on the first T raised after Execute starts; the flag is never reset, so a second
+    /// Execute on the same instance returns at once.
+    /// </summary>
+    public class WaitForEventCommand<T> : IOnboardingCommand where T : CustomEvent
+    {
+        private bool _isEventTriggered = false;
+        private Action _onCompleteCallback;
+
+        public async UniTask Execute()
+        {
+            EventSystem.Instance.RegisterEvent<T>(OnEventTriggered);
+            await UniTask.WaitUntil(() => _isEventTriggered);
+            EventSystem.Instance.UnregisterEvent<T>(OnEventTriggered);
+        }
+        
+        private void OnEventTriggered(T data)
+        {
+            _isEventTriggered = true;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+namespace LanroTra.OrderLinker.Onboarding
+{
+    public static class Constants
+    {
+        public static class Addressables
+        {
+            public static class Onboarding
+            {
+                /// <summary>
+                /// Each value spells out its own constant path; renaming a constant leaves its
+                /// string unchanged.
+                /// </summary>
+                public const string OverlayPrefab = "Constants.Addressables.Onboarding.OverlayPrefab";
+                public const string TutorialHand = "Constants.Addressables.Onboarding.TutorialHand";
+                public const string DialogueBox = "Constants.Addressables.Onboarding.DialogueBox";
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace RennoNia.Advertisements
+{
+    public enum RLRewardedAdResult
+    {
+        /// <summary>
+        /// Failed is 0, so an unset result reads as Failed, not Finished.
+        /// </summary>
+        Failed,
+        Skipped,
+        Finished
+    }
+}

@@ -1,0 +1,17 @@
+using DG.Tweening;
+using LanroTra.Systems.Data;
+using LanroTra.Systems.Levels;
+using LanroTra.Systems.Windows;
+using LanroTra.Systems.Windows.States;
+using Lean.Pool;
+using Sirenix.OdinInspector;
+using Sirenix.Serialization;
+using UnityEngine;
+
+namespace LanroTra.Systems.Feedback
+{
+    public partial class BaseFeedback : BaseWindow, IFeedback, IPoolable
+  {
+  
+  }
+}

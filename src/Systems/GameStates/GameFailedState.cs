@@ -1,0 +1,30 @@
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.GameStates.Events;
+using UnityEngine;
+
+namespace LanroTra.Systems.GameStates
+{
+    /// <summary>
+    /// Raises GameFailedStarted on entry.
+    /// </summary>
+    [CreateAssetMenu(fileName = "GameFailedState", menuName = "ScriptableObject/GameState/GameFailedState")]
+    public class GameFailedState : BaseGameState
+    {
+        protected override void InvokeStateStartEvent()
+        {
+            GameFailedStarted gameFailedStarted = GameFailedStarted.Create();
+            EventService.Instance.InvokeEvent(gameFailedStarted);
+        }
+
+        protected override void OnStateStart()
+        {
+            base.OnStateStart();
+            InvokeStateStartEvent();
+        }
+
+        protected override void OnStateStop()
+        {
+            base.OnStateStop();
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.GameStates.Events;
+using UnityEngine;
+
+namespace LanroTra.Systems.GameStates
+{
+    /// <summary>
+    /// Raises GameInitialized on entry.
+    /// </summary>
+    [CreateAssetMenu(fileName = "GameInitialState", menuName = "ScriptableObject/GameState/GameInitialState")]
+    public class GameInitialState : BaseGameState
+    {
+        protected override void InvokeStateStartEvent()
+        {
+            GameInitialized gameInitialized = GameInitialized.Create();
+            EventService.Instance.InvokeEvent(gameInitialized);
+        }
+
+        protected override void OnStateStart()
+        {
+            base.OnStateStart();
+            InvokeStateStartEvent();
+        }
+
+        protected override void OnStateStop()
+        {
+            base.OnStateStop();
+        }
+    }
+}

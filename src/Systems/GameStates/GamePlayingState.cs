@@ -1,0 +1,30 @@
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.GameStates.Events;
+using UnityEngine;
+
+namespace LanroTra.Systems.GameStates
+{
+    /// <summary>
+    /// Raises GameStarted as soon as the state starts.
+    /// </summary>
+    [CreateAssetMenu(fileName = "GamePlayingState", menuName = "ScriptableObject/GameState/GamePlayingState", order = 1)]
+    public class GamePlayingState : BaseGameState
+    {
+        protected override void InvokeStateStartEvent()
+        {
+            GameStarted gameStarted = GameStarted.Create();
+            EventService.Instance.InvokeEvent(gameStarted);
+        }
+
+        protected override void OnStateStart()
+        {
+            base.OnStateStart();
+            InvokeStateStartEvent();
+        }
+
+        protected override void OnStateStop()
+        {
+            base.OnStateStop();
+        }
+    }
+}

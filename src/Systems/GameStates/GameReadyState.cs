@@ -1,0 +1,38 @@
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.GameStates.Events;
+using UnityEngine;
+using MEC;
+using System.Collections.Generic;
+
+namespace LanroTra.Systems.GameStates
+{
+    [CreateAssetMenu(fileName = "GameReadyState", menuName = "ScriptableObject/GameState/GameReadyState", order = 0)]
+    public class GameReadyState : BaseGameState
+    {
+        protected override void InvokeStateStartEvent()
+        {
+            GameReady gameReady = GameReady.Create();
+            EventService.Instance.InvokeEvent(gameReady);
+        }
+
+        protected override void OnStateStart()
+        {
+            base.OnStateStart();
+            // The GameReady event is raised 0.05 seconds later through a MEC coroutine, not during
+            // StartState.
+            Timing.RunCoroutine(DelayedStart());
+        }
+
+        IEnumerator<float> DelayedStart()
+        {
+            // The event fires even if the state was stopped within this 0.05 seconds.
+            yield return Timing.WaitForSeconds(0.05f);
+            InvokeStateStartEvent();
+        }
+
+        protected override void OnStateStop()
+        {
+            base.OnStateStop();
+        }
+    }
+}

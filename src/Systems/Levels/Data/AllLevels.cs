@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace LanroTra.Systems.Levels.Data
+{
+    /// <summary>
+    /// Adds a Create menu entry for making this asset in the editor.
+    /// </summary>
+    [CreateAssetMenu(fileName = "AllLevels", menuName = "ScriptableObject/Levels/AllLevels")]
+    public class AllLevels : ScriptableObject
+    {
+        public List<BaseLevel> Levels;
+    }
+}

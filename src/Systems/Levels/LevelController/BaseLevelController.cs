@@ -1,0 +1,189 @@
+using LanroTra.Systems.Managers;
+using LanroTra.Systems.Scenes;
+using LanroTra.Systems.Windows.Loading;
+using LanroTra.Systems.Levels.Data;
+using LanroTra.OrderLinker.Grids;
+using System.Collections;
+using UnityEngine;
+using LanroTra.OrderLinker.LevelEnd;
+using LanroTra.Systems.Gates;
+using LanroTra.OrderLinker.Gates;
+
+namespace LanroTra.Systems.Levels.LevelController
+{
+
+    public partial class BaseLevelController<T> : MonoBehaviour, ILoadingApperable, ILevelController where T : ILevel
+    {
+        /// <summary>
+        /// Shared by every controller: false until the first load in a session finishes, which
+        /// forces the First loading style.
+        /// </summary>
+        private const bool USE_FIRSTOPEN = true;
+        protected static bool sessionFirstOpen = false;
+        protected T currentLevel;
+        public SceneReference SceneReference => sceneReference;
+        protected readonly SceneReference _sceneReference;
+
+        protected ISceneSystem sceneSystem => _sceneSystem ??= ISceneSystem.Instance;
+
+        private ISceneSystem _sceneSystem;
+        private ILevelSystem _levelSystem;
+
+        private ILevelSystem levelSystem => _levelSystem ??= ILevelSystem.Instance;
+        
+
+        protected virtual SceneReference sceneReference => null;
+
+        void Awake()
+        {
+            gameObject.name = GetType().Name;
+        }
+
+        protected virtual void Initialize() { }
+
+        #region Level Loads
+        /// <summary>
+        /// Casts to T, so a level of another data type throws InvalidCastException; a null level is
+        /// only logged.
+        /// </summary>
+        public void LoadLevel(ILevel level, ILevelController previousLevelController)
+        {
+
+            if (level == null) Debug.Log("newLevel is null");
+
+      
+            
+
+            currentLevel = (T)level;
+
+            StartCoroutine(LoadLevelCoroutine(LoadingType.OnlyDailyActivity, previousLevelController));
+
+                   
+        }
+
+       
+
+
+
+        IEnumerator LoadLevelCoroutine(LoadingType loadingType, ILevelController previousLevelController)
+        {
+            // Old assets are unloaded only when the previous controller uses this same scene.
+            if (previousLevelController != null &&
+                previousLevelController.SceneReference.ScenePath == sceneReference.ScenePath)
+                yield return previousLevelController.UnLoadLevelAssetsAndConfiguration();
+
+            if (!SwitchSystem.Checking(1, 1f)
+                || !sessionFirstOpen)
+                yield return AppearLoadingWindow(LoadingWindow.Window, LoadingType.First);
+            else
+                yield return AppearLoadingWindow(LoadingWindow.Window, loadingType);
+
+            // Every transition material is reset to full progress and added again on each load, so
+            // the shared list grows by one set of entries per load.
+            var old = Resources.LoadAll<Material>("Materials/LevelTransition");
+
+            for (int i = 0; i < old.Length; i++)
+            {
+                old[i].SetFloat("_Progress", 1);
+                old[i].SetFloat("_Progress", 1);
+                old[i].SetInt("_dir", (int)LevelTransitionScreen.Direction);
+                LevelTransitionScreen.Materials.Add(old[i]);
+            }
+            LevelTransitionScreen.Direction = LevelTransitionDirection.Left;
+            LevelTransitionScreen.Animate = false;
+
+            // Grid and scene drawing are turned off unless the level count is a nonzero multiple
+            // of the specific scene number. OnSceneLoadedCoroutine turns them back on.
+            if (Data.AllLevels.Instance.
+                specificLevelSceneNumber == 0 ||
+                Data.AllLevels.LevelCount % Data.AllLevels.Instance.specificLevelSceneNumber != 0)
+            {
+                DisableGridManagerDraw();
+
+                ISceneSystem.Instance.CanSceneDraw = false;
+            }
+
+
+            yield return LoadLevelAssetsAndConfiguration();
+
+
+
+
+
+
+            ISceneSystem.Instance.
+                LoadScenes(sceneReference, this.OnSceneLevelLoaded);
+
+
+            // Only after the first load of the session does the system send the filled loaded
+            // event.
+            if (sessionFirstOpen && loadingType == LoadingType.OnlyDailyActivity)
+                LevelSystem.Instance.
+                    LevelLoaded(currentLevel);
+            
+
+            
+            if (!SwitchSystem.Checking(1, 1f) || !sessionFirstOpen)
+                yield return DisappearLoadingWindow(LoadingWindow.Window, LoadingType.First);
+
+            else yield return DisappearLoadingWindow(LoadingWindow.Window, loadingType);
+
+            // Set last, so a load that stops midway leaves the next one using the First loading
+            // style.
+            sessionFirstOpen = true;
+        }
+
+        public virtual IEnumerator LoadLevelAssetsAndConfiguration() { yield return null; }
+
+
+        public virtual IEnumerator UnLoadLevelAssetsAndConfiguration() { yield return null; }
+
+
+        #endregion
+
+        #region Events
+        void OnSceneLevelLoaded()
+        {
+            StartCoroutine(OnSceneLoadedCoroutine());
+        }
+
+        /// <summary>
+        /// Waits one frame after the scene loads before drawing resumes.
+        /// </summary>
+        IEnumerator OnSceneLoadedCoroutine()
+        {
+            //Wait 1 frame for suitable level controller situation...
+            yield return null;
+
+            ISceneSystem.Instance.CanSceneDraw= true;
+            
+            EnableGridManagerDraw();
+        }
+        #endregion
+
+        #region Apperable
+
+        public IEnumerator AppearLoadingWindow(LoadingWindow loadingWindow, LoadingType loadingType)
+        {
+
+            Manager.Instance.GetManager<LoadingManager>().AppearLoadingWindow(loadingWindow, loadingType);
+
+            // Blocks until the window reports Opened; a window that never opens stalls the load.
+            yield return new WaitUntil(() =>
+                Manager.Instance
+                .GetManager<LoadingManager>()
+                .Windows[loadingWindow].State == ApperableState.Opened);
+        }
+
+        public IEnumerator DisappearLoadingWindow(LoadingWindow loadingWindow, LoadingType loadingType)
+        {
+            Manager.Instance.
+                GetManager<LoadingManager>().
+                DissappearLoadingWindow(LoadingWindow.Window, loadingType);
+
+            yield return new WaitUntil(() =>
+                Manager.Instance.GetManager<LoadingManager>().Windows[loadingWindow].State == ApperableState.Closed);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,12 @@
+using LanroTra.Systems.EventSystem;
+
+namespace LanroTra.Systems.Scores.Events
+{
+    public class ScoreResetEvent : CustomEvent
+    {
+        public static ScoreResetEvent Create()
+        {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+namespace LanroTra.Systems.Scores
+{
+    /// <summary>
+    /// Holds the final and best score that are persisted through ScoreSystem.
+    /// </summary>
+    public class SavedScores
+    {
+        public double FinalScore;
+        public double BestScore;
+
+        public void Add(double currentScore)
+        {
+        }
+
+        public void Reset()
+        {
+        }
+    }
+}

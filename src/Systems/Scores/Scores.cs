@@ -1,0 +1,31 @@
+namespace LanroTra.Systems.Scores
+{
+    /// <summary>
+    /// Score snapshot whose fields are set only in the constructor; being a struct, each event gets
+    /// its own copy.
+    /// </summary>
+    public struct Scores
+    {
+        private double currentScore;
+        private double previousScore;
+        private double finalScore;
+        private double bestScore;
+        
+        public double CurrentScore => default(double);
+        public double PreviousScore => default(double);
+        public double FinalScore => default(double);
+        public double BestScore => default(double);
+
+        /// <summary>
+        /// All four arguments are doubles, so swapping their order still compiles but mixes up the
+        /// values.
+        /// </summary>
+        public Scores(double currentScore, double previousScore, double finalScore, double bestScore)
+        {
+            this.currentScore = currentScore;
+            this.previousScore = previousScore;
+            this.finalScore = finalScore;
+            this.bestScore = bestScore;
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.Collections;
+using DG.Tweening;
+using UnityEngine;
+
+namespace LanroTra.Systems.TimeScale
+{
+    public class TimeScaleSystem : BaseSystem<TimeScaleSystem>
+    {
+        /// <summary>
+        /// Only one slowdown coroutine reference is kept at a time.
+        /// </summary>
+        private Coroutine slowCoroutine;
+        
+        /// <summary>
+        /// slowScale is the time scale to apply and delay is passed on to SlowCoroutine.
+        /// </summary>
+        public void SetSlower(float slowScale, float delay)
+        {
+        }
+
+        private IEnumerator SlowCoroutine(float delay)
+        {
+            yield break;
+        }
+
+        public void SetTimeScale(float timeScale)
+        {
+        }
+    }
+}

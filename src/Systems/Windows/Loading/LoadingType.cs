@@ -1,0 +1,13 @@
+namespace LanroTra.Systems.Windows.Loading
+{
+    /// <summary>
+    /// None is 0 and is the default that ISceneSystem.LoadScene uses.
+    /// </summary>
+    public enum LoadingType
+    {
+        None,
+        InAndOut,
+        InOnly,
+        OutOnly
+    }
+}

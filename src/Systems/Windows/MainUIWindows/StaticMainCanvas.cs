@@ -1,0 +1,34 @@
+using DG.Tweening;
+using LanroTra.Systems.GameStates;
+using LanroTra.Systems.Levels.Events;
+using UnityEngine;
+
+namespace LanroTra.Systems.Windows.MainUIWindows
+{
+    /// <summary>
+    /// Exposes the main overlay's anchor rects so other code can aim at their on-screen positions.
+    /// Initialize is empty, so nothing is prepared here.
+    /// </summary>
+    public class StaticMainCanvas : BaseWindow
+    {
+        [SerializeField] private RectTransform currencyRect;
+        [SerializeField] private RectTransform experienceRect;
+        [SerializeField] private RectTransform upgradeRect;
+        [SerializeField] private RectTransform autoPlayRect;
+        [SerializeField] private RectTransform gainMultiplierRect;
+        private RectTransform safeAreaTransform;
+        public RectTransform CurrencyRect => currencyRect;
+        public RectTransform ExperienceRect => experienceRect;
+        public RectTransform UpgradeRect => upgradeRect;
+        public RectTransform AutoplayRect => autoPlayRect;
+        public RectTransform GainMultiplierRect => gainMultiplierRect;
+        /// <summary>
+        /// Unlike the other rects, safeAreaTransform is not serialized, and nothing in this class
+        /// assigns it.
+        /// </summary>
+        public RectTransform SafeAreaRectTransform => safeAreaTransform;
+        protected override void Initialize()
+        {
+        }
+    }
+}

@@ -1,0 +1,111 @@
+using DG.Tweening;
+using System;
+using LanroTra.OrderLinker.Onboarding.Commands;
+using LanroTra.Systems.CollectableSystem;
+using LanroTra.Systems.GameSettingSystem;
+using LanroTra.Systems.SwipeSystem;
+using LanroTra.Systems.Windows.MainUIWindows;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace LanroTra.UI.Onboarding
+{
+    /// <summary>
+    /// Dims the screen except for one unmasked area (grid, orders or a UI button), chosen by
+    /// visibility type.
+    /// </summary>
+    public class OverlayView : MonoBehaviour
+    {
+        [Serializable]
+        private class OverlayDictionary : SerializableDictionaryBase<OverlayVisibilityType, bool>
+        {
+        }
+
+        [SerializeField] private OverlayDictionary _Overlays;
+
+        [SerializeField] private RectTransform _GridUnmaskedAreaRect;
+        [SerializeField] private RectTransform _OrderUnmaskedAreaRect;
+        [SerializeField] private RectTransform _UIButtonUnmaskedAreaRect;
+
+        private RectTransform _targetUIRect;
+
+        public void UpdateView(OverlayVisibilityType visibilityType)
+        {
+            UpdateUnmaskedArea(visibilityType);
+        }
+
+        private void UpdateUnmaskedArea(OverlayVisibilityType visibilityType)
+        {
+            // Types missing from the serialized dictionary leave the current areas as they are;
+            // the stored bool is not read.
+            if (_Overlays.TryGetValue(visibilityType, out bool visible) == false)
+                return;
+
+            // Exactly one area stays active, so moving between steps never leaves two holes open
+            // at once.
+            _GridUnmaskedAreaRect.gameObject.SetActive(visibilityType is OverlayVisibilityType.Grid);
+            _OrderUnmaskedAreaRect.gameObject.SetActive(visibilityType is OverlayVisibilityType.Bundle);
+            _UIButtonUnmaskedAreaRect.gameObject.SetActive(visibilityType is OverlayVisibilityType.UIButton);
+
+            switch (visibilityType)
+            {
+                case OverlayVisibilityType.Grid:
+                {
+                    UpdateGridUnmaskedArea();
+                    break;
+                }
+                case OverlayVisibilityType.Bundle:
+                {
+                    UpdateOrderUnmaskedArea();
+                    break;
+                }
+                case OverlayVisibilityType.UIButton:
+                {
+                    UpdateUIButtonUnmaskedArea();
+                    break;
+                }
+            }
+        }
+
+        private void UpdateUIButtonUnmaskedArea()
+        {
+            // Until SetTargetUIRect is called, the button hole keeps its previous position and
+            // size.
+            if (_targetUIRect is null)
+                return;
+
+            _UIButtonUnmaskedAreaRect.anchoredPosition = _targetUIRect.anchoredPosition;
+            // The hole is 1.5 times the button: a 100×40 button gets a 150×60 cutout.
+            _UIButtonUnmaskedAreaRect.sizeDelta = new Vector2(_targetUIRect.rect.width * 1.5f, _targetUIRect.rect.height * 1.5f);
+        }
+
+        private void UpdateGridUnmaskedArea()
+        {
+            float outlineWidth = GameSettingProvider.Provider.AssetsData.OverlayView.GridOutline;
+            // The padding is derived from the grid step: with a step of 100 the hole gets 250
+            // units of extra width and 110 units of extra height.
+            float xOffset = CollectableGridSize.step * 2.5f;
+            float yOffset = CollectableGridSize.step * 1.1f;
+            var bottomLeft = new Vector2(0, yOffset) - new Vector2(CollectableGridSize.left, CollectableGridSize.top);
+            var topRight = new Vector2(xOffset, 0) -
+                           new Vector2(CollectableGridSize.right, CollectableGridSize.bottom);
+            _GridUnmaskedAreaRect.sizeDelta = topRight + bottomLeft;
+            // Half the size is added on x and subtracted on y, so the hole grows right and down
+            // from a top-left anchor.
+            _GridUnmaskedAreaRect.anchoredPosition = new Vector2(_GridUnmaskedAreaRect.sizeDelta.x / 2, -_GridUnmaskedAreaRect.sizeDelta.y / 2);
+        }
+
+        private void UpdateOrderUnmaskedArea()
+        {
+            // This multiplies the current width, so every call scales it again. Two calls with a
+            // factor of 0.8 leave 0.64 of the width.
+            var x = _OrderUnmaskedAreaRect.sizeDelta.x * GameSettingProvider.Provider.MainCanvasUnmaskedOrdersWidth;
+            _OrderUnmaskedAreaRect.sizeDelta = new Vector2(x, _OrderUnmaskedAreaRect.sizeDelta.y);
+        }
+
+        public void SetTargetUIRect(RectTransform targetUIRect)
+        {
+            _targetUIRect = targetUIRect;
+        }
+    }
+}

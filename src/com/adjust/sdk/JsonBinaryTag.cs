@@ -1,0 +1,16 @@
+namespace com.adjust.sdk
+{
+    public enum JSONBinaryTag
+    {
+        /// <summary>
+        /// Numbered from 1, so a zero tag matches no member.
+        /// </summary>
+        Array = 1,
+        Class = 2,
+        Value = 3,
+        IntValue = 4,
+        DoubleValue = 5,
+        BoolValue = 6,
+        FloatValue = 7,
+    }
+}
