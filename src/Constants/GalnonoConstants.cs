@@ -4,6 +4,7 @@ namespace LanroTra.Constants
     {
         public const string TOONY_EMISSION_COLOR = "_EmissionColor";
         public const string GOLD_CURRENCY = "GOLD";
+        public const string PLAYER_PREFS_REACHED_LEVEL_UP_CONDITIONS = "ReachedLevelUpConditions";
 
         /// <summary>
         /// For example, a base price of 10 times this multiplier gives 20.

@@ -1,4 +1,5 @@
 using Firebase.Analytics;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Publishing.RemoteConfig;
 using System.Collections;
@@ -22,8 +23,7 @@ namespace LanroTra.RateUs
             get
             {
                 if (_remoteConfigurationSystem == null)
-                    _remoteConfigurationSystem = Core.Systems.Container.SystemsContainer.main.GetSystem
-                    <RemoteConfigurationSystem>();
+                    _remoteConfigurationSystem = RemoteConfigurationSystem.Instance;
                 return _remoteConfigurationSystem;
             }
         }
@@ -33,14 +33,16 @@ namespace LanroTra.RateUs
             get
             {
                 if (_levelSystem == null)
-                    _levelSystem = Core.Systems.Container.SystemsContainer.main.GetSystem
-                    <LevelSystem>();
+                    _levelSystem = LevelSystem.Instance;
                 return _levelSystem;
             }
         }
 
         private void OnEnable() => RegisterEvents();
         private void OnDisable() => UnregisterEvents();
+
+        private void RegisterEvents() => EventManager.RegisterHandler<RequestRateUsEvent>(OnRequestRateUs);
+        private void UnregisterEvents() => EventManager.UnregisterHandler<RequestRateUsEvent>(OnRequestRateUs);
 
         private void OnRequestRateUs(RequestRateUsEvent obj) => RequestRateUsPanel();
 

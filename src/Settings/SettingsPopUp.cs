@@ -1,10 +1,9 @@
 using DG.Tweening;
 using Firebase.Analytics;
-using LanroTra.Systems.HapticPulse;
+using LanroTra.Systems.Vibration;
 using LanroTra.Systems.PopUp;
-using LanroTra.Systems.Publishing.Store;
-using LanroTra.Systems.SoundSystem;
-using Screens.Main;
+using LanroTra.Systems.AudioSystems.SoundSystem;
+using LanroTra.Systems.AudioSystems.MusicSystem;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -39,7 +38,7 @@ namespace LanroTra.Settings
 
         private void InitializeVibration()
         {
-            var saveStatus = HapticPulseMaster.isHaptickEnabled;
+            var saveStatus = VibrationSystem.Instance.IsVibrationEnabled;
 
             vibrationToggle.isOn = saveStatus;
             // A duration of 0 snaps the slider to the saved state, so the pop-up never opens
@@ -54,14 +53,13 @@ namespace LanroTra.Settings
         private void ChangeVibrationStatus()
         {
             var status = vibrationToggle.isOn;
-            HapticPulseMaster.isHaptickEnabled = status;
+            VibrationSystem.Instance.ChangeVibrationStatus();
             vibrationSlider.OnStatusChange(status, 0.45f);
         }
 
         private void InitializeSound()
         {
-            // The flag stores mute, so the toggle shows the inverse: on means not muted.
-            var saveStatus = !SoundMaster.isSoundMute;
+            var saveStatus = SoundSystem.Instance.IsSoundEnabled;
 
             soundToggle.isOn = saveStatus;
             soundSlider.OnStatusChange(saveStatus, 0);
@@ -72,19 +70,19 @@ namespace LanroTra.Settings
         private void ChangeSoundStatus()
         {
             var status = soundToggle.isOn;
-            SoundMaster.isSoundMute = !status;
+            SoundSystem.Instance.ChangeSoundStatus();
 
             // A sample plays only when sound is switched on, so the change is audible at once.
             // Muting plays nothing.
             if (status)
-                SoundMaster.Play(SoundID.StarrySong);
+                SoundSystem.Instance.PlayUI(musicType: SoundType.ToggleButtonEnabled);
 
             soundSlider.OnStatusChange(status, 0.45f);
         }
 
         private void InitializeMusic()
         {
-            var saveStatus = !BGMSoundMaster.isSoundMute;
+            var saveStatus = MusicSystem.Instance.IsMusicEnabled;
 
             musicToggle.isOn = saveStatus;
             musicSlider.OnStatusChange(saveStatus, 0);
@@ -95,11 +93,11 @@ namespace LanroTra.Settings
         private void ChangeMusicStatus()
         {
             var status = musicToggle.isOn;
-            BGMSoundMaster.isSoundMute = !status;
+            MusicSystem.Instance.ChangeMusicStatus();
 
             // Switching music on restarts the normal background track.
             if (status)
-                BGMSoundMaster.Play(BGMSoundID.Normal);
+                MusicSystem.Instance.Play(musicType: MusicType.Music1);
 
             musicSlider.OnStatusChange(status, 0.45f);
         }
@@ -130,17 +128,17 @@ namespace LanroTra.Settings
             bool openning = true;
 
             // Input stays off until the panel has finished sliding in.
-            mainGroup.interactable = false;
+            SetInteractible(false);
             canvasGroup.DOFade(1, 0.3f)
                         .SetDelay(0.1f)
                         .SetEase(Ease.OutSine);
 
-            mainPanel.gameObject.SetActive(true);
-            backgroundImage.gameObject.SetActive(true);
+            contentsRectTransform.gameObject.SetActive(true);
+            backgroundGraphic.gameObject.SetActive(true);
 
             // The panel rises from 980 units below its rest position. It starts at 0.25 s and runs
             // 0.5 s, so it settles at 0.75 s, after the fade has ended at 0.4 s (0.1 delay + 0.3).
-            mainPanel.DOAnchorPosY(0, 0.5f)
+            contentsRectTransform.DOAnchorPosY(0, 0.5f)
                     .From(-980f)
                     .SetEase(Ease.OutBack, 0.6f)
                     .SetDelay(0.25f)
@@ -148,7 +146,7 @@ namespace LanroTra.Settings
 
             yield return new WaitWhile(() => { return openning; });
 
-            mainGroup.interactable = true;
+            SetInteractible(true);
         }
     }
 }

@@ -6,6 +6,8 @@ namespace LanroTra.Systems {
     public class BaseSystem<T> : MonoBehaviour, ISystem, ISavable where T : BaseSystem<T> {
         private bool isInitialized = false;
 
+        public static T Instance => Galnono.GetSystem<T>();
+
         protected void Awake() {
             Init();
         }

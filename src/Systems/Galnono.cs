@@ -1,5 +1,6 @@
 namespace LanroTra.Systems {
     using UnityEngine;
+    using System.Collections;
     using System.Collections.Generic;
     using Utilities;
 
@@ -22,6 +23,14 @@ namespace LanroTra.Systems {
         /// </summary>
         static public T GetSystem<T>() where T : BaseSystem<T> {
             return (T)systems.GetValueOrDefault(typeof(T));
+        }
+
+        /// <summary>
+        /// Finishes once T is registered.
+        /// </summary>
+        static public IEnumerator WaitForInitialize<T>() where T : BaseSystem<T> {
+            while (GetSystem<T>() == null)
+                yield return null;
         }
 
         /// <summary>

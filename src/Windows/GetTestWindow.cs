@@ -8,7 +8,7 @@ namespace LanroTra.Windows {
         /// </summary>
         private void Start() {
             if (Input.GetKeyDown(KeyCode.F10)) {
-                GalnonoWindows.GetWindow<WindowsTest>().Show();
+                WindowSystem.Instance.Show<WindowsTest>(duration: 0.4f);
             }
         }
     }

@@ -2,8 +2,6 @@ namespace LanroTra.Windows {
     using System.Collections;
     using Systems.Windows;
     using DG.Tweening;
-    using DG.Tweening.Core;
-    using DG.Tweening.Plugins.Options;
     using UnityEngine;
 
     public class WindowsTest : BaseWindow {

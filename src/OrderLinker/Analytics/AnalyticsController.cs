@@ -21,7 +21,7 @@ namespace LanroTra.OrderLinker.Analytics
             {
                 if (_levelSystem == null)
                 {
-                    _levelSystem = ServiceManager.Instance.Get<LevelSystem>();
+                    _levelSystem = LevelSystem.Instance;
                 }
 
                 return _levelSystem;
@@ -77,7 +77,7 @@ namespace LanroTra.OrderLinker.Analytics
         private static int GetCumulativeLevel()
         {
             // Adds one to the level system's count, e.g. a stored 0 is reported as level 1.
-            return LevelSystem.Level.GetCurrentCumulativeLevel() + 1;
+            return LevelSystem.CumulativeLevelNumber + 1;
         }
 
         public static void SendLevelCompleted(int cumulativeLevel, string stageName)

@@ -1,14 +1,10 @@
 using System;
 using DG.Tweening;
-using LanroTra.OrderLinker.LevelEnd.Spawn;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Vibration;
 using UnityEngine;
 using UnityEngine.UI;
-using LanroTra.Systems.Autoplay;
 using LanroTra.Systems.Levels.Events;
-using LanroTra.Systems.RemoteConfig.CustomConfigParsers;
-using LanroTra.Systems.RemoteConfig.CustomConfigParsers.LevelSpecificConfigs;
 
 namespace LanroTra.OrderLinker.Autoplay
 {
@@ -36,7 +32,7 @@ namespace LanroTra.OrderLinker.Autoplay
         [SerializeField] private CanvasGroup canvasGroup;
 
         private VibrationSystem _VibrationSystem;
-        private VibrationSystem VibrationSystem => _VibrationSystem ?? (_VibrationSystem = ReferenceProvider.VibrationSystem);
+        private VibrationSystem VibrationSystem => _VibrationSystem ?? (_VibrationSystem = VibrationSystem.Instance);
         
         private bool isActive;
         private Action OnActionCallback;
@@ -51,14 +47,14 @@ namespace LanroTra.OrderLinker.Autoplay
             // from Skip Level Button or manual status switch
             // and to save already switched status
             // after scene reload
-            EventManager.Register<AutoplayStatusChangedEvent>(OnAutoplayStatusChangeEvent);
+            EventManager.RegisterHandler<AutoplayStatusChangedEvent>(OnAutoplayStatusChangeEvent);
         }
 
 
         private void OnDisable()
         {
             button.onClick.RemoveListener(OnClick);
-            EventManager.Unregister<AutoplayStatusChangedEvent>(OnAutoplayStatusChangeEvent);
+            EventManager.UnregisterHandler<AutoplayStatusChangedEvent>(OnAutoplayStatusChangeEvent);
         }
 
         private void OnAutoplayStatusChangeEvent(AutoplayStatusChangedEvent data)
@@ -83,39 +79,6 @@ namespace LanroTra.OrderLinker.Autoplay
             SetActive(isActive, false);
         }
         
-        private void SendAutoplayAnalyticsEvent(bool isActive)
-        {
-            // No analytics are sent during the tutorial.
-            if (TutorialSpecificConfigs.IsTutorialActive())
-            {
-                // We will not track the analytics data for stage 1 since it has special tutorial logics
-                return;
-            }
-            
-            // Analytics
-            var eventName = isActive ? "autoplay_on" : "autoplay_off";
-
-            // The level comes from the gameplay database first, with the level data as a fallback.
-            // If both fail, the method logs and sends nothing.
-            if (!ReferenceProvider.AnalyticsGameplayDatabase.TryGetLevelNumber(out int currentLevelNumber))
-            {
-                if (!ReferenceProvider.LevelDataManager.LevelData.TryGetCurrentLevelNumber(out currentLevelNumber))
-                {
-                    Debug.LogError("Autoplay Button - Level number cannot be found!");
-                    return;
-                }
-            }
-                
-            // The level number becomes a prefix to the event name. For example, level 12 turning
-            // autoplay on gives "12autoplay_on".
-            eventName = currentLevelNumber + eventName;
-
-            Firebase.Analytics.FirebaseAnalytics.LogEvent(eventName, new Firebase.Analytics.Parameter[]{
-                new Firebase.Analytics.Parameter("reason", ReferenceProvider.AnalyticsGameplayDatabase.MovementType),
-                new Firebase.Analytics.Parameter("item_id", ReferenceProvider.PlayerInformationProvider.GetShardCounter())
-            });
-        }
-
         #endregion
 
 

@@ -11,6 +11,9 @@ namespace LanroTra.OrderLinker.Autoplay
 
         public static void Create(bool isActive)
         {
+            var e = Get<AutoplayButtonSwitchEvent>();
+            e.isActive = isActive;
+            SendEvent(e);
         }
     }
 }

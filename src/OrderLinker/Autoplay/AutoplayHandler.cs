@@ -4,8 +4,10 @@ using DG.Tweening;
 using LanroTra.OrderLinker.Grids;
 using LanroTra.OrderLinker.Analytics;
 using LanroTra.OrderLinker.Analytics.Events;
+using LanroTra.OrderLinker.Inputs;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates.Events;
+using LanroTra.Systems.Levels;
 using UnityEngine;
 
 namespace LanroTra.OrderLinker.Autoplay
@@ -31,7 +33,7 @@ namespace LanroTra.OrderLinker.Autoplay
         {
             get
             {
-               return ServiceManager.Instance.Get<GridManager>();
+               return GridManager.Instance;
             }
         }
 
@@ -51,12 +53,12 @@ namespace LanroTra.OrderLinker.Autoplay
 
         private void RegisterEvents()
         {
-            EventBroker.Instance.Subscribe<AutoplayButtonSwitchEvent>(OnAutoplayButtonSwitchEvent);
+            EventManager.RegisterHandler<AutoplayButtonSwitchEvent>(OnAutoplayButtonSwitchEvent);
         }
 
         private void UnregisterEvents()
         {
-            EventBroker.Instance.Unsubscribe<AutoplayButtonSwitchEvent>(OnAutoplayButtonSwitchEvent);
+            EventManager.UnregisterHandler<AutoplayButtonSwitchEvent>(OnAutoplayButtonSwitchEvent);
             
         }
 
@@ -71,7 +73,7 @@ namespace LanroTra.OrderLinker.Autoplay
         /// </summary>
         private void OnAutoplayButtonSwitchEvent(AutoplayButtonSwitchEvent e)
         {
-            if (e.enableAutoplay)
+            if (e.isActive)
             {
                 StartCoroutine(EnableAutoPlay());
             }
@@ -95,7 +97,7 @@ namespace LanroTra.OrderLinker.Autoplay
              
             AnalyticsEvent analyticsEvent = AnalyticsEvent.Create(AnalyticsEvents.AUTOPLAY_USE,
                 (EventParams.Create()
-                .Add(AnalyticsCommonParams.LEVEL_NUMBER, StorageController.CurrentLevel.Value)
+                .Add(AnalyticsCommonParams.LEVEL_NUMBER, LevelSystem.Instance.CurrentLevelNumber)
             ));
             analyticsEvent.SendPublisherEvent();
             
@@ -108,27 +110,27 @@ namespace LanroTra.OrderLinker.Autoplay
                     {
                         // Player input is paused for the whole tap sequence so manual taps cannot
                         // interleave with the scripted clicks.
-                        ServiceManager.Instance.Get<InputHandler>().StopInput();
+                        InputHandler.Instance.StopInput();
 
 
                         autoplaySequence = DOTween.Sequence();
                         // The lambdas below capture the foreach variable, which is per-iteration
                         // in C# 5+, so each callback targets its own tile.
-                        foreach (GridObject gridObject in moveList.ToOrderVisual())
+                        foreach (GridObject gridObject in moveList)
                         {
                             autoplaySequence.AppendCallback(() =>
                             {
                                 hand.transform.position = gridObject.transform.position;
                             });
-                            // Each tap takes scaleTime in total: half to grow, half to shrink,
-                            // e.g. 0.4 s gives two 0.2 s tweens.
+                            // Each tap grows the hand for handMoveDownDuration and shrinks it back
+                            // for handMoveUpDuration, e.g. 0.2 s each.
                             autoplaySequence.Append(
-                                hand.transform.DOScale(autoplaySettings.increaseScale, autoplaySettings.scaleTime/2));
+                                hand.transform.DOScale(autoplaySettings.handMoveDownScale, autoplaySettings.handMoveDownDuration));
                             autoplaySequence.Append(
-                                hand.transform.DOScale(autoplaySettings.normalScale, autoplaySettings.scaleTime/2));
+                                hand.transform.DOScale(autoplaySettings.normalScale, autoplaySettings.handMoveUpDuration));
                             autoplaySequence.AppendCallback(() =>
                             {
-                                ServiceManager.Instance.Get<InputHandler>().handle.Clicked(gridObject);
+                                InputHandler.Instance.Clicked(gridObject);
                             });
 
                         }
@@ -136,13 +138,13 @@ namespace LanroTra.OrderLinker.Autoplay
                         // Input is restored only after the sequence completes; if the sequence is
                         // killed first, this wait may not return normally.
                         yield return autoplaySequence.WaitForCompletion();
-                        ServiceManager.Instance.Get<InputHandler>().AllowInput();
+                        InputHandler.Instance.AllowInput();
                     }
                 }
 
                 // Realtime wait keeps the pace independent of Time.timeScale.
                 yield return new WaitForSecondsRealtime(.2f);
-                EventBroker.Instance.Publish(new AutoplayMoveEvent());
+                EventManager.Send(new AutoplayMoveEvent());
             }
         }
         

@@ -24,6 +24,7 @@ namespace LanroTra.OrderLinker.Autoplay
         public Ease handMoveDownEase;
         
         public float handMoveUpDuration;
+        public float normalScale = 1;
         public Ease handMoveUpEase;
     }
 }

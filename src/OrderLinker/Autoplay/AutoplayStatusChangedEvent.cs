@@ -12,9 +12,9 @@ namespace LanroTra.OrderLinker.Autoplay
         public static void Create(bool isActive)
         {
             // Instance comes from a pool, so every field must be set before publishing.
-            AutoplayStatusChangedEvent e = PoolSystem<AutoplayStatusChangedEvent>.Get();
+            AutoplayStatusChangedEvent e = Get<AutoplayStatusChangedEvent>();
             e.isActive = isActive;
-            EventBroker.Instance.Publish(e);
+            SendEvent(e);
 
         }
 

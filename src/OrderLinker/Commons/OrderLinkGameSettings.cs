@@ -15,6 +15,7 @@ namespace LanroTra.OrderLinker.Commons
         /// Per-object delay: ten objects at 0.05 each add up to 0.5.
         /// </summary>
         public float eachGridObjectDestroyDelay = 0.05f;
+        public Color LineColor = Color.white;
      
         [Header("Move")] 
         public Ease moveDownEase;

@@ -6,9 +6,9 @@ namespace LanroTra.OrderLinker.Grids
     public class CollectedGridObjectCount
     {
         /// <summary>
-        /// Holds a GridObjectType as an int; valid values run from 1 to 12, not 0.
+        /// Holds a GridObjectType; valid values start at 1, not 0.
         /// </summary>
-        public int GridObjectTypeInt;
-        public int Count;
+        public GridObjectType gridObjectType;
+        public int count;
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace LanroTra.OrderLinker.Grids
@@ -11,5 +12,9 @@ namespace LanroTra.OrderLinker.Grids
         /// </summary>
         public float experience;
         public ObjectData objectData;
+        public int Level;
+        public float FirstLevelExperience;
+        public float LastLevelExperience;
+        public List<ObjectData> Objects;
     }
 }

@@ -23,17 +23,26 @@ namespace LanroTra.OrderLinker.Grids
         
         #region init
 
-        private GridManager gridManager => GameManager.Instance.gridManager;
+        private GridManager gridManager => GridManager.Instance;
 
-        public Vector2Int GridPos => gridPos;
-        private Vector3 gridObjectPosition => gridObjectPoint.position;
+        public Vector2Int Coordinates => gridPos;
+        public Vector3 WorldSpacePosition => gridObjectPoint.position;
 
         public bool HasGridObject => gridObject != null;
         public GridObject GridObject => gridObject;
 
+        public bool IsInteractable
+        {
+            set
+            {
+                if (HasGridObject)
+                    gridObject.SetInteraction(value);
+            }
+        }
+
         private OrderSystem OrderSystem
         {
-            get { return GameManager.Instance.orderSystem; }
+            get { return OrderSystem.Instance; }
         }
 
         private GridObjectPoolController gridObjectPoolController
@@ -41,7 +50,7 @@ namespace LanroTra.OrderLinker.Grids
             get
             {
                 if (_gridObjectPoolController == null)
-                    _gridObjectPoolController = GameManager.Instance.gridObjectPoolController;
+                    _gridObjectPoolController = GamePlayPoolSystem.Instance.GetPoolManager<GridObjectPoolController>();
                 return _gridObjectPoolController;
             }
         }
@@ -60,6 +69,7 @@ namespace LanroTra.OrderLinker.Grids
         public void SetGridObject(GridObject gridObject)
         {
             this.gridObject = gridObject;
+            gridObject.SetGrid(this);
         }
         
         public bool TryGetGridObject(out GridObject gridObject)
@@ -105,28 +115,28 @@ namespace LanroTra.OrderLinker.Grids
         
         public GridObject CreateGridObject()
         {
-            GridObjectType selectedType = GridObjectType.Blue;
+            GridObjectType selectedType = _isFixedFill ? _fixedFillObjectType : OrderSystem.GetRandomObjectData().GridObjectType;
 
-            return CreateGridObject(gridObjectPosition, selectedType);
+            return CreateGridObject(WorldSpacePosition, selectedType);
         }
         
         public GridObject CreateGridObject(Vector3 position)
         {
-            GridObjectType selectedType = GridObjectType.Blue;
+            GridObjectType selectedType = _isFixedFill ? _fixedFillObjectType : OrderSystem.GetRandomObjectData().GridObjectType;
 
             return CreateGridObject(position, selectedType);
         }
 
         public GridObject CreateGridObject(GridObjectType gridObjectType)
         {
-            return CreateGridObject(gridObjectPosition, gridObjectType);
+            return CreateGridObject(WorldSpacePosition, gridObjectType);
         }
 
         public GridObject CreateGridObject(Vector3 position, GridObjectType gridObjectType)
         {
-            GridObject gridObject = gridObjectPoolController.Get(position);
-            gridObject.SetGridObjectType(gridObjectType);
-            this.gridObject = gridObject;
+            GridObject gridObject = gridObjectPoolController.GetGridObject(position);
+            gridObject.Init(OrderSystem.GetObjectDataByType(gridObjectType));
+            SetGridObject(gridObject);
             return gridObject;
         }
         

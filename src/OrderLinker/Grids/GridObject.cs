@@ -38,6 +38,8 @@ namespace LanroTra.OrderLinker.Grids
         private float scaleAmount;
         [SerializeField]
         private GameObject particle;
+        public CanvasGroup fakeShadow;
+        public CanvasGroup shadowLinkableObject;
 
         [Header("Data")]
         [SerializeField]
@@ -57,9 +59,9 @@ namespace LanroTra.OrderLinker.Grids
         {
             get
             {
-                if (!_gridObjectPoolController.IsValidObject())
+                if (_gridObjectPoolController == null)
                 {
-                    _gridObjectPoolController = GridObjectPoolController.Instance;
+                    _gridObjectPoolController = GamePlayPoolSystem.Instance.GetPoolManager<GridObjectPoolController>();
                 }
 
                 return _gridObjectPoolController;
@@ -71,7 +73,7 @@ namespace LanroTra.OrderLinker.Grids
         {
             get
             {
-                if (!_VibrationSystem.IsValidObject())
+                if (_VibrationSystem == null)
                 {
                     _VibrationSystem = VibrationSystem.Instance;
                 }
@@ -140,9 +142,9 @@ namespace LanroTra.OrderLinker.Grids
             return transform.DOMove(grid.WorldSpacePosition, duration)
                      .OnComplete(() =>
                      {
-                         CollectableAnimations.DoScaleAnimation(transform, scaleAmount, scaleDuration, scaleEase);
+                         transform.DOPunchScale(Vector3.one * scaleAmount, scaleDuration).SetEase(scaleEase);
                          gridObjectPoolController.PlayPlacingJellyLinkableParticle(grid.WorldSpacePosition);
-                         VibrationSystem.PlayHaptic(HapticPatterns.PresetType.LightImpact);
+                         VibrationSystem.TriggerHaptic(HapticPatterns.PresetType.LightImpact);
                      });
         }
 

@@ -16,6 +16,9 @@ namespace LanroTra.OrderLinker.Grids
         Macaron = 9,
         MilkShake = 10,
         CoffeeAmericano = 11,
-        Tiramisu = 12
+        Tiramisu = 12,
+        Banana = 13,
+        Muscle = 14,
+        DonutHole = 15
     }
 }

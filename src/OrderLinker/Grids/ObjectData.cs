@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LanroTra.Systems.JsonSystem;
 using JetBrains.Annotations;
 using UnityEngine;
 
@@ -15,6 +14,8 @@ namespace LanroTra.OrderLinker.Grids
         public float BaseExperience;
         public double BasePrice;
         public List<ObjectUpgradeData> UpgradeData;
+        public int UpgradeStepAmount;
+        public GameObject GridAssetPrefab;
 
         /// <summary>
         /// Reaching UpgradeData.Count counts as final; with 3 entries, level 3 is final.
@@ -35,7 +36,7 @@ namespace LanroTra.OrderLinker.Grids
                 return false;
             }
 
-            upgradeData = UpgradeData.Find(item => item.UpgradeLevel == savedUpgradeLevel);
+            upgradeData = UpgradeData.Find(item => item.upgradeLevel == savedUpgradeLevel);
             return true;
         }
         
@@ -44,8 +45,13 @@ namespace LanroTra.OrderLinker.Grids
         /// </summary>
         public ObjectUpgradeData GetCurrentUpgradeData(int savedUpgradeLevel)
         {
-            var upgrades = UpgradeData.Find(item => item.UpgradeLevel == savedUpgradeLevel);
+            var upgrades = UpgradeData.Find(item => item.upgradeLevel == savedUpgradeLevel);
             return upgrades;
+        }
+
+        public int CalculateUpgradePrice(int savedUpgradeLevel)
+        {
+            return savedUpgradeLevel < UpgradeData.Count ? UpgradeData[savedUpgradeLevel].goldPrice : 0;
         }
     }
 }

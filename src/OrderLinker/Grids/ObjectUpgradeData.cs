@@ -11,5 +11,6 @@ namespace LanroTra.OrderLinker.Grids
         public int upgradeLevel;
         public int goldPrice;
         public int instanceMultiplier;
+        public int additionAmount;
     }
 }

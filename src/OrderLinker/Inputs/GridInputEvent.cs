@@ -17,11 +17,11 @@ namespace LanroTra.OrderLinker.Inputs
         /// </summary>
         public static void Create(GridObject gridObject, InputType inputType, Vector3 hitPoint)
         {
-            GridInputEvent gridInputEvent = EventSystem.CreateEvent<GridInputEvent>();
+            GridInputEvent gridInputEvent = Get<GridInputEvent>();
             gridInputEvent.gridObject = gridObject;
             gridInputEvent.inputType = inputType;
             gridInputEvent.hitPoint = hitPoint;
-            EventSystem.Instance.SendEvent(gridInputEvent);
+            SendEvent(gridInputEvent);
         }
     }
 }

@@ -1,35 +1,26 @@
 using Firebase.Analytics;
+using LanroTra.Constants;
+using LanroTra.OrderLinker.Analytics;
+using LanroTra.OrderLinker.Analytics.Events;
 using LanroTra.OrderLinker.Grids.Events;
 using LanroTra.OrderLinker.LevelEnd.Events;
 using LanroTra.OrderLinker.Orders;
 using LanroTra.OrderLinker.Upgrade;
 using LanroTra.OrderLinker.Upgrade.Events;
-using LanroTra.Roulette.Tickets;
-using LanroTra.RuntimeSceneLoading;
 using LanroTra.Systems.Currency;
-using LanroTra.Systems.Currency.Custom;
 using LanroTra.Systems.Currency.Events;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Levels.Data;
 using LanroTra.Systems.Levels.Events;
-using LanroTra.Systems.RemoteConfig.CustomConfigParsers;
-using LanroTra.Systems.RemoteConfig.CustomConfigParsers.LevelSpecificConfigs;
-using LanroTra.UI.Systems.PopupSystem;
-using LanroTra.UI.Systems.PopupSystem.Windows.LevelUp;
-using LanroTra.UI.Windows.LevelComplete;
 using LanroTra.UI.Windows.LevelUp;
-using LanroTra.Systems.Cheats;
-using LanroTra.Gacha;
-using LanroTra.Systems.Analytics;
 using UnityEngine;
 
 namespace LanroTra.OrderLinker.LevelEnd
 {
     /// <summary>
     /// Decides when the stage can be finished and moves to the next stage. Initialize must run
-    /// before any event arrives, because the handlers read _levelData and the lazy system
-    /// references.
+    /// before any event arrives, because the handlers read the lazy system references.
     /// </summary>
     public class LevelEndController
     {
@@ -38,9 +29,9 @@ namespace LanroTra.OrderLinker.LevelEnd
         /// Resolved lazily on first use and cleared in DeInitialize, so the next access after
         /// re-initializing fetches the current instance again.
         /// </summary>
-        private UpgradeSystem UpgradeSystem => _upgradeSystem ?? (_upgradeSystem = ReferenceProvider.UpgradeSystem);
+        private UpgradeSystem UpgradeSystem => _upgradeSystem ?? (_upgradeSystem = UpgradeSystem.Instance);
         private UpgradeSystem _upgradeSystem;
-        private OrderSystem OrderSystem => _orderSystem ?? (_orderSystem = ReferenceProvider.OrderSystem);
+        private OrderSystem OrderSystem => _orderSystem ?? (_orderSystem = OrderSystem.Instance);
         private OrderSystem _orderSystem;
 
 
@@ -53,8 +44,8 @@ namespace LanroTra.OrderLinker.LevelEnd
 
         private bool _isCurrencyEnough;
         /// <summary>
-        /// This latch is set once all three conditions hold. Nothing in this class clears it, so
-        /// the ready event and its analytics go out once per controller lifetime.
+        /// This latch is set once all three conditions hold. OnStageEndClicked clears it, so the
+        /// ready event and its analytics go out once per stage.
         /// </summary>
         private bool _isReadyForStageComplete;
 
@@ -62,29 +53,31 @@ namespace LanroTra.OrderLinker.LevelEnd
         {
             // Every subscription here is removed in DeInitialize. Any handler added here needs a
             // matching removal there, or it outlives the controller.
-            OrderSystem.OnCumulativeLevelChangeEvent += OnCumulativeLevelChanged;
-            UpgradeSystem.OnObjectUpgraded += OnObjectUpgraded;
-            EventManager.Register<StageEndClickedEvent>(OnStageEndClicked);
-            EventManager.Register<ExperienceIncreasedEvent>(OnExperienceIncreased);
-            EventManager.Register<GridSizeInitializedEvent>(OnGridSizeInitialized);
+            EventManager.RegisterHandler<CumulativeLevelChangeEvent>(OnCumulativeLevelChanged);
+            EventManager.RegisterHandler<ObjectUpgradedEvent>(OnObjectUpgraded);
+            EventManager.RegisterHandler<StageEndClickedEvent>(OnStageEndClicked);
+            EventManager.RegisterHandler<ExperienceIncreasedEvent>(OnExperienceIncreased);
+            EventManager.RegisterHandler<GridSizeInitializedEvent>(OnGridSizeInitialized);
+            EventManager.RegisterHandler<GridSizeUpdatedEvent>(OnGridSizeUpdated);
 
-            EventManager.Register<CurrencyUpdatedEvent>(OnCurrencyUpdated);
+            EventManager.RegisterHandler<CurrencyUpdatedEvent>(OnCurrencyUpdated);
 
-            EventManager.Register<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
         }
 
         public void DeInitialize()
         {
-            OrderSystem.OnCumulativeLevelChangeEvent -= OnCumulativeLevelChanged;
-            UpgradeSystem.OnObjectUpgraded -= OnObjectUpgraded;
+            EventManager.UnregisterHandler<CumulativeLevelChangeEvent>(OnCumulativeLevelChanged);
+            EventManager.UnregisterHandler<ObjectUpgradedEvent>(OnObjectUpgraded);
 
-            EventManager.Unregister<StageEndClickedEvent>(OnStageEndClicked);
-            EventManager.Unregister<ExperienceIncreasedEvent>(OnExperienceIncreased);
-            EventManager.Unregister<GridSizeInitializedEvent>(OnGridSizeInitialized);
+            EventManager.UnregisterHandler<StageEndClickedEvent>(OnStageEndClicked);
+            EventManager.UnregisterHandler<ExperienceIncreasedEvent>(OnExperienceIncreased);
+            EventManager.UnregisterHandler<GridSizeInitializedEvent>(OnGridSizeInitialized);
+            EventManager.UnregisterHandler<GridSizeUpdatedEvent>(OnGridSizeUpdated);
 
-            EventManager.Unregister<CurrencyUpdatedEvent>(OnCurrencyUpdated);
+            EventManager.UnregisterHandler<CurrencyUpdatedEvent>(OnCurrencyUpdated);
 
-            EventManager.Unregister<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
 
             // Clearing the cached systems makes the lazy getters resolve fresh instances after a
             // scene reload, instead of keeping references from the old scene.
@@ -100,8 +93,8 @@ namespace LanroTra.OrderLinker.LevelEnd
         /// </summary>
         private void OnCumulativeLevelChanged(CumulativeLevelChangeEvent data)
         {
-            SendCumulativeLevelCompletedAnalyticsEvent(data.oldValue);
-            SendCumulativeLevelStartedAnalyticsEvent(data.newValue);
+            SendCumulativeLevelCompletedAnalyticsEvent(data.CumulativeLevel - 1);
+            SendCumulativeLevelStartedAnalyticsEvent(data.CumulativeLevel);
         }
 
         /// <summary>
@@ -113,25 +106,29 @@ namespace LanroTra.OrderLinker.LevelEnd
 
 
 
-            ReferenceProvider.CumulativeManager.AddCumulativeLevelComplete();
+            LevelSystem.Instance.AddCumulativeLevelComplete();
             
             // Don't send analytics events for the stage completions as
             // stage numbers are gone. Event is missing levelID.
             
-            _levelData.SetActiveLevelToNextIndex();
+            LevelSystem.Instance.IncreaseLevel();
 
             // Reset used gacha bonus until reaching next gacha round
-            if (ReferenceProvider.RuntimeDataContainer.IsProgressNotSavedBefore)
+            if (RuntimeDataContainer.IsProgressNotSavedBefore)
             {
                 // This only happens when no progress has been saved yet.
-                ReferenceProvider.RuntimeDataContainer.SetCumulativeLevelOfGachaUsedBonus(0);
+                RuntimeDataContainer.SetCumulativeLevelOfGachaUsedBonus(0);
             }
+
+            // The next stage starts not ready.
+            _isReadyForStageComplete = false;
+            PlayerPrefs.SetInt(GalnonoConstants.PLAYER_PREFS_REACHED_LEVEL_UP_CONDITIONS, 0);
 
             /*------------------------------------------*
             * this is a must do thing for scene change *
             * -----------------------------------------*/
             // Must be called last each time
-            LoadingSceneController.LoadGameScene();
+            LevelSystem.Instance.ConfigureAndLoadLevel();
             /*------------------------------------------*/
         }
 
@@ -141,42 +138,38 @@ namespace LanroTra.OrderLinker.LevelEnd
         /// </summary>
         private void SendCumulativeLevelCompletedAnalyticsEvent(int cumulativeLevel)
         {
-            AnalyticsManager.SendEvent($"CumulativeLevelCompleted_{cumulativeLevel}");
+            AnalyticsEvent.Create($"CumulativeLevelCompleted_{cumulativeLevel}", EventParams.Create()).SendPublisherEvent();
             
-            if (!ReferenceProvider.RuntimeDataContainer.IsCumulativeLevelDataExists(cumulativeLevel))
+            if (!RuntimeDataContainer.IsCumulativeLevelDataExists(cumulativeLevel))
             {
-                DebugLogger.LogError($"Cumulative level data cannot be found! CumulativeLevel:{cumulativeLevel}");
+                Debug.LogError($"Cumulative level data cannot be found! CumulativeLevel:{cumulativeLevel}");
             }
 
-            ReferenceProvider.RuntimeDataContainer.FinalizeRuntimeDataOfCumulativeLevelDataAndSendAnalyticsEvent(cumulativeLevel);
+            RuntimeDataContainer.FinalizeRuntimeDataOfCumulativeLevelDataAndSendAnalyticsEvent(cumulativeLevel);
         }
 
         private void SendCumulativeLevelStartedAnalyticsEvent(int cumulativeLevel)
         {
-            AnalyticsManager.SendEvent($"CumulativeLevelStarted_{cumulativeLevel}");
+            AnalyticsEvent.Create($"CumulativeLevelStarted_{cumulativeLevel}", EventParams.Create()).SendPublisherEvent();
         }
         
         
         /// <summary>
-        /// Returns without sending anything when the level number cannot be resolved.
+        /// Reports the stage just completed by its level number.
         /// </summary>
         private void SendStageCompletedAnalyticsEvent()
         {
-            if (!_levelData.TryGetCurrentLevelNumber(out int currentLevel))
-            {
-                DebugLogger.LogError("LevelEndController", "Level number cannot be found!");
-                return;
-            }
+            int currentLevel = LevelSystem.Instance.CurrentLevelNumber;
             
-            AnalyticsManager.SendEvent($"stage_completed_v2_{currentLevel}");
+            AnalyticsEvent.Create($"stage_completed_v2_{currentLevel}", EventParams.Create()).SendPublisherEvent();
             
             // As with cumulative levels, missing data is logged but finalizing still proceeds.
-            if (!ReferenceProvider.RuntimeDataContainer.IsLevelDataExists(currentLevel))
+            if (!RuntimeDataContainer.IsLevelDataExists(currentLevel))
             {
-                DebugLogger.LogError($"Level Data cannot be found! CurrentLevel:{currentLevel}");
+                Debug.LogError($"Level Data cannot be found! CurrentLevel:{currentLevel}");
             }
 
-            ReferenceProvider.RuntimeDataContainer.FinalizeRuntimeDataOfLevelDataAndSendAnalyticsEvent(currentLevel);
+            RuntimeDataContainer.FinalizeRuntimeDataOfLevelDataAndSendAnalyticsEvent(currentLevel);
         }
         
         /// <summary>
@@ -225,25 +218,25 @@ namespace LanroTra.OrderLinker.LevelEnd
         /// </summary>
         private void CheckForLevelEndConditions()
         {
-            _isLastGridLevelReached = _levelData.IsLastGridIndex();
-            _isObjectsFullyUpgraded = UpgradeSystem.IsAllObjectsFullyUpgraded();
-            _isCurrencyEnough = ReferenceProvider.CurrencyManager.CheckIfCurrencyAmountEnough(CurrencyTypes.Blue);
+            _isLastGridLevelReached = OrderSystem.IsLastGridLevelReached;
+            _isObjectsFullyUpgraded = UpgradeSystem.IsAllItemsFullyUpgraded();
+            _isCurrencyEnough = CurrencySystem.Instance.GetCurrency(GalnonoConstants.GOLD_CURRENCY).Currency >= LevelSystem.Instance.GetNextLevelData()?.RequiredCurrency;
 
             if (_isReadyForStageComplete)
                 return;
 
             // The stage is ready only when the grid is at its last index, every object is fully
-            // upgraded, and there is enough Blue currency. For example, a maxed grid and upgrades
-            // with too little Blue still leaves the stage not ready.
+            // upgraded, and there are enough coins for the next stage. For example, a maxed grid and
+            // upgrades with too few coins still leaves the stage not ready.
             if (_isLastGridLevelReached && _isObjectsFullyUpgraded && _isCurrencyEnough)
             {
                 _isReadyForStageComplete = true;
-                // The condition flags are passed negated, as "not met" values. In this branch all
-                // three are therefore false and readiness is true.
-                EventManager.EmitEvent(LevelEndConditionsUpdatedEvent.Create(
-                    !_isCurrencyEnough,
-                    !_isLastGridLevelReached,
-                    !_isObjectsFullyUpgraded,
+                PlayerPrefs.SetInt(GalnonoConstants.PLAYER_PREFS_REACHED_LEVEL_UP_CONDITIONS, 1);
+                // In this branch all three conditions are satisfied and readiness is true.
+                EventManager.Send(LevelEndConditionsUpdatedEvent.Create(
+                    _isCurrencyEnough,
+                    _isLastGridLevelReached,
+                    _isObjectsFullyUpgraded,
                     _isReadyForStageComplete));
                 SendStageCompleteReadyAnalyticsEvent();
             }
@@ -251,27 +244,22 @@ namespace LanroTra.OrderLinker.LevelEnd
             {
                 // This branch emits the same event with readiness false, so the UI can show which
                 // conditions are still outstanding.
-                EventManager.EmitEvent(LevelEndConditionsUpdatedEvent.Create(
-                    !_isCurrencyEnough,
-                    !_isLastGridLevelReached,
-                    !_isObjectsFullyUpgraded,
+                EventManager.Send(LevelEndConditionsUpdatedEvent.Create(
+                    _isCurrencyEnough,
+                    _isLastGridLevelReached,
+                    _isObjectsFullyUpgraded,
                     _isReadyForStageComplete));
             }
         }
         
         /// <summary>
-        /// Reports the level at which all end conditions were first met. It is skipped with an
-        /// error log when no level number is available.
+        /// Reports the level at which all end conditions were first met.
         /// </summary>
         private void SendStageCompleteReadyAnalyticsEvent()
         {
-            if (!_levelData.TryGetCurrentLevelNumber(out int currentLevel))
-            {
-                DebugLogger.LogError("LevelEndController-SendStageCompleteReadyAnalyticsEvent", "Level number cannot be found!");
-                return;
-            }
+            int currentLevel = LevelSystem.Instance.CurrentLevelNumber;
             
-            AnalyticsManager.SendEvent($"stage_complete_level_reached_{currentLevel}");
+            AnalyticsEvent.Create($"stage_complete_level_reached_{currentLevel}", EventParams.Create()).SendPublisherEvent();
         }
     }
 }

@@ -1,24 +1,28 @@
 using System;
 using LanroTra.OrderLinker.Grids.Events;
 using LanroTra.Systems.EventSystem;
-using LanroTra.UI.Systems.PopupSystem;
-using LanroTra.UI.Systems.PopupSystem.Windows.LevelUp;
+using LanroTra.Systems.Windows;
 using LanroTra.UI.Windows.LevelUp;
 
 namespace LanroTra.OrderLinker.LevelEnd
 {
     /// <summary>
     /// Opens the level-up popup when the grid grows. The window reference is fetched from
-    /// PopupManager on first use.
+    /// WindowSystem on first use.
     /// </summary>
     public class LevelUpController : IDisposable
     {
-        private LevelUpWindow LevelUpWindow => _levelUpWindow ?? (_levelUpWindow = PopupManager.GetWindow<LevelUpWindow>());
+        private LevelUpWindow LevelUpWindow => _levelUpWindow ?? (_levelUpWindow = WindowSystem.Instance.Get<LevelUpWindow>());
         private LevelUpWindow _levelUpWindow;
+
+        public LevelUpController()
+        {
+            EventManager.RegisterHandler<GridSizeUpdatedEvent>(OnGridSizeUpdated);
+        }
 
         public void Dispose()
         {
-            EventManager.Unregister<GridSizeUpdatedEvent>(OnGridSizeUpdated);
+            EventManager.UnregisterHandler<GridSizeUpdatedEvent>(OnGridSizeUpdated);
         }
 
         private void OnGridSizeUpdated(GridSizeUpdatedEvent data)
@@ -29,7 +33,7 @@ namespace LanroTra.OrderLinker.LevelEnd
                 return;
             }
             
-            PopupManager.Open<LevelUpWindow, LevelUpPopupData>(data);
+            WindowSystem.Instance.Show<LevelUpWindow>(duration: 0.4f);
         }
     }
 }

@@ -2,6 +2,10 @@ namespace LanroTra.OrderLinker.Onboarding
 {
     public static class Constants
     {
+        public const float COMMAND_DEFAULT_WAIT_SECONDS = 0.5f;
+        public const float COMMAND_MINIMUM_WAIT_SECONDS = 0.25f;
+        public const string BACKGROUND_UNLOCKED_NIGHT_KEY_STRING = "BackgroundUnlockedNight";
+
         public static class Addressables
         {
             public static class Onboarding

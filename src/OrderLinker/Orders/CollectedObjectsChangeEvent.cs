@@ -1,13 +1,20 @@
+using LanroTra.OrderLinker.Grids;
 using CustomEvent = LanroTra.Systems.EventSystem.CustomEvent;
 
 namespace LanroTra.OrderLinker.Orders
 {
     public class CollectedObjectsChangeEvent : CustomEvent
     {
-        public static void Create()
+        public GridObjectType GridObjectType { get; private set; }
+        public int Amount { get; private set; }
+
+        public static void Create(GridObjectType gridObjectType, int amount)
         {
-            // The instance is fetched but never returned and no field is set.
+            // Sent at once; listeners read the collected type and the change in its count.
             var e = Get<CollectedObjectsChangeEvent>();
+            e.GridObjectType = gridObjectType;
+            e.Amount = amount;
+            SendEvent(e);
         }
     }
 }

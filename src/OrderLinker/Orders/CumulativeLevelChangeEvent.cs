@@ -7,12 +7,13 @@ namespace LanroTra.OrderLinker.Orders
         public int CumulativeLevel { get; private set; }
         
         /// <summary>
-        /// The event is filled in but not returned to the caller.
+        /// The event is filled in and sent; it is not returned to the caller.
         /// </summary>
         public static void Create(int cumulativeLevel)
         {
             var e = Get<CumulativeLevelChangeEvent>();
             e.CumulativeLevel = cumulativeLevel;
+            SendEvent(e);
         }
     }
 }

@@ -14,13 +14,13 @@ namespace LanroTra.OrderLinker.Orders
         {
             // Special orders double both experience and price; two items worth 10 each give 40.
             var multiplier = isSpecial ? 2f : 1f;
-            return orderItems.Sum(x => x.experience * multiplier);
+            return orderItems.Sum(x => x.objectData.BaseExperience * multiplier);
         }
         
         public double GetPrice()
         {
             var multiplier = isSpecial ? 2f : 1f;
-            return orderItems.Sum(x => x.price * multiplier);
+            return orderItems.Sum(x => x.objectData.BasePrice * multiplier);
         }
     }
 }

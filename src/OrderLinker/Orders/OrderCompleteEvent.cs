@@ -8,12 +8,14 @@ namespace LanroTra.OrderLinker.Orders
         public Order order;
         
         /// <summary>
-        /// Only orderUI is set; order keeps whatever value the instance already held.
+        /// Carries the completed card and its order, and sends the event.
         /// </summary>
         public static void Create(OrderUI orderUI)
         {
             OrderCompleteEvent e = Get<OrderCompleteEvent>();
             e.orderUI = orderUI;
+            e.order = orderUI.Order;
+            SendEvent(e);
         }
     }
 }

@@ -34,7 +34,7 @@ namespace LanroTra.OrderLinker.Orders
 
             // The chance is a percentage from 0 to 100. A chance of 0 can still pass when the roll
             // is exactly 0.
-            return random <= levelRange.specialOrderChance;
+            return random <= levelRange.specialOrderFrequency;
         }
 
         public int GetRandomTargetCount(bool isSpecial, int level) 
@@ -43,7 +43,7 @@ namespace LanroTra.OrderLinker.Orders
 
             // The integer Random.Range excludes its upper bound, so the +1 makes the configured
             // maximum reachable.
-            return Random.Range(isSpecial ? levelRange.specialOrderTargetCountMin : levelRange.orderTargetCountMin, (isSpecial ? levelRange.specialOrderTargetCountMax : levelRange.orderTargetCountMax) + 1);
+            return Random.Range(isSpecial ? levelRange.specialOrderCountRange.x : levelRange.orderCountRange.x, (isSpecial ? levelRange.specialOrderCountRange.y : levelRange.orderCountRange.y) + 1);
         }
     }
 }

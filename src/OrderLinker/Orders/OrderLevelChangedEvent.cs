@@ -17,7 +17,7 @@ namespace LanroTra.OrderLinker.Orders {
       OrderLevelChangedEvent data = new();
       data.IsLastLevelReached = isLastLevelReached;
       data.NewlyAddedItems = newlyAddedItems;
-      Raise(data);
+      SendEvent(data);
     }
   }
 }

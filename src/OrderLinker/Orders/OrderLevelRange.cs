@@ -6,7 +6,8 @@ namespace LanroTra.OrderLinker.Orders
     [Serializable]
     public class OrderLevelRange
     {
-        public int Level;
+        public int minLevel;
+        public int maxLevel;
         /// <summary>
         /// The x and y of each Vector2Int bound a range; keep x at most y.
         /// </summary>

@@ -1,5 +1,5 @@
 using LanroTra.OrderLinker.Grids;
-using LanroTra.Systems.Audio;
+using LanroTra.Systems.EventSystem;
 using Sirenix.OdinInspector;
 using TMPro;
 using UnityEngine;
@@ -39,26 +39,26 @@ namespace LanroTra.OrderLinker.Orders {
     /// Removing before adding keeps a single subscription when the row is enabled more than once.
     /// </summary>
     private void RegisterEvents() {
-      OrderCompleteEvent.Event.RemoveListener(OnOrderCompleteEvent);
-      OrderCompleteEvent.Event.AddListener(OnOrderCompleteEvent);
-      CollectedObjectsChangeEvent.Event.RemoveListener(
+      EventManager.UnregisterHandler<OrderCompleteEvent>(OnOrderCompleteEvent);
+      EventManager.RegisterHandler<OrderCompleteEvent>(OnOrderCompleteEvent);
+      EventManager.UnregisterHandler<CollectedObjectsChangeEvent>(
           OnCollectedObjectsChangeEvent);
-      CollectedObjectsChangeEvent.Event.AddListener(
+      EventManager.RegisterHandler<CollectedObjectsChangeEvent>(
           OnCollectedObjectsChangeEvent);
     }
 
     private void UnregisterEvents() {
-      OrderCompleteEvent.Event.RemoveListener(OnOrderCompleteEvent);
-      CollectedObjectsChangeEvent.Event.RemoveListener(
+      EventManager.UnregisterHandler<OrderCompleteEvent>(OnOrderCompleteEvent);
+      EventManager.UnregisterHandler<CollectedObjectsChangeEvent>(
           OnCollectedObjectsChangeEvent);
     }
 
     /// <summary>
-    /// Only the row whose type matches the completed order changes. IsCompleted then stays true
-    /// until Init runs again.
+    /// Only the rows of the completed card change. IsCompleted then stays true until Init runs
+    /// again.
     /// </summary>
     private void OnOrderCompleteEvent(OrderCompleteEvent e) {
-      if (e.orderListObjectType == gridObjectType) {
+      if (e.orderUI == orderUI) {
         IsCompleted = true;
         SetActivate(false);
       }
@@ -72,8 +72,8 @@ namespace LanroTra.OrderLinker.Orders {
     }
 
     /// <summary>
-    /// Clears IsCompleted so a row can be reused for a new target. The same sprite goes to both the
-    /// outline and the icon.
+    /// Clears IsCompleted and shows the count again, so a row can be reused for a new target. The
+    /// same sprite goes to both the outline and the icon.
     /// </summary>
     public void Init(ObjectData objectData, int targetCount, OrderUI orderUI) {
       IsCompleted = false;
@@ -82,9 +82,10 @@ namespace LanroTra.OrderLinker.Orders {
       this.targetObjectData = objectData;
       gridObjectType = targetObjectData.GridObjectType;
 
-      iconOutline.sprite = targetObjectData.ObjectSprite;
-      icon.sprite = targetObjectData.ObjectSprite;
+      iconOutline.sprite = targetObjectData.Icon;
+      icon.sprite = targetObjectData.Icon;
 
+      SetActivate(true);
       SetTargetText();
     }
 

@@ -2,16 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cysharp.Threading.Tasks;
+using LanroTra.OrderLinker.Analytics;
+using LanroTra.OrderLinker.Analytics.Events;
 using LanroTra.OrderLinker.Grids;
 using LanroTra.OrderLinker.Upgrade;
-using LanroTra.Systems.BaseSystem;
+using LanroTra.Systems;
 using LanroTra.Systems.Currency;
-using LanroTra.Systems.Debug.Visualize;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Levels;
+using LanroTra.Systems.Levels.Data;
 using LanroTra.Systems.Levels.Events;
 using LanroTra.Systems.Save;
-using LanroTra.Systems.Wallet;
 using LanroTra.UI.Footer.Events;
+using LanroTra.Utility.Extentions;
 using UnityEngine;
 using UnityEngine.Events;
 using Random = UnityEngine.Random;
@@ -73,49 +76,49 @@ namespace LanroTra.OrderLinker.Orders {
       ResetDataAction -= ResetData;
       ResetDataAction += ResetData;
 
-      LevelUnloadedEvent.Event.RemoveListener(OnLevelUnloadedEvent);
-      LevelUnloadedEvent.Event.AddListener(OnLevelUnloadedEvent);
+      EventManager.UnregisterHandler<LevelUnloadedEvent>(OnLevelUnloadedEvent);
+      EventManager.RegisterHandler<LevelUnloadedEvent>(OnLevelUnloadedEvent);
 
-      LevelLoadedEvent.Event.RemoveListener(OnLevelLoadedEvent);
-      LevelLoadedEvent.Event.AddListener(OnLevelLoadedEvent);
+      EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoadedEvent);
+      EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoadedEvent);
 
-      OrderCompleteEvent.Event.RemoveListener(OnOrderCompleteEvent);
-      OrderCompleteEvent.Event.AddListener(OnOrderCompleteEvent);
+      EventManager.UnregisterHandler<OrderCompleteEvent>(OnOrderCompleteEvent);
+      EventManager.RegisterHandler<OrderCompleteEvent>(OnOrderCompleteEvent);
 
-      GridObjectCollectEvent.Event.RemoveListener(OnGridObjectCollectEvent);
-      GridObjectCollectEvent.Event.AddListener(OnGridObjectCollectEvent);
+      EventManager.UnregisterHandler<GridObjectCollectEvent>(OnGridObjectCollectEvent);
+      EventManager.RegisterHandler<GridObjectCollectEvent>(OnGridObjectCollectEvent);
 
-      UserGainCoinMultiplierEvent.Event.RemoveListener(OnUserGainCoinMultiplier);
-      UserGainCoinMultiplierEvent.Event.AddListener(OnUserGainCoinMultiplier);
+      EventManager.UnregisterHandler<UserGainCoinMultiplierEvent>(OnUserGainCoinMultiplier);
+      EventManager.RegisterHandler<UserGainCoinMultiplierEvent>(OnUserGainCoinMultiplier);
 
-      UserLostCoinMultiplierEvent.Event.RemoveListener(OnUserLostCoinMultiplier);
-      UserLostCoinMultiplierEvent.Event.AddListener(OnUserLostCoinMultiplier);
+      EventManager.UnregisterHandler<UserLostCoinMultiplierEvent>(OnUserLostCoinMultiplier);
+      EventManager.RegisterHandler<UserLostCoinMultiplierEvent>(OnUserLostCoinMultiplier);
 
-      UserGainXpMultiplierEvent.Event.RemoveListener(OnUserGainXpMultiplier);
-      UserGainXpMultiplierEvent.Event.AddListener(OnUserGainXpMultiplier);
+      EventManager.UnregisterHandler<UserGainXpMultiplierEvent>(OnUserGainXpMultiplier);
+      EventManager.RegisterHandler<UserGainXpMultiplierEvent>(OnUserGainXpMultiplier);
 
-      UserLostXpMultiplierEvent.Event.RemoveListener(OnUserLostXpMultiplier);
-      UserLostXpMultiplierEvent.Event.AddListener(OnUserLostXpMultiplier);
+      EventManager.UnregisterHandler<UserLostXpMultiplierEvent>(OnUserLostXpMultiplier);
+      EventManager.RegisterHandler<UserLostXpMultiplierEvent>(OnUserLostXpMultiplier);
     }  
 
     private void UnregisterEvents() {
       ResetDataAction -= ResetData;
 
-      LevelUnloadedEvent.Event.RemoveListener(OnLevelUnloadedEvent);
+      EventManager.UnregisterHandler<LevelUnloadedEvent>(OnLevelUnloadedEvent);
 
-      LevelLoadedEvent.Event.RemoveListener(OnLevelLoadedEvent);
+      EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoadedEvent);
 
-      OrderCompleteEvent.Event.RemoveListener(OnOrderCompleteEvent);
+      EventManager.UnregisterHandler<OrderCompleteEvent>(OnOrderCompleteEvent);
 
-      GridObjectCollectEvent.Event.RemoveListener(OnGridObjectCollectEvent);
+      EventManager.UnregisterHandler<GridObjectCollectEvent>(OnGridObjectCollectEvent);
 
-      UserGainCoinMultiplierEvent.Event.RemoveListener(OnUserGainCoinMultiplier);
+      EventManager.UnregisterHandler<UserGainCoinMultiplierEvent>(OnUserGainCoinMultiplier);
 
-      UserLostCoinMultiplierEvent.Event.RemoveListener(OnUserLostCoinMultiplier);
+      EventManager.UnregisterHandler<UserLostCoinMultiplierEvent>(OnUserLostCoinMultiplier);
 
-      UserGainXpMultiplierEvent.Event.RemoveListener(OnUserGainXpMultiplier);
+      EventManager.UnregisterHandler<UserGainXpMultiplierEvent>(OnUserGainXpMultiplier);
 
-      UserLostXpMultiplierEvent.Event.RemoveListener(OnUserLostXpMultiplier);
+      EventManager.UnregisterHandler<UserLostXpMultiplierEvent>(OnUserLostXpMultiplier);
 
 
     }
@@ -186,9 +189,7 @@ namespace LanroTra.OrderLinker.Orders {
       experience = 0;
       collectedGridObjects.Clear();
 
-      var wallet = WalletSystem.Instance;
-      wallet.Reset();
-      wallet.Deposit(currencyData, 200);
+      currencyData.SetCurrency(200);
 
       List<CollectedGridObjectCount> defaultItems =
           new() { new CollectedGridObjectCount() {
@@ -201,22 +202,21 @@ namespace LanroTra.OrderLinker.Orders {
           }
           };
       collectedGridObjects.AddRange(defaultItems);
-      // Old orders are destroyed before the grid resets. The level is generated before grids are
-      // created, and new orders are forced last, once the new board exists.
+      // Old orders are destroyed before the level reloads. The reload rebuilds the board, and its
+      // LevelLoadedEvent deals the new forced orders.
       OrderCreator.Instance.DestroyCurrentOrders();
-      GridCreator.Instance.ResetGridObjectWillBeSpawned();
-      GridCreator.Instance.Reset();
-      LevelGenerator.Instance.GenerateLevel();
-      GridCreator.Instance.CreateGrids();
+      LevelSystem.Instance.ConfigureAndLoadLevel();
       OrderCreator.Instance.CreateOrders(force: true);
     }
 
     /// <summary>
-    /// Refreshes the piece pool from the newly loaded board.
+    /// Refreshes the piece pool from the newly loaded board, then deals fresh orders for it.
     /// </summary>
     private void OnLevelLoadedEvent(LevelLoadedEvent e) {
       IsReady = true;
       SetAvailableObjectDatas();
+      OrderCreator.Instance.DestroyCurrentOrders();
+      OrderCreator.Instance.CreateOrders(force: true);
     }
 
     /// <summary>
@@ -225,9 +225,11 @@ namespace LanroTra.OrderLinker.Orders {
     /// </summary>
     private void OnOrderCompleteEvent(OrderCompleteEvent e) {
       SpendCollectedObjectsForOrder(e.order);
-      IncreaseExperience(e.experience);
-    var gridObjectType = e.order.orderItems.First().ItemType;
-    EventLogger.Instance.LogEvent("linker_level","level_progress","objective_completed",movement:Level,item_collected:(int)gridObjectType);
+      currencyData.AddCurrency(e.order.GetPrice() * CurrentCurrencyMultiplier);
+      IncreaseExperience(e.order.GetExperience() * CurrentXpMultiplier);
+      EventManager.Send(ExperienceIncreasedEvent.Create(IsLastGridLevelReached));
+    var gridObjectType = e.order.orderItems.First().objectData.GridObjectType;
+    AnalyticsController.SendAnalyticsEvent(AnalyticsEvent.Create("linker_level", EventParams.Create().Add("level_progress", "objective_completed").Add("movement", Level).Add("item_collected", (int)gridObjectType)));
     }
 
     /// <summary>
@@ -236,8 +238,8 @@ namespace LanroTra.OrderLinker.Orders {
     private void SpendCollectedObjectsForOrder(Order order) {
       foreach (var orderItem in order.orderItems) {
         var collectedGridObject = collectedGridObjects.Find(
-            x => x.gridObjectType == orderItem.ItemType);
-        collectedGridObject.count -= orderItem.Count;
+            x => x.gridObjectType == orderItem.objectData.GridObjectType);
+        collectedGridObject.count -= orderItem.targetCount;
       }
     }
 
@@ -273,6 +275,41 @@ namespace LanroTra.OrderLinker.Orders {
       collectedGridObjectCount.count++;
       CurrencySpawner.Instance.SpawnCoin(collectedGridObjectCount.count);
       CollectedObjectsChangeEvent.Create(data.gridObjectType, 1);
+      CheckAndCollectOrderIfSatisfied();
+    }
+
+    /// <summary>
+    /// Completes the first order card whose items are all in stock, empties it and deals a new
+    /// order into it. Returns false when no card is satisfied.
+    /// </summary>
+    public bool CheckAndCollectOrderIfSatisfied() {
+      var orderUI = OrderCreator.Instance.OrderUIs.FirstOrDefault(x => x.IsSatisfied);
+      if (orderUI == null) {
+        return false;
+      }
+
+      OrderCompleteEvent.Create(orderUI);
+      orderUI.SetOrder(null, null);
+      OrderCreator.Instance.CreateOrders(false);
+      return true;
+    }
+
+    /// <summary>
+    /// Orders can be made once a level is loaded and its pieces are in the pool.
+    /// </summary>
+    public bool IsAnyOrdersAvailableAndLevelAchievable() {
+      return IsReady && availableObjectDatas.Count > 0;
+    }
+
+    /// <summary>
+    /// Raises the target count of the current cards' items of that object.
+    /// </summary>
+    public void IncreaseOrderRequirement(string id, int amount) {
+      foreach (var orderUI in OrderCreator.Instance.OrderUIs.Where(x => x.Order != null)) {
+        foreach (var orderItem in orderUI.Order.orderItems.Where(x => x.objectData.Id == id)) {
+          orderItem.targetCount += amount;
+        }
+      }
     }
 
     /// <summary>
@@ -325,14 +362,17 @@ namespace LanroTra.OrderLinker.Orders {
     /// </summary>
     private void SetAvailableObjectDatas() {
       availableObjectDatas.Clear();
-      gridObjectsData = GridSystem.Instance.CurrentBoardObjects.gridObjectsData;
-      foreach (var data in gridObjectsData.gridObjectDatas) {
+      gridObjectsData = (LevelSystem.Instance.CurrentLevel as LevelData).GridObjectsData;
+      foreach (var data in gridObjectsData.Objects) {
         availableObjectDatas.Add(data);
       }
     }
 
+    /// <summary>
+    /// The layout of the highest board level reached, read from the current level's data.
+    /// </summary>
     public BoardObjects GetBoardObjects() {
-      var currentBoardObjects = GridSystem.Instance.CurrentBoardObjects;
+      var currentBoardObjects = (LevelSystem.Instance.CurrentLevel as LevelData).GridObjectsData.boardObjectsList.LastOrDefault(x => x.Level <= level);
       return currentBoardObjects;
     }
 
@@ -362,10 +402,44 @@ namespace LanroTra.OrderLinker.Orders {
       }
     }
 
+    private void PushSuccessLevel() {
+      CumulativeLevelChangeEvent.Create(level);
+    }
+
     /// <summary>
     /// True once the player level is past the current board's level.
     /// </summary>
     public bool IsLastGridLevelReached => level >
-        GridSystem.Instance.CurrentBoardObjects.level;
+        GetBoardObjects().Level;
+
+    /// <summary>
+    /// Claim-order model that ClaimOrderOnboardingModule reads. This game deals no claim orders, so
+    /// Orders stays empty.
+    /// </summary>
+    public enum OrderState { New, Claimed }
+    public List<ClaimOrder> Orders { get; } = new();
+    public ClaimOrder SelectedOrder { get; set; }
+    public int GridWeirdnessLevel { get; set; }
+    public int OrderTimeToClaimInMinutes { get; set; }
+    public int DesiredLevelToBeUnlocked { get; set; }
+    public OrderSystem OrdersGroup => this;
+
+    public void TryLateClaim() {
+      if (SelectedOrder != null && SelectedOrder.OrderState == OrderState.New) {
+        SelectedOrder.OrderState = OrderState.Claimed;
+      }
+    }
+
+    public void UpdateClaimedOrdersGrid() {
+      foreach (var order in Orders.Where(x => x.OrderState == OrderState.Claimed)) {
+        order.OrderUIList.ForEach(x => x.ReRender());
+      }
+    }
+
+    public void UpdateOrdersGridWithLevelProgression() {
+      foreach (var order in Orders) {
+        order.OrderUIList.ForEach(x => x.ReRender());
+      }
+    }
   }
 }

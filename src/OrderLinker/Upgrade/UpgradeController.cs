@@ -1,17 +1,18 @@
 using LanroTra.OrderLinker.Orders;
 using LanroTra.OrderLinker.Upgrade.Events;
 using LanroTra.UI.Windows.Upgrade;
-using LanroTra.Core.Systems.Container;
-using LanroTra.Core.Systems.EventBus;
-using LanroTra.Systems.AudioSystem;
+using LanroTra.Systems;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.AudioSystems.SoundSystem;
 using LanroTra.Systems.GameStates.Events;
-using LanroTra.Systems.Haptics;
-using LanroTra.Systems.HapticPulse;
+using LanroTra.Systems.Vibration;
+using LanroTra.Systems.Windows;
 using LanroTra.Systems.Levels;
+using LanroTra.Systems.Levels.Data;
 using LanroTra.Systems.PopUp;
-using LanroTra.Systems.SoundSystem;
+using LanroTra.Systems.AudioSystems.MusicSystem;
 using Firebase.Analytics;
-using Screens.Main;
+using LanroTra.Systems.Save;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,7 +33,7 @@ namespace LanroTra.OrderLinker.Upgrade
             get
             {
                 if (_upgradeSystem == null)
-                    _upgradeSystem = SystemsContainer.main.GetSystem<UpgradeSystem>();
+                    _upgradeSystem = Galnono.GetSystem<UpgradeSystem>();
                 return _upgradeSystem;
             }
         }
@@ -43,11 +44,16 @@ namespace LanroTra.OrderLinker.Upgrade
             get
             {
                 if (_orderSystem == null)
-                    _orderSystem = SystemsContainer.main.GetSystem<OrderSystem>();
+                    _orderSystem = Galnono.GetSystem<OrderSystem>();
                 return _orderSystem;
             }
         }
         private OrderSystem _orderSystem;
+
+        public UpgradeController()
+        {
+            RegisterEvents();
+        }
 
         /// <summary>
         /// Removes the bus listeners, so handlers no longer run on a discarded controller.
@@ -59,17 +65,17 @@ namespace LanroTra.OrderLinker.Upgrade
         
         private void RegisterEvents()
         {
-            EventBus.Instance.AddListener<ObjectUpgradeButtonClickedEvent>(OnUpgradeButtonClicked);
-            EventBus.Instance.AddListener<GameWonEvent>(OnGameWon);
+            EventManager.RegisterHandler<ObjectUpgradeButtonClickedEvent>(OnUpgradeButtonClicked);
+            EventManager.RegisterHandler<GameWonEvent>(OnGameWon);
             
-            EventBus.Instance.AddListener<UpgradeViewsCreatedEvent>(OnUpgradeViewsCreated);
+            EventManager.RegisterHandler<UpgradeViewsCreatedEvent>(OnUpgradeViewsCreated);
         }
         
         private void UnregisterEvents()
         {
-            EventBus.Instance.RemoveListener<ObjectUpgradeButtonClickedEvent>(OnUpgradeButtonClicked);
-            EventBus.Instance.RemoveListener<UpgradeViewsCreatedEvent>(OnUpgradeViewsCreated);
-            EventBus.Instance.RemoveListener<GameWonEvent>(OnGameWon);
+            EventManager.UnregisterHandler<ObjectUpgradeButtonClickedEvent>(OnUpgradeButtonClicked);
+            EventManager.UnregisterHandler<UpgradeViewsCreatedEvent>(OnUpgradeViewsCreated);
+            EventManager.UnregisterHandler<GameWonEvent>(OnGameWon);
         }
 
         private void OnUpgradeWindowPreAppear()
@@ -78,22 +84,21 @@ namespace LanroTra.OrderLinker.Upgrade
         }
 
         /// <summary>
-        /// The upgrade pop-up appears after a win only if the level has order data with at least
-        /// one upgrade. A null orderData skips it.
+        /// The upgrade window appears after a win only if the level has object data with at least
+        /// one object. A null GridObjectsData skips it.
         /// </summary>
         private void OnGameWon(GameWonEvent data)
         {
-            if ((SystemsContainer.main.GetSystem<LevelSystem>().currentLevel
-                                 .orderData != null &&
-                SystemsContainer.main.GetSystem<LevelSystem>().currentLevel.orderData.upgrades.Count > 0))
-                SystemsContainer.main.GetSystem<PopUpPresentationSystem>()
-                                .ShowPopUp("UpgradePopUp");
+            if (((Galnono.GetSystem<LevelSystem>().CurrentLevel as LevelData)
+                                 .GridObjectsData != null &&
+                (Galnono.GetSystem<LevelSystem>().CurrentLevel as LevelData).GridObjectsData.Objects.Count > 0))
+                WindowSystem.Instance.Show<UpgradeWindow>(duration: 0.4f);
         }
 
         private void OnUpgradeViewsCreated(UpgradeViewsCreatedEvent data)
         {
             // The view list is replaced as a whole, then every view is refreshed from saved data.
-            _views = data.UpgradeItemEntryViews;
+            _views = data.Views;
             OnUpgradeWindowPreAppear();
         }
 
@@ -107,41 +112,43 @@ namespace LanroTra.OrderLinker.Upgrade
 
         private void UpdateView(UpgradeItemEntryView view)
         {
-            var upgradeSaveData = DataSaver.upgradeSaveData;
-            var upgradeItem = view.UpgradeItem;
-            var currentAmount = OrderSystem.GetOrderProgress(upgradeItem.id);
+            var upgradeSaveData = UpgradeSystem.UpgradeSaveData;
+            var upgradeItem = view.ObjectData;
+            var currentAmount = OrderSystem.GetCollectedObjectCount(upgradeItem.GridObjectType);
 
             // GetObjectSaveDataWithId returns null for an unknown id, so every view's item id must
             // exist in the current save data.
-            view.UpdateOrderAndUpgradeLevel(currentAmount, upgradeSaveData.GetObjectSaveDataWithId(upgradeItem.id).UpgradeLevel);
+            var saveEntry = upgradeSaveData.GetObjectSaveDataWithId(upgradeItem.Id);
+            var further = UpgradeSystem.IsObjectFurtherUpgradable(upgradeItem.Id);
+            view.UpdateView(UpgradeSystem.IsObjectUpgradable(upgradeItem.Id), further, further && UpgradeSystem.IsObjectAffordable(upgradeItem, saveEntry), false, saveEntry.UpgradeLevel, currentAmount);
         }
 
         private void OnUpgradeButtonClicked(ObjectUpgradeButtonClickedEvent data)
         {
-            var upgradeItem = data.Item;
-            var upgradeSaveData = DataSaver.upgradeSaveData;
-            var objectSaveData = upgradeSaveData.GetObjectSaveDataWithId(upgradeItem.id);
-            var currentAdditionAmount = upgradeItem.currentUpgradeData.additionAmount;
-            var currentAmount = SystemsContainer.main.GetSystem<OrderSystem>().GetOrder(upgradeItem.id).neededAmount;
+            var upgradeItem = data.View.ObjectData;
+            var upgradeSaveData = UpgradeSystem.UpgradeSaveData;
+            var objectSaveData = upgradeSaveData.GetObjectSaveDataWithId(upgradeItem.Id);
+            var currentAdditionAmount = upgradeItem.GetCurrentUpgradeData(objectSaveData.UpgradeLevel).additionAmount;
+            var currentAmount = OrderSystem.GetCollectedObjectCount(upgradeItem.GridObjectType);
             // Target after this upgrade. For example, needed 10 plus addition 5 stores 15 under
             // "<id>:RequiredAmount".
             var requiredAmount = currentAmount + currentAdditionAmount;
             
             // The level is raised before logging, so analytics reports the new level, e.g. level_3
             // after upgrading from 2.
-            objectSaveData.UpgradeLevel++;
+            if (!UpgradeSystem.TryUpgrade(upgradeItem.Id)) return;
             SendObjectUpgradedAnalyticsEvent(objectSaveData);
 
             // A zero addition leaves the order target and its saved value untouched.
             if (currentAdditionAmount > 0)
             {
-                OrderSystem.IncreaseOrderRequirement(upgradeItem.id, currentAdditionAmount);
-                PlayerPrefs.SetInt(upgradeItem.id + ":RequiredAmount", requiredAmount);
+                OrderSystem.IncreaseOrderRequirement(upgradeItem.Id, currentAdditionAmount);
+                PlayerPrefs.SetInt(upgradeItem.Id + ":RequiredAmount", requiredAmount);
             }
 
             // Only views showing this object are refreshed.
-            foreach (var view in _views.Where(view => view.ObjectId == upgradeItem.id))
-                view.UpdateOrderAndUpgradeLevel(currentAmount, objectSaveData.UpgradeLevel);
+            foreach (var view in _views.Where(view => view.ObjectData.Id == upgradeItem.Id))
+                UpdateView(view);
 
             // Each effect is announced, then its value is kept in PlayerPrefs under "<id>:<key>".
             // Effect types not listed below are announced but not stored.
@@ -153,33 +160,29 @@ namespace LanroTra.OrderLinker.Upgrade
                     switch (effect)
                     {
                         case ObjectMovingSpeedEffect:
-                            PlayerPrefs.SetFloat(upgradeItem.id + ":MovingSpeed", (effect as ObjectMovingSpeedEffect)?.MovingSpeed ?? 0);
+                            PlayerPrefs.SetFloat(upgradeItem.Id + ":MovingSpeed", (effect as ObjectMovingSpeedEffect)?.MovingSpeed ?? 0);
                             break;
                         
                         case ObjectDelayEffect:
-                            PlayerPrefs.SetFloat(upgradeItem.id + ":MovingWaitDuration", (effect as ObjectDelayEffect)?.Delay ?? 0);
+                            PlayerPrefs.SetFloat(upgradeItem.Id + ":MovingWaitDuration", (effect as ObjectDelayEffect)?.Delay ?? 0);
                             break;
                         
                         case ObjectCapacityEffect:
-                            PlayerPrefs.SetInt(upgradeItem.id + ":TrainCapacity", (effect as ObjectCapacityEffect)?.Capacity ?? 0);
+                            PlayerPrefs.SetInt(upgradeItem.Id + ":TrainCapacity", (effect as ObjectCapacityEffect)?.Capacity ?? 0);
                             break;
                     }
                 }
 
             // Both stores are written only after every value for this upgrade has been set.
-            SystemsContainer.main.GetSystem<GameStateSystem>().SaveGameState();
-            DataSaver.Save();
+            Galnono.GetSystem<SaveSystem>().Write();
+            UpgradeSystem.SaveUpgradeData();
 
             {
-                var __systemAudioMaster = SystemsContainer.main.GetSystem<AudioMasterSystem>();
-                var __systemHapticsPlayer = SystemsContainer.main.GetSystem<HapticsPlayerSystem>();
+                VibrationSystem.Instance.TriggerSuccess();
 
-                HapticPulseMaster.Play(UpgradeSfxCase.Instance.success.haptic);
-
-                __systemAudioMaster.PlaySound(UpgradeSfxCase.Instance.success.SfxId);
-                __systemHapticsPlayer.PlayHaptics();
-                BGMSoundMaster.SetMusicVolume(2.6f);
-                SoundMaster.SetMusicVolume(0.6f);
+                SoundSystem.Instance.PlayUI(musicType: SoundType.CurrencyUpdate);
+                MusicSystem.Instance.AudioSource.volume = 2.6f;
+                SoundSystem.Instance.AudioSource.volume = 0.6f;
                 
             }
         }
@@ -192,8 +195,8 @@ namespace LanroTra.OrderLinker.Upgrade
         {
             FirebaseAnalytics.LogEvent("object_upgraded",
                                        new Parameter("level_number",
-                                                     SystemsContainer.main.GetSystem<LevelSystem>()
-                                                                     .currentLevel.levelNumber.ToString()),
+                                                     Galnono.GetSystem<LevelSystem>()
+                                                                     .CurrentLevelNumber.ToString()),
                                        new Parameter("upgraded_object",
                                                      objectSaveData.Name + ":" +
                                                      objectSaveData.Id + ":" + "level_" +

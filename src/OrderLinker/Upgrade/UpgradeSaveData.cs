@@ -2,10 +2,9 @@ using LanroTra.Systems.Levels.Data;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LanroTra.Core.Systems.Container;
 using LanroTra.OrderLinker.Grids;
+using LanroTra.OrderLinker.Upgrade.Catalogs;
 using LanroTra.Systems.Levels;
-using Screens.Main;
 using UnityEngine;
 
 namespace LanroTra.OrderLinker.Upgrade
@@ -20,15 +19,15 @@ namespace LanroTra.OrderLinker.Upgrade
         public string ThemeName;
 
         public List<ObjectSaveData> Objects;
+        public List<string> Encyclopedia = new();
         
         public static UpgradeSaveData FromLevelData(LevelData currentLevel)
         {
             var upgradeSaveData = new UpgradeSaveData();
-            upgradeSaveData.LevelId = currentLevel.guid;
-            upgradeSaveData.ThemeName = SystemsContainer.main.GetSystem<ThemeSystem>().CurrentTheme.Name;
-            // Every object starts at upgrade level 0. ThemeName is taken from the theme active at
-            // creation.
-            upgradeSaveData.Objects = currentLevel.objectsData.Select(item => ObjectSaveData.FromObjectData(item)).ToList();
+            upgradeSaveData.LevelId = currentLevel.ID;
+            upgradeSaveData.ThemeName = currentLevel.StageName;
+            // Every object starts at upgrade level 0. ThemeName is the level's stage name.
+            upgradeSaveData.Objects = currentLevel.GridObjectsData.Objects.Select(item => ObjectSaveData.FromObjectData(item)).ToList();
 
             return upgradeSaveData;
         }
@@ -51,6 +50,14 @@ namespace LanroTra.OrderLinker.Upgrade
         }
 
         /// <summary>
+        /// Lists the ids of the upgraded objects that the catalog knows.
+        /// </summary>
+        public void UpdateEncyclopedia(ObjectDataCatalog objectDataCatalog)
+        {
+            Encyclopedia = Objects.Where(x => x.UpgradeLevel > 0 && objectDataCatalog.TryGetObjectWithId(x.Id, out _)).Select(x => x.Id).ToList();
+        }
+
+        /// <summary>
         /// Empties Objects but keeps LevelId and ThemeName.
         /// </summary>
         public void Clear()
@@ -69,7 +76,7 @@ namespace LanroTra.OrderLinker.Upgrade
         public static ObjectSaveData FromObjectData(ObjectData objectData)
         {
             var data = new ObjectSaveData();
-            data.Id = objectData.id;
+            data.Id = objectData.Id;
             data.Name = objectData.name;
             data.UpgradeLevel = 0;
 

@@ -1,14 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LanroTra.Constants;
 using LanroTra.OrderLinker.Grids;
 using LanroTra.OrderLinker.Upgrade.Catalogs;
-using LanroTra.OrderLinker.Upgrade.DataContainers;
 using LanroTra.OrderLinker.Upgrade.Events;
 using LanroTra.Systems;
 using LanroTra.Systems.Currency;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Levels.Data;
+using LanroTra.Systems.Levels.Events;
 using LanroTra.Systems.Save;
 using LanroTra.UI.Windows.Upgrade;
 using UnityEngine;
@@ -34,12 +36,23 @@ namespace LanroTra.OrderLinker.Upgrade
         private LevelSystem LevelSystem => _levelSystem ?? (_levelSystem = LevelSystem.Instance);
         private CurrencySystem CurrencySystem => _currencySystem ?? (_currencySystem = CurrencySystem.Instance);
         private SaveSystem SaveSystem => _saveSystem ?? (_saveSystem = SaveSystem.Instance);
-        private AllLevels AllLevels => LevelSystem.LevelRuntimeData.AllLevels;
+        private AllLevels AllLevels => LevelSystem.AllLevels;
+
+        public UpgradeSaveData UpgradeSaveData => upgradeSaveData;
 
         public override void Initialize()
         {
-            
+            _upgradeController = new UpgradeController();
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
         }
+
+        public override void DeInitialize()
+        {
+            _upgradeController?.Dispose();
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+        }
+
+        private void OnLevelLoaded(LevelLoadedEvent e) => SetUpgradeData(LevelSystem.CurrentLevel as LevelData);
         
         public bool IsObjectUpgradable(string objectId)
         {
@@ -48,9 +61,9 @@ namespace LanroTra.OrderLinker.Upgrade
 
             // A missing entry means the object has never been upgraded, so it still counts as
             // upgradable.
-            var objectSaveData = upgradeSaveData.UpgradeData.Find(x => x.ObjectId == objectId);
+            var objectSaveData = upgradeSaveData.Objects.Find(x => x.Id == objectId);
 
-            return objectSaveData == null || objectSaveData.Level < objectData.MaxLevel;
+            return objectSaveData == null || objectSaveData.UpgradeLevel < objectData.UpgradeData.Count;
         }
         
         public bool IsObjectFurtherUpgradable(string objectId)
@@ -58,21 +71,21 @@ namespace LanroTra.OrderLinker.Upgrade
             if (!objectDataCatalog.TryGetObjectWithId(objectId, out var objectData))
                 return false;
 
-            var objectSaveData = upgradeSaveData.UpgradeData.Find(x => x.ObjectId == objectId);
+            var objectSaveData = upgradeSaveData.Objects.Find(x => x.Id == objectId);
 
             // Unlike IsObjectUpgradable, this needs an existing save entry, so never-upgraded
             // objects return false.
-            return objectSaveData != null && objectSaveData.Level < objectData.MaxLevel;
+            return objectSaveData != null && objectSaveData.UpgradeLevel < objectData.UpgradeData.Count;
         }
 
         public bool IsAllItemsFullyUpgraded()
         {
             // Only objects with a save entry are checked, so an empty save reports everything as
             // fully upgraded.
-            var notFullyUpgradedItems = upgradeSaveData.UpgradeData.Where(x =>
+            var notFullyUpgradedItems = upgradeSaveData.Objects.Where(x =>
             {
-                return objectDataCatalog.TryGetObjectWithId(x.ObjectId, out var itemData)
-                       && x.Level < itemData.MaxLevel;
+                return objectDataCatalog.TryGetObjectWithId(x.Id, out var itemData)
+                       && x.UpgradeLevel < itemData.UpgradeData.Count;
             });
 
             return notFullyUpgradedItems.Count() == 0; 
@@ -80,20 +93,19 @@ namespace LanroTra.OrderLinker.Upgrade
         
         public bool IsObjectAffordable(ObjectData objectData, ObjectSaveData objectSaveData)
         {
-            var CumulativeLevel = LevelSystem.LevelRuntimeData.CumulativeLevel;
+            var CumulativeLevel = LevelSystem.CumulativeLevelNumber;
 
             // Only price tiers whose unlock level is strictly below the cumulative level count, so
-            // a tier with UnlockLevel 4 needs CumulativeLevel 5.
-            var objectLevelData = objectData.ObjectLevelDatas.Where(x => CumulativeLevel >= x.UnlockLevel + 1);
-            // Last throws when no unlocked tier costs at most the current coin balance, so this
-            // call assumes at least one such tier exists.
-            var canBuyWithCurrentCurrency = objectLevelData.Last(x => x.RequiredSecondaryCurrency <= CurrencySystem.Coin)
-                .RequiredSecondaryCurrency >
-                                            objectData.ObjectLevelDatas[objectSaveData.Level - 1].RequiredSecondaryCurrency;
+            // a tier with upgradeLevel 4 needs CumulativeLevel 5.
+            var objectLevelData = objectData.UpgradeData.Where(x => CumulativeLevel >= x.upgradeLevel + 1);
+            // LastOrDefault gives null when no unlocked tier costs at most the current coin
+            // balance, and the comparison is then false.
+            var canBuyWithCurrentCurrency = objectLevelData.LastOrDefault(x => x.goldPrice <= CurrencySystem.GetCurrency(GalnonoConstants.GOLD_CURRENCY).Currency)
+                ?.goldPrice >
+                                            objectData.UpgradeData[objectSaveData.UpgradeLevel].goldPrice;
 
-            // Save levels are 1-based here, so Level 0 would index -1; callers reach this only
-            // after a save entry exists.
-            var checkLevelData = objectData.ObjectLevelDatas[objectSaveData.Level - 1];
+            // The tier checked is the next one, index UpgradeLevel, the tier TryUpgrade charges.
+            var checkLevelData = objectData.UpgradeData[objectSaveData.UpgradeLevel];
 
             var currencyMultiplier = 1f;
 
@@ -104,9 +116,9 @@ namespace LanroTra.OrderLinker.Upgrade
             // the current tier. With a price of 100 and a multiplier of 1.5, 150 coins are then
             // needed.
             var minPrice = !canBuyWithCurrentCurrency
-                ? checkLevelData.RequiredSecondaryCurrency * currencyMultiplier
-                : checkLevelData.RequiredSecondaryCurrency;
-            return CurrencySystem.Coin >= minPrice;
+                ? checkLevelData.goldPrice * currencyMultiplier
+                : checkLevelData.goldPrice;
+            return CurrencySystem.GetCurrency(GalnonoConstants.GOLD_CURRENCY).Currency >= minPrice;
         }
 
 
@@ -115,7 +127,7 @@ namespace LanroTra.OrderLinker.Upgrade
             if (!objectDataCatalog.TryGetObjectWithId(objectId, out var objectData))
                 throw new InvalidOperationException($"Failed to find ObjectData for ObjectId : {objectId}");
 
-            var objectSaveData = upgradeSaveData.UpgradeData.Find(x => x.ObjectId == objectId);
+            var objectSaveData = upgradeSaveData.Objects.Find(x => x.Id == objectId);
 
             // A first upgrade adds a Level 0 entry to the cache before the checks run, so the
             // entry stays even when the upgrade is refused.
@@ -123,15 +135,15 @@ namespace LanroTra.OrderLinker.Upgrade
             {
                 objectSaveData = new ObjectSaveData
                 {
-                    ObjectId = objectId,
-                    Level = 0
+                    Id = objectId,
+                    UpgradeLevel = 0
                 };
-                upgradeSaveData.UpgradeData.Add(objectSaveData);
+                upgradeSaveData.Objects.Add(objectSaveData);
             }
             
-            if (objectSaveData.Level >= objectData.MaxLevel)
+            if (objectSaveData.UpgradeLevel >= objectData.UpgradeData.Count)
             {
-                Debug.Log($"Object is at max level : {objectSaveData.Level} {objectData.MaxLevel}");
+                Debug.Log($"Object is at max level : {objectSaveData.UpgradeLevel} {objectData.UpgradeData.Count}");
                 return false;
             }
             else if (!IsObjectAffordable(objectData, objectSaveData))
@@ -139,27 +151,27 @@ namespace LanroTra.OrderLinker.Upgrade
                 return false;
             } 
         
-            // The coin charge uses the next tier (index Level), while the affordability check used
-            // index Level - 1.
-            CurrencySystem.IncreaseCoin(-objectData.ObjectLevelDatas[objectSaveData.Level].RequiredSecondaryCurrency);
+            // The coin charge uses the next tier (index UpgradeLevel), the tier the affordability
+            // check used.
+            CurrencySystem.GetCurrency(GalnonoConstants.GOLD_CURRENCY).AddCurrency(-objectData.UpgradeData[objectSaveData.UpgradeLevel].goldPrice);
             
             // The tasks and events below all receive the new level, not the old one.
-            var level = objectSaveData.Level + 1;
+            var level = objectSaveData.UpgradeLevel + 1;
 
-            objectSaveData.Level = level;
+            objectSaveData.UpgradeLevel = level;
 
             OneTimeTasks.Instance.CheckOneTimeTaskSuccess(TaskGroup.Upgrade, TaskType.Upgrade,
                 $"Level {level}");
 
             OneTimeTasks.Instance.CheckOneTimeTaskSuccess(TaskGroup.Upgrade, TaskType.Upgrade,
-                $"{objectData.GridType} {level}");
+                $"{objectData.GridObjectType} {level}");
 
             OneTimeTasks.Instance.CheckOneTimeTaskSuccess(TaskGroup.Upgrade, TaskType.Upgrade,
-                objectData.Title);
+                objectData.Name);
             
-            CustomEvent.Trigger(gameObject, ObjectUpgradedEvent.Create(objectData, level));
+            EventManager.Send(ObjectUpgradedEvent.Create(objectData, level));
 
-            CustomEvent.Trigger(gameObject, GameUIUpdateNeededEvent.Create());
+            EventManager.Send(GameUIUpdateNeededEvent.Create());
 
             if (objectData.GridAssetPrefab.Is<TaskParamIpBox>( out var result))
                 result.ChangeTextMinLevel(level);
@@ -171,28 +183,28 @@ namespace LanroTra.OrderLinker.Upgrade
 
         public ObjectSaveData GetObjectSaveData(ObjectData objectData)
         {
-            return upgradeSaveData.UpgradeData.FirstOrDefault(x => x.ObjectId == objectData.ObjectId);
+            return upgradeSaveData.Objects.FirstOrDefault(x => x.Id == objectData.Id);
         }
 
         public void SetUpgradeData(LevelData levelData)
         {
-            // Without stored JSON, upgrade progress starts from an empty save.
-            upgradeSaveData = levelData.UpgradeSaveData != default ? JsonUtility.FromJson<UpgradeSaveData>(levelData.UpgradeSaveData) : new UpgradeSaveData();
+            // Without a stored record, every object of the level starts at upgrade level 0.
+            upgradeSaveData = SaveSystem.Get<UpgradeSaveData>(SaveKey + levelData.ID) ?? UpgradeSaveData.FromLevelData(levelData);
         }
 
         public void SaveUpgradeData()
         {
-            // The encyclopedia is refreshed from the catalog before the whole save goes back to
-            // the level system.
+            // The encyclopedia is refreshed from the catalog before the whole record is stored under
+            // the level's key.
             upgradeSaveData.UpdateEncyclopedia(objectDataCatalog);
-            LevelSystem.UpdateLevelUpgradeSaveData(upgradeSaveData);
+            SaveSystem.Set(SaveKey + upgradeSaveData.LevelId, upgradeSaveData);
         }
 
         public void ClearSavedUpgradeData()
         {
-            upgradeSaveData.UpgradeData = new List<ObjectSaveData>();
+            upgradeSaveData.Objects = new List<ObjectSaveData>();
             upgradeSaveData.Encyclopedia = new List<string>();
-            LevelSystem.UpdateLevelUpgradeSaveData(upgradeSaveData);
+            SaveSystem.Set(SaveKey + upgradeSaveData.LevelId, upgradeSaveData);
         }
         
         #region EditorMethods
@@ -206,9 +218,8 @@ namespace LanroTra.OrderLinker.Upgrade
         [ContextMenu(nameof(Editor_SetAndSaveUpgradeData))]
         private void Editor_SetAndSaveUpgradeData()
         {
-            var AllLevels = LevelSystem.LevelRuntimeData.AllLevels;
-            // LevelCurrent is 1-based relative to LevelDatas.
-            SetUpgradeData(AllLevels.LevelDatas[AllLevels.LevelCurrent - 1]);
+            var AllLevels = LevelSystem.AllLevels;
+            SetUpgradeData(LevelSystem.CurrentLevel as LevelData);
             SaveUpgradeData();
         }
 

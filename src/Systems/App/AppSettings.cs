@@ -1,4 +1,3 @@
-using LanroTra.Services.AudioServices.SoundServices;
 using LanroTra.Systems.AudioSystems.SoundSystem;
 using Sirenix.Serialization;
 using UnityEngine;

@@ -8,16 +8,17 @@ using LanroTra.Systems.Save;
 using Sirenix.Serialization;
 using UnityEngine;
 using UnityEngine.Audio;
-using UnityEngine.Serialization;
 using DataFormat = Sirenix.Serialization.DataFormat;
 
 namespace LanroTra.Systems.App
 {
     [DefaultExecutionOrder(-999)]
     [DisallowMultipleComponent]
-    public class AppSystem : BaseSystem<AppSystem>
+    public partial class AppSystem : BaseSystem<AppSystem>
     {
         [SerializeField] private AppSettings appSettings;
+
+        private bool isHardlyDestructible;
 
         public AppQuality QualityLevel => appSettings.QualityLevel;
         public DataFormat SaveDataFormat => appSettings.SaveFormat;
@@ -33,11 +34,9 @@ namespace LanroTra.Systems.App
 
             UniTask.Void(async _token =>
             {
-                await SystemManager.Instance.WaitUntilIsInitializeAsync<SaveSystem>();
+                await Galnono.WaitForInitialize<SaveSystem>();
 
-                appSettings.UnityLogType = SystemManager.Instance.GetSystem<SaveSystem>().Load<LogType>("UnityLogType");
-
-                await SystemManager.Instance.WaitForGameInitAsync(_token);
+                appSettings.UnityLogType = SaveSystem.Instance.Get("UnityLogType", appSettings.UnityLogType);
             }, this.GetCancellationTokenOnDestroy());
         }
         
@@ -52,7 +51,7 @@ namespace LanroTra.Systems.App
         {
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
-            switch (Input.touchSupported)
+            switch (UnityEngine.Input.touchSupported)
             {
                 case true:
                 {
@@ -70,7 +69,7 @@ namespace LanroTra.Systems.App
 
             Debug.Log(
                 "Currently supported FrameRates are " +
-                (Input.touchSupported ? $"{GetRefreshRates()}\nFrame Rate Target Set To {(int?)Application.targetFrameRate}" : $"None"));
+                (UnityEngine.Input.touchSupported ? $"{GetRefreshRates()}\nFrame Rate Target Set To {(int?)Application.targetFrameRate}" : $"None"));
         }
 
         private List<float> GetRefreshRates()
@@ -132,13 +131,19 @@ namespace LanroTra.Systems.App
 
         public void UnloadUnusedAssets() => Resources.UnloadUnusedAssets();
 
+        private IEnumerator CleanMemoryCoroutine()
+        {
+            yield return Resources.UnloadUnusedAssets();
+            System.GC.Collect();
+        }
+
         #endregion
         
         #region Light
 
         private bool IsLowQuality(string _qualityLevel)
         {
-            return true;
+            return _qualityLevel == AppQuality.Low.ToString();
         }
 
         #endregion

@@ -1,6 +1,3 @@
-using LanroTra.Systems.CoreSystems;
-using LanroTra.Systems.CoreSystems.Registry;
-using LanroTra.Tools;
 using UnityEngine;
 using UnityEngine.Audio;
 
@@ -17,6 +14,16 @@ namespace LanroTra.Systems.AudioSystems
         private AudioMixerGroup audioMixerGroup;
 
         public AudioSource AudioSource => audioSource;
+
+        public StaticAudioSource() {}
+
+        /// <summary>
+        /// The callbacks are not called: nothing detects the end of a track.
+        /// </summary>
+        public StaticAudioSource(AudioSource source, System.Action<TListenableData> _onMusicFinished, System.Func<TListenableData, TListenableData> _getTransitionMusic)
+        {
+            audioSource = source;
+        }
 
         /// <summary>
         /// Must run before Play or AudioSource; until then the source is null.
@@ -43,6 +50,27 @@ namespace LanroTra.Systems.AudioSystems
             }
         }
 
+        public void Pause()
+        {
+            audioSource.Pause();
+        }
+
+        /// <summary>
+        /// Resumes the same clip; another track is played from its start.
+        /// </summary>
+        public void UnPause(IListenableData data)
+        {
+            if (audioSource.clip == data.Clip)
+                audioSource.UnPause();
+            else
+                Play(data, false);
+        }
+
+        public void Stop()
+        {
+            audioSource.Stop();
+        }
+
         private void SetSourceToListenableData(IListenableData listenableData)
         {
             audioSource.clip = listenableData.Clip;
@@ -56,7 +84,7 @@ namespace LanroTra.Systems.AudioSystems
             // the hierarchy.
             var gameobject = new GameObject(typeof(TListenableData).Name, typeof(AudioListener));
             
-            gameobject.transform.SetParent(SystemsRegistry.Instance.transform);
+            gameobject.transform.SetParent(Galnono.Instance.transform);
             var listener = gameobject.GetComponent<AudioListener>();
             // The AudioListener that came with the object is removed at once, leaving a plain
             // child of the registry to hold the AudioSource.

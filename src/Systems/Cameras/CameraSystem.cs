@@ -1,6 +1,4 @@
 using DG.Tweening;
-using LanroTra.Systems.CoreSystems;
-using LanroTra.Systems.CoreSystems.Registry;
 using UnityEngine;
 
 namespace LanroTra.Systems.Cameras

@@ -3,7 +3,7 @@ using UnityEngine;
 using LanroTra.Systems.AudioSystems.SoundSystem;
 using LanroTra.Systems.EventSystem;
 using System;
-using LanroTra.Systems.SaveSystem;
+using LanroTra.Systems.Save;
 
 namespace LanroTra.Systems.Currency {
     /// <summary>
@@ -48,8 +48,8 @@ namespace LanroTra.Systems.Currency {
         /// </summary>
         public double Currency
         {
-            get { return SaveSystem.SaveSystem.GetSettingParameter(saveKey, 0); }
-            private set { SaveSystem.SaveSystem.SetSettingsParameter(saveKey, value); }
+            get { return SaveSystem.Instance.Get(saveKey, 0d); }
+            private set { SaveSystem.Instance.Set(saveKey, value); }
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace LanroTra.Systems.Currency {
         {
             double finalAmount = Math.Min(amount, maxAmount);
             Currency = finalAmount;
-            globalEventSystem.CallEventSpecial(CurrencyUpdatedEvent.Create(this.Key, finalAmount));
+            EventManager.Send(CurrencyUpdatedEvent.Create(this.Key, finalAmount));
             return finalAmount;
         }
 
@@ -78,7 +78,7 @@ namespace LanroTra.Systems.Currency {
                 OnVisibleCurrencyUpdate?.Invoke(finalAmount, false);
             }
             Currency = finalAmount;
-            globalEventSystem.CallEventSpecial(CurrencyUpdatedEvent.Create(this.Key, finalAmount));
+            EventManager.Send(CurrencyUpdatedEvent.Create(this.Key, finalAmount));
             return finalAmount;
         }
 
@@ -90,7 +90,7 @@ namespace LanroTra.Systems.Currency {
             double finalAmount = Currency + amount;
             OnVisibleCurrencyUpdate?.Invoke(finalAmount, false);
             Currency = finalAmount;
-            globalEventSystem.CallEventSpecial(CurrencyUpdatedEvent.Create(this.Key, finalAmount));
+            EventManager.Send(CurrencyUpdatedEvent.Create(this.Key, finalAmount));
             return finalAmount;
         }
 
@@ -107,7 +107,7 @@ namespace LanroTra.Systems.Currency {
                 OnVisibleCurrencyUpdate?.Invoke(finalAmount, false);
             }
             Currency = finalAmount;
-            globalEventSystem.CallEventSpecial(CurrencyUpdatedEvent.Create(this.Key, finalAmount));
+            EventManager.Send(CurrencyUpdatedEvent.Create(this.Key, finalAmount));
             return finalAmount;
 
         }

@@ -1,17 +1,14 @@
 using System.Collections;
 using System.Collections.Generic;
-using LanroTra.Systems.EventSystem.Event_IDs;
-using LanroTra.Systems.Helpers;
-using LanroTra.Systems.Player;
+using LanroTra.Systems.Vibration;
 using LanroTra.Systems.Windows;
 using Lean.Pool;
-using MoreMountains.NiceVibrations;
 using Sirenix.Serialization;
 using UnityEngine;
 
 namespace LanroTra.Systems.Currency
 {
-    public class CurrencyPanelHandler : MonoBehaviour
+    public partial class CurrencyPanelHandler : MonoBehaviour
     {
         /// <summary>
         /// Spawns coin particles in bursts according to coins earned, with a light haptic pulse
@@ -30,26 +27,26 @@ namespace LanroTra.Systems.Currency
                 thousand = into100 / 10;
                 for (int i = 0; i < thousand; i++)
                 {
-                    CurrencyParticleFlow.SpawnCurrencies(500);
+                    CurrencySpawner.Instance.SpawnCoin(500);
                     yield return new WaitForSeconds(0.2f);
-                    MMVibrationManager.Haptic(HapticTypes.LightImpact);
+                    VibrationSystem.Instance.TriggerLight();
                 }
             }
             else if (into100 < 10 && into100 > 0)
             {
                 for (int i = 0; i < into100; i++)
                 {
-                    CurrencyParticleFlow.SpawnCurrencies(50);
+                    CurrencySpawner.Instance.SpawnCoin(50);
                     yield return new WaitForSeconds(0.2f);
-                    MMVibrationManager.Haptic(HapticTypes.LightImpact);
+                    VibrationSystem.Instance.TriggerLight();
                 }
             }
             else
             {
                 // Fewer than 100 coins, zero or negative included, still plays a single burst of
                 // 50.
-                CurrencyParticleFlow.SpawnCurrencies(50);
-                MMVibrationManager.Haptic(HapticTypes.LightImpact);
+                CurrencySpawner.Instance.SpawnCoin(50);
+                VibrationSystem.Instance.TriggerLight();
             }
         }
     }

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using LanroTra.Systems.AudioSystems.SoundSystem;
+using LanroTra.Utility.Extentions;
 
 namespace LanroTra.Systems.Currency
 {
@@ -14,7 +15,7 @@ namespace LanroTra.Systems.Currency
     /// Keeps a displayed balance separate from the saved one and counts it toward targets frame by
     /// frame.
     /// </summary>
-    public class CurrencyPanelHandler : MonoBehaviour
+    public partial class CurrencyPanelHandler : MonoBehaviour
     {
         [SerializeField] private CurrencyData currencyData;
         [SerializeField] private TextMeshProUGUI currencyText;
@@ -44,16 +45,16 @@ namespace LanroTra.Systems.Currency
 
         private void ListenEvents()
         {
-            globalEventSystem.AddCustomListenerPremanently(LanroTra.Systems.EventSystem.EventType.IsCurrencyEnough, OnIsCurrencyEnoughEvent);
-            globalEventSystem.AddCustomListenerPremanently(LanroTra.Systems.EventSystem.EventType.CurrencySpent, OnCurrencySpent);
+            EventManager.RegisterHandler<IsCurrencyEnoughEvent>(OnIsCurrencyEnoughEvent);
+            EventManager.RegisterHandler<CurrencySpentEvent>(OnCurrencySpent);
             currencyData.OnVisibleCurrencyUpdate += OnVisibleCurrencyUpdate;
             currencyData.OnCurrencyUpdateFlow += OnCurrencyUpdateFlow;
         }
 
         private void RemoveEventListeners()
         {
-            globalEventSystem.RemoveCustomListener(LanroTra.Systems.EventSystem.EventType.IsCurrencyEnough, OnIsCurrencyEnoughEvent);
-            globalEventSystem.RemoveCustomListener(LanroTra.Systems.EventSystem.EventType.CurrencySpent, OnCurrencySpent);
+            EventManager.UnregisterHandler<IsCurrencyEnoughEvent>(OnIsCurrencyEnoughEvent);
+            EventManager.UnregisterHandler<CurrencySpentEvent>(OnCurrencySpent);
             currencyData.OnVisibleCurrencyUpdate -= OnVisibleCurrencyUpdate;
             currencyData.OnCurrencyUpdateFlow -= OnCurrencyUpdateFlow;
         }
@@ -91,7 +92,7 @@ namespace LanroTra.Systems.Currency
             void OnReach(double? amount)
             {
                 if (!amount.HasValue) {
-                    AudioController.PlayMenu();
+                    SoundSystem.Instance.PlayUI(currencyData.Sound, musicType: SoundType.CurrencyUpdate);
                     // Adds one tenth of the passed total; e.g. shown 100 and currency 500 gives
                     // 150.
                     animatingCurrency = shownCurrency + (currency / 10);
@@ -110,7 +111,7 @@ namespace LanroTra.Systems.Currency
             {
                 // Reports the gap between the incoming value and the displayed one as a float.
                 var spentEvent = CurrencySpentEvent.Create((float)(currency - shownCurrency));
-                globalEventSystem.CallEventSpecial(spentEvent);
+                EventManager.Send(spentEvent);
                 return;
             }
             animatingCurrency = currency;
@@ -147,7 +148,7 @@ namespace LanroTra.Systems.Currency
                 shownCurrency += delta;
                 shownCurrency = Math.Min(shownCurrency, targetCurrency);
                 // Ceiling keeps fractional steps from showing one below the target.
-                currencyText.text = LanroTra.Extension.DoubleWithSuffix(Math.Ceiling(shownCurrency));
+                currencyText.text = Math.Ceiling(shownCurrency).AbbrivateNum();
                 yield return null;
             }
             while (shownCurrency > targetCurrency)
@@ -155,7 +156,7 @@ namespace LanroTra.Systems.Currency
                 var delta = Math.Max(1, (shownCurrency - targetCurrency) / 50);
                 shownCurrency -= delta;
                 shownCurrency = Math.Max(shownCurrency, targetCurrency);
-                currencyText.text = LanroTra.Extension.DoubleWithSuffix(Math.Ceiling(shownCurrency));
+                currencyText.text = Math.Ceiling(shownCurrency).AbbrivateNum();
                 yield return null;
             }
         }

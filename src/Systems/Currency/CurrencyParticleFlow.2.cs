@@ -1,6 +1,4 @@
 using LanroTra.Systems.EventSystem;
-using LanroTra.Systems.EventSystem.Event_IDs;
-using LanroTra.Systems.Player;
 using LanroTra.Systems.Windows;
 using Lean.Pool;
 using Sirenix.OdinInspector;

@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using Lean.Pool;
 using MEC;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace LanroTra.Systems.Currency
 {
@@ -54,7 +55,7 @@ namespace LanroTra.Systems.Currency
                 var particle = NewParticle(sprite);
                 particle.transform.position = pos;
                 particle.transform.SetParent(parent);
-                var worldPos = to.TransformPoint(to.position);
+                var worldPos = to.position;
                 {
                     // Target scale is random between startScale and 5 divided by 10, giving 0.05
                     // to 0.5.
@@ -75,6 +76,13 @@ namespace LanroTra.Systems.Currency
                     yield return Timing.WaitForSeconds(.2f / 10f);
                 }
             }
+        }
+
+        private GameObject NewParticle(Sprite sprite)
+        {
+            var particle = new GameObject("CurrencyParticle", typeof(RectTransform), typeof(Image));
+            particle.GetComponent<Image>().sprite = sprite;
+            return particle;
         }
     }
 }

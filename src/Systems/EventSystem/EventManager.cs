@@ -81,6 +81,11 @@ namespace LanroTra.Systems.EventSystem
                     handler(eventData);
                 }
             }
+
+            public static void Clear()
+            {
+                instance.handlers.Clear();
+            }
         }
     }
 }

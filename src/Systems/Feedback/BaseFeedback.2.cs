@@ -1,8 +1,6 @@
 using DG.Tweening;
-using LanroTra.Systems.Data;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Windows;
-using LanroTra.Systems.Windows.States;
 using Lean.Pool;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;

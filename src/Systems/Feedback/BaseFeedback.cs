@@ -1,6 +1,7 @@
 using System.Collections;
 using DG.Tweening;
 using LanroTra.Systems.Windows;
+using LanroTra.Utility.Extentions;
 using Lean.Pool;
 using UnityEngine;
 
@@ -10,7 +11,7 @@ namespace LanroTra.Systems.Feedback
   /// Base for pooled popups: scales in, rotates, drifts to an offset and fades, all timed as
   /// quarters of Duration.
   /// </summary>
-  public class BaseFeedback : BaseWindow, IFeedback, IPoolable
+  public partial class BaseFeedback : BaseWindow, IFeedback, IPoolable
   {
     [SerializeField] protected RectTransform content;
 
@@ -108,12 +109,32 @@ namespace LanroTra.Systems.Feedback
 
       // With Duration 1 this adds another 0.5 seconds before the window disappear runs.
       yield return new WaitForSeconds(Duration - Duration/4 * 2);
-      yield return WindowDisappearCoroutine();
+      yield return DisAppearCoroutine(null, null, false);
     }
 
     protected override void OnAppearingComplete()
     {
       Disappear();
+    }
+
+    /// <summary>
+    /// Pooled feedbacks never pass through WindowSystem.Add, so each focus initializes first;
+    /// Appear waits a frame so values set after Create reach OnPreAppear.
+    /// </summary>
+    public void TransitFocusWindow(bool focus)
+    {
+      ForceInitialize();
+
+      if (focus)
+        StartCoroutine(AppearNextFrame());
+      else
+        Disappear();
+    }
+
+    private IEnumerator AppearNextFrame()
+    {
+      yield return null;
+      Appear();
     }
 
     public void OnSpawn()

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using LanroTra.Systems.Windows;
+using LanroTra.Systems.Windows.MainUIWindows;
 using Lean.Pool;
 using UnityEngine;
 
@@ -10,7 +12,7 @@ namespace LanroTra.Systems.Feedback
     [SerializeField] private List<BaseFeedback> feedbackPrefabs;
     
     private Canvas canvas;
-    public Canvas Canvas => GameManager.Instance.SystemManager.GetSystem<UISystem>().Canvas;
+    public Canvas Canvas => WindowSystem.Instance.Get<StaticMainCanvas>().Canvas;
 
     /// <summary>
     /// Spawns a popup from the pool under the canvas; with no prefab given, picks the one whose

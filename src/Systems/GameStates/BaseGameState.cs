@@ -1,5 +1,6 @@
 using UnityEngine;
 using MEC;
+using LanroTra.Systems.EventSystem;
 
 namespace LanroTra.Systems.GameStates
 {
@@ -14,6 +15,7 @@ namespace LanroTra.Systems.GameStates
         /// </summary>
         [SerializeField] protected float delayForNextState;
         [System.NonSerialized] protected bool isStateActive;
+        protected CustomEvent stateStartEvent, stateStopEvent;
 
         public float DelayForNextState => delayForNextState;
         public bool IsStateActive => isStateActive;

@@ -12,8 +12,7 @@ namespace LanroTra.Systems.GameStates
     {
         protected override void InvokeStateStartEvent()
         {
-            GameFailedStarted gameFailedStarted = GameFailedStarted.Create();
-            EventService.Instance.InvokeEvent(gameFailedStarted);
+            EventManager.Send(GameFailedEvent.Create(this));
         }
 
         protected override void OnStateStart()

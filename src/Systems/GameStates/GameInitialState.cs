@@ -12,8 +12,7 @@ namespace LanroTra.Systems.GameStates
     {
         protected override void InvokeStateStartEvent()
         {
-            GameInitialized gameInitialized = GameInitialized.Create();
-            EventService.Instance.InvokeEvent(gameInitialized);
+            EventManager.Send(GameInitialEvent.Create(this));
         }
 
         protected override void OnStateStart()

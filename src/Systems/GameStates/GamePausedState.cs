@@ -14,8 +14,7 @@ namespace LanroTra.Systems.GameStates
     {
         protected override void InvokeStateStartEvent()
         {
-            GamePausedStarted gameStarted = GamePausedStarted.Create();
-            EventService.Instance.InvokeEvent(gameStarted);
+            EventManager.Send(GamePausedEvent.Create(this));
         }
     }
 }

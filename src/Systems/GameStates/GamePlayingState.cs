@@ -12,8 +12,7 @@ namespace LanroTra.Systems.GameStates
     {
         protected override void InvokeStateStartEvent()
         {
-            GameStarted gameStarted = GameStarted.Create();
-            EventService.Instance.InvokeEvent(gameStarted);
+            EventManager.Send(GamePlayingEvent.Create(this));
         }
 
         protected override void OnStateStart()

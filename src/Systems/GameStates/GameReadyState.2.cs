@@ -3,13 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using LanroTra.Systems.Informant;
 using LanroTra.Systems.Levels.LevelController;
-using LanroTra.Systems.Name;
 using LanroTra.Systems.Waypoints;
 using LanroTra.Systems.Windows;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using LanroTra.Systems.Windows.States;
-using LanroTra.Systems.Windows.WindowController;
 
 namespace LanroTra.Systems.GameStates
 {
@@ -17,8 +14,7 @@ namespace LanroTra.Systems.GameStates
     /// A game state asset that switches random levels off and copies a level's waypoints into the
     /// shared game variables.
     /// </summary>
-    [CreateAssetMenu(fileName = "GameReadyState", menuName = "ScriptableObject/GameState/GameReadyState")]
-    public class GameReadyState : BaseGameState
+    public partial class GameReadyState : BaseGameState
     {
         IEnumerator Start()
         {
@@ -27,7 +23,7 @@ namespace LanroTra.Systems.GameStates
             yield return new WaitForEndOfFrame();
             _GameVariables.EnableRandomLevels = false;
             Debug.Log("Enable Random levels " + _GameVariables.EnableRandomLevels);
-            _GameVariables.Waypoints.Clear();
+            Array.Clear(_GameVariables.Waypoints);
             yield return null;
             // Only objects that are active and carry the waypoint tag are found.
             var levels = GameObject.FindGameObjectsWithTag(WaypointTag.WAYPOINT);

@@ -7,12 +7,11 @@ using System.Collections.Generic;
 namespace LanroTra.Systems.GameStates
 {
     [CreateAssetMenu(fileName = "GameReadyState", menuName = "ScriptableObject/GameState/GameReadyState", order = 0)]
-    public class GameReadyState : BaseGameState
+    public partial class GameReadyState : BaseGameState
     {
         protected override void InvokeStateStartEvent()
         {
-            GameReady gameReady = GameReady.Create();
-            EventService.Instance.InvokeEvent(gameReady);
+            EventManager.Send(GameReadyEvent.Create(this));
         }
 
         protected override void OnStateStart()

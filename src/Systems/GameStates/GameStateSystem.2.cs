@@ -1,12 +1,9 @@
 using System.Collections;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.EventSystem.Event_IDs;
-using LanroTra.Systems.Game;
-using LanroTra.Systems.Helpers;
 using LanroTra.Systems.Levels.LevelController;
-using LanroTra.Systems.Player;
 using LanroTra.Systems.Windows;
-using LanroTra.Systems.Windows.WindowController;
+using LanroTra.Systems.Scenes;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using UnityEngine;
@@ -17,16 +14,15 @@ namespace LanroTra.Systems.GameStates
     /// Runs early, just after systems with a lower execution order, so scene boot starts before
     /// ordinary scripts.
     /// </summary>
-    [DefaultExecutionOrder(-997)]
-    [DisallowMultipleComponent]
-    public class GameStateSystem : BaseSystem<GameStateSystem>
+    public partial class GameStateSystem : BaseSystem<GameStateSystem>
     {
         [Title("Scene Mapping")]
         [InfoBox(
             "The Target Scene will be loaded to regardless of the Configured Max Levels but the map will start from the beginning",
             InfoMessageType.Info)]
         [SerializeField]
-        private SceneField _GameScene;
+        private SceneReference _GameScene;
+        private Coroutine coroutine;
 
         private IEnumerator Start()
         {
@@ -42,12 +38,12 @@ namespace LanroTra.Systems.GameStates
         IEnumerator LoadEnvironment()
         {
             yield return new WaitForEndOfFrame();
-            // The game scene is loaded synchronously, so the logo fade and window switch are only
-            // sent after it finishes.
-            SceneLoaderSystem.Instance.LoadLevelSync(SceneLoaderSystem.Scene.GameScene);
+            // The game scene load only starts here, so the logo fade and window switch are sent
+            // before it finishes.
+            SceneSystem.Instance.LoadGameScene();
             _EventSystem.EventParameterBroadcast(EventID.START_LOGO_FADE);
             Debug.Log("Loading game environment completed");
-            _EventSystem.EventParameterBroadcast(EventID.SWITCHING_WINDOW_STATE, WindowController.GetDebugName());
+            _EventSystem.EventParameterBroadcast(EventID.SWITCHING_WINDOW_STATE, nameof(WindowSystem));
         }
     }
 }

@@ -16,7 +16,7 @@ namespace LanroTra.Systems.GameStates
 	/// </summary>
 	[DisallowMultipleComponent]
 	[DefaultExecutionOrder(-997)]
-	public class GameStateSystem : BaseSystem<GameStateSystem>
+	public partial class GameStateSystem : BaseSystem<GameStateSystem>
 	{
 		/// <summary>
 		/// Order matters: index 0 is the fallback returned when a requested state type is not in
@@ -79,12 +79,12 @@ namespace LanroTra.Systems.GameStates
 
 		private void RegisterToEvents()
 		{
-			EventManager.AddHandler<LevelLoadedEvent>(OnLevelLoaded);
+			EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
 		}
 		
 		private void UnregisterFromEvents()
 		{
-			EventManager.RemoveHandler<LevelLoadedEvent>(OnLevelLoaded);
+			EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
 		}
 		
 		private void InitializeState()
@@ -186,9 +186,9 @@ namespace LanroTra.Systems.GameStates
 			
 			// Stop runs on the old state before the field changes, so its stop event fires while
 			// it is still current.
-			CurrentGameState?.ExecuteStateStop();
+			CurrentGameState?.StopState();
 			currentGameState = nextGameState;
-			CurrentGameState?.ExecuteStateStart();
+			CurrentGameState?.StartState();
 		}
 
 		private BaseGameState TryGetGameState(Type gameStateType)

@@ -22,13 +22,13 @@ namespace LanroTra.Systems.GameStates
 			GameWonEvent wonEvent = GameWonEvent.Create(this);
 			// The generic start event goes out before the won event, so listeners to both see it
 			// first.
-			EventManager.Broadcast(stateStartEvent);
-			EventManager.Broadcast(wonEvent);
+			EventManager.Send(stateStartEvent);
+			EventManager.Send(wonEvent);
 		}
 		
 		protected override void OnStateStop()
 		{
-			EventManager.Broadcast(stateStopEvent);
+			EventManager.Send(stateStopEvent);
 		}
 	}
 }

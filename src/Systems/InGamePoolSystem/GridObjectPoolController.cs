@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using LanroTra.OrderLinker.Grids;
 
@@ -6,6 +7,8 @@ namespace LanroTra.Systems.InGamePoolSystem
     public class GridObjectPoolController : BaseInGamePoolController<GridObject>
     {
         [SerializeField] GridObject gridObjectPrefab;
+        [SerializeField] ParticleSystem placingJellyLinkableParticle;
+        [SerializeField] ParticleSystem moveToCollectParticle;
 
         public GridObject GetGridObject(Vector3 position)
         {
@@ -14,6 +17,24 @@ namespace LanroTra.Systems.InGamePoolSystem
 
             spawnedObject.transform.SetParent(transform);
             return spawnedObject;
+        }
+
+        public void PlayPlacingJellyLinkableParticle(Vector3 position)
+        {
+            placingJellyLinkableParticle.transform.position = position;
+            placingJellyLinkableParticle.Play();
+        }
+
+        public void PlayMoveToCollectParticle(Vector3 position, float delay, ObjectData objectData)
+        {
+            StartCoroutine(PlayParticleDelayed(moveToCollectParticle, position, delay));
+        }
+
+        private IEnumerator PlayParticleDelayed(ParticleSystem particle, Vector3 position, float delay)
+        {
+            yield return new WaitForSeconds(delay);
+            particle.transform.position = position;
+            particle.Play();
         }
 
         /// <summary>

@@ -9,8 +9,8 @@ namespace LanroTra.Systems.Input
     {
         public static FirstInputEvent Create()
         {
-            // Taken from the event system's object store through GetObject.
-            FirstInputEvent anEvent = GetObject<FirstInputEvent>();
+            // A new instance, through Get.
+            FirstInputEvent anEvent = Get<FirstInputEvent>();
             return anEvent;
         }
     }

@@ -27,16 +27,18 @@ namespace LanroTra.Systems.Input
             LeanTouch.OnFingerDown -= PointerDown;
             LeanTouch.OnFingerUp -= PointerUp;
             LeanTouch.OnFingerTap -= PointerClick;
+            LeanTouch.OnFingerUpdate -= DragExecuting;
 
-            LoggerService.LogPriority("Input Initialize.");
+            Debug.Log("Input Initialize.");
 
             LeanTouch.OnFingerDown += PointerDown;
             LeanTouch.OnFingerUp += PointerUp;
             LeanTouch.OnFingerTap += PointerClick;
+            LeanTouch.OnFingerUpdate += DragExecuting;
 
             // Input stays off until a level is loaded; only LevelLoadedEvent sets canGetInput.
-            EventService.Instance.AddListener<LevelLoadedEvent>(OnLevelLoaded);
-            EventService.Instance.AddListener<LevelUnloadedEvent>(OnLevelUnloaded);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.RegisterHandler<LevelUnloadedEvent>(OnLevelUnloaded);
         }
 
         protected override void Start()
@@ -45,14 +47,15 @@ namespace LanroTra.Systems.Input
 
         public override void DeInitialize()
         {
-            LoggerService.LogPriority("Input DeInitialize.");
+            Debug.Log("Input DeInitialize.");
 
             LeanTouch.OnFingerDown -= PointerDown;
             LeanTouch.OnFingerUp -= PointerUp;
             LeanTouch.OnFingerTap -= PointerClick;
+            LeanTouch.OnFingerUpdate -= DragExecuting;
 
-            EventService.Instance.RemoveListener<LevelLoadedEvent>(OnLevelLoaded);
-            EventService.Instance.RemoveListener<LevelUnloadedEvent>(OnLevelUnloaded);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.UnregisterHandler<LevelUnloadedEvent>(OnLevelUnloaded);
         }
 
         public void PointerClick(LeanFinger leanFinger)
@@ -67,7 +70,7 @@ namespace LanroTra.Systems.Input
             }
 
             PointerTapEvent pointerClickEvent = PointerTapEvent.Create(leanFinger);
-            EventService.Instance.InvokeEvent(pointerClickEvent);
+            EventManager.Send(pointerClickEvent);
         }
 
         public void PointerUp(LeanFinger leanFinger)
@@ -82,11 +85,11 @@ namespace LanroTra.Systems.Input
             if (dragActive)
             {
                 PanEndedEvent panEndedEvent = PanEndedEvent.Create(leanFinger);
-                EventService.Instance.InvokeEvent(panEndedEvent);
+                EventManager.Send(panEndedEvent);
             }
 
             PointerUpEvent pointerUpEvent = PointerUpEvent.Create(leanFinger);
-            EventService.Instance.InvokeEvent(pointerUpEvent);
+            EventManager.Send(pointerUpEvent);
         }
 
         /// <summary>
@@ -100,7 +103,7 @@ namespace LanroTra.Systems.Input
             }
 
             PointerDownEvent pointerDownEvent = PointerDownEvent.Create(leanFinger);
-            EventService.Instance.InvokeEvent(pointerDownEvent);
+            EventManager.Send(pointerDownEvent);
         }
 
         void OnLevelLoaded(LevelLoadedEvent levelLoadedEvent)
@@ -114,8 +117,8 @@ namespace LanroTra.Systems.Input
         }
 
         /// <summary>
-        /// Only these methods set dragActive; no LeanTouch drag event is subscribed in Initialize,
-        /// so they must be called from elsewhere.
+        /// Only these methods set dragActive; of the drag methods only DragExecuting is subscribed
+        /// in Initialize (to finger updates), so they must be called from elsewhere.
         /// </summary>
         public void DragStart(LeanFinger leanFinger)
         {
@@ -125,7 +128,7 @@ namespace LanroTra.Systems.Input
             }
 
             PanBeganEvent panBeganEvent = PanBeganEvent.Create(leanFinger);
-            EventService.Instance.InvokeEvent(panBeganEvent);
+            EventManager.Send(panBeganEvent);
             dragActive = true;
         }
 
@@ -137,7 +140,7 @@ namespace LanroTra.Systems.Input
             }
 
             PanExecutingEvent panExecutingEvent = PanExecutingEvent.Create(leanFinger);
-            EventService.Instance.InvokeEvent(panExecutingEvent);
+            EventManager.Send(panExecutingEvent);
         }
 
         /// <summary>
@@ -151,7 +154,7 @@ namespace LanroTra.Systems.Input
             }
 
             PanEndedEvent panEndedEvent = PanEndedEvent.Create(leanFinger);
-            EventService.Instance.InvokeEvent(panEndedEvent);
+            EventManager.Send(panEndedEvent);
 
             if (canGetInput && dragActive)
             {
@@ -164,7 +167,7 @@ namespace LanroTra.Systems.Input
             if (!isFirstInputGiven)
             {
                 FirstInputEvent anEvent = FirstInputEvent.Create();
-                EventService.Instance.InvokeEvent(anEvent);
+                EventManager.Send(anEvent);
                 isFirstInputGiven = true;
             }
         }

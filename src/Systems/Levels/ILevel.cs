@@ -9,5 +9,6 @@ namespace LanroTra.Systems.Levels
         /// </summary>
         public Type LevelControllerType { get; }
         public string ID { get; set; }
+        public bool IsInitialized { get; }
     }
 }

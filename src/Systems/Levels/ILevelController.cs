@@ -1,9 +1,12 @@
 using System.Collections;
+using LanroTra.Systems.Scenes;
 
 namespace LanroTra.Systems.Levels
 {
     public interface ILevelController
     {
+        public SceneReference SceneReference { get; }
+
         /// <summary>
         /// Receives the previous level's controller alongside the new level data.
         /// </summary>

@@ -1,23 +1,19 @@
 using System.Collections.Generic;
 using LanroTra.Systems.EventSystem;
-using LanroTra.Systems.Events.RemoteConfigEvents;
 using LanroTra.Systems.GameStates.Events;
 using LanroTra.Systems.Levels.Data;
 using LanroTra.Systems.Levels.Events;
 using LanroTra.Systems.Levels.LevelController;
-using LanroTra.Systems.Localizations;
 using LanroTra.Systems.Save;
 using LanroTra.Systems.Windows;
 using LanroTra.Systems.Windows.Loading;
-using LanroTra.Systems.Windows.Loading.Events;
 using UnityEngine;
 using System.Linq;
 using LanroTra.Core.Debug;
 using LanroTra.OrderLinker.Grids;
 using LanroTra.OrderLinker.LevelEnd;
-using LanroTra.Systems.Levels.UI;
-using LanroTra.Systems.ScoreSystem;
-using LanroTra.Systems.Tutorials;
+using LanroTra.OrderLinker.Orders;
+using LanroTra.Systems.Publishing.RemoteConfig;
 
 namespace LanroTra.Systems.Levels
 {
@@ -60,16 +56,16 @@ namespace LanroTra.Systems.Levels
 
         public Data.AllLevels AllLevels => allLeves;
         /// <summary>
-        /// Held apart from the saved currentLevelNumber field; IncreaseLevel changes the field and
-        /// not this property.
+        /// Reads and writes the saved currentLevelNumber field, which IncreaseLevel also changes.
         /// </summary>
-        public int CurrentLevelNumber { get; set; }
+        public int CurrentLevelNumber { get => currentLevelNumber; set => currentLevelNumber = value; }
         public int HighestLevelNumber => highestLevelNumber;
         public ILevel CurrentLevel => currentLevel;
 
 
         public ILevelController CurrentLevelController => currentLevelController;
         public bool IsLevelReady { get; private set; }
+        public bool IsInitialized { get; private set; }
         public int CumulativeLevelNumber => savedCumulativeLevel;
 
         private List<ILevelController> _levelControllers;
@@ -114,7 +110,10 @@ namespace LanroTra.Systems.Levels
 
 
 
-            this.AddListener<GameWonEvent>(OnGameWon);
+            EventManager.RegisterHandler<GameWonEvent>(OnGameWon);
+            _levelEndController = new LanroTra.OrderLinker.LevelEnd.LevelEndController();
+            _levelEndController.Initialize();
+            _levelUpController = new LevelUpController();
             SetLevel();
        
 
@@ -127,7 +126,9 @@ namespace LanroTra.Systems.Levels
             if (IsInitialized == false)
                 return;
 
-            this.RemoveListener<GameWonEvent>(OnGameWon);
+            EventManager.UnregisterHandler<GameWonEvent>(OnGameWon);
+            _levelEndController.DeInitialize();
+            _levelUpController.Dispose();
 
             IsInitialized = false;
         }
@@ -141,6 +142,15 @@ namespace LanroTra.Systems.Levels
             CurrentLevelNumber = highestLevelNumber;
 
             ConfigureAndLoadLevel();
+        }
+
+        /// <summary>
+        /// Runs once per start, after the save has been read.
+        /// </summary>
+        public override void PostLoad()
+        {
+            base.PostLoad();
+            SetDefaults();
         }
         #endregion
 
@@ -161,6 +171,8 @@ namespace LanroTra.Systems.Levels
             highestLevelNumber = Mathf.Max(highestLevelNumber, currentLevelNumber);
         }
 
+        public void AddCumulativeLevelComplete() => savedCumulativeLevel++;
+
 
         #endregion
 
@@ -177,14 +189,18 @@ namespace LanroTra.Systems.Levels
         /// </summary>
         public void SetCurrentLevelNumberViaID(string levelId)
         {
-            var level = allLeves.AllLevelsDatas.FirstOrDefault(p => p.ID == levelId);
+            var level = allLeves.Levels.FirstOrDefault(p => p.ID == levelId);
             if (level != null)
-                CurrentLevelNumber = allLeves.AllLevelsDatas.IndexOf(level);
+                CurrentLevelNumber = allLeves.Levels.IndexOf(level);
         }
         public void ConfigureAndLoadLevel()
         {
             IsLevelReady = false;
 
+            // The controller is kept, as SetLevel's type match never finds one.
+            var levelController = currentLevelController;
+            SetLevel();
+            currentLevelController = levelController;
             LoadLevel();
         }
 
@@ -198,7 +214,7 @@ namespace LanroTra.Systems.Levels
             if (allLeves == null)
                 return;
             // Throws on an empty list, so at least one entry is required.
-            var outdData = allLeves.AllLevelsDatas[0];
+            var outdData = allLeves.Levels[0];
 
 
             currentLevel = outdData;
@@ -207,14 +223,14 @@ namespace LanroTra.Systems.Levels
 
             if (currentLevel == null)
             {
-                if (LanroTra.Systems.RemoteConfig.RemoteConfigSystem.Instance.IsForceBaseGame)
+                if (RemoteConfigurationSystem.Instance.IsForceBaseGame)
                 {
-                    var data = allLeves.AllLevelsDatas[0] as LevelData;
+                    var data = allLeves.Levels[0] as LevelData;
                     if (data != null)
                     {
                         CurrentLevelNumber = data.DependentGameLevelID;
 
-                        currentLevel = allLeves.AllLevelsDatas[CurrentLevelNumber];
+                        currentLevel = allLeves.Levels[CurrentLevelNumber];
 
                         currentLevelController = levelControllers.FirstOrDefault(c => c.GetType() == currentLevel.LevelControllerType);
 
@@ -226,24 +242,24 @@ namespace LanroTra.Systems.Levels
                     }
                 }
                 else
-                    CurrentLevelNumber = GetCumulativeLevelByExperience(ScoreSystem.Experience.Instance.Exp);
+                    CurrentLevelNumber = GetCumulativeLevelByExperience(OrderSystem.Instance.Exp);
 
                 #region TEMP
                 // Keeps a computed number from going past the highest level reached. The dependent
                 // level replaces it when that level is lower or when progression is frozen.
                 if (CurrentLevelNumber > highestLevelNumber)
                 { 
-                    var data = allLeves.AllLevelsDatas[0] as LevelData;
+                    var data = allLeves.Levels[0] as LevelData;
                     if (data != null)
                     {
                         if (data.DependentGameLevelID<CurrentLevelNumber
                             ||
-                            LanroTra.Systems.RemoteConfig.RemoteConfigSystem.Instance.IsFreezeProgression
+                            RemoteConfigurationSystem.Instance.IsFreezeProgression
                             )
                             CurrentLevelNumber = data.DependentGameLevelID;
 
                         
-                        currentLevel = allLeves.AllLevelsDatas[CurrentLevelNumber];
+                        currentLevel = allLeves.Levels[CurrentLevelNumber];
 
                         currentLevelController = levelControllers.FirstOrDefault(c => c.GetType() == currentLevel.LevelControllerType);
 
@@ -260,18 +276,18 @@ namespace LanroTra.Systems.Levels
 
             // Past the end of the list: when frozen the dependent level is held, otherwise play
             // jumps to LOOP_LEVEL_INDEX, which needs at least two entries.
-            if (CurrentLevelNumber >= allLeves.AllLevelsDatas.Count)
+            if (CurrentLevelNumber >= allLeves.Levels.Count)
             {
-                if (LanroTra.Systems.RemoteConfig.RemoteConfigSystem.Instance.IsFreezeProgression)
+                if (RemoteConfigurationSystem.Instance.IsFreezeProgression)
                 {
-                    var data = allLeves.AllLevelsDatas[0] as LevelData;
+                    var data = allLeves.Levels[0] as LevelData;
                     if (data != null)
                     {
                         // IsFreezeProgression is already true inside this branch, so the condition
                         // always holds and the dependent ID is always used.
                         if (data.DependentGameLevelID < CurrentLevelNumber
                             ||
-                            LanroTra.Systems.RemoteConfig.RemoteConfigSystem.Instance.IsFreezeProgression
+                            RemoteConfigurationSystem.Instance.IsFreezeProgression
                             )
                             CurrentLevelNumber = data.DependentGameLevelID;
                         else
@@ -279,7 +295,7 @@ namespace LanroTra.Systems.Levels
                             Console.ZLog("Level.RemoteConfig", $"RemoteConfigSystemSystem reports an error: \nIsFreezeProgression has been enabled but no DependentGameLevelID has been declared in logic");
                         }
                          
-                        currentLevel = allLeves.AllLevelsDatas[CurrentLevelNumber];
+                        currentLevel = allLeves.Levels[CurrentLevelNumber];
 
                         currentLevelController = levelControllers.FirstOrDefault(c => c.GetType() == currentLevel.LevelControllerType);
                     }
@@ -293,7 +309,7 @@ namespace LanroTra.Systems.Levels
                 {
                     Console.ZLog("TEST", "looped");
                     CurrentLevelNumber = LOOP_LEVEL_INDEX;
-                    currentLevel = allLeves.AllLevelsDatas[LOOP_LEVEL_INDEX];
+                    currentLevel = allLeves.Levels[LOOP_LEVEL_INDEX];
                     
                     currentLevelController = levelControllers.FirstOrDefault(c => c.GetType() == currentLevel.LevelControllerType);
                 }
@@ -303,7 +319,7 @@ namespace LanroTra.Systems.Levels
             {
 
 
-                currentLevel = allLeves.AllLevelsDatas[CurrentLevelNumber];
+                currentLevel = allLeves.Levels[CurrentLevelNumber];
 
                 if (currentLevel != null)
                 {
@@ -320,7 +336,7 @@ namespace LanroTra.Systems.Levels
                 {
 
                     CurrentLevelNumber = LOOP_LEVEL_INDEX;
-                    currentLevel = allLeves.AllLevelsDatas[1];
+                    currentLevel = allLeves.Levels[1];
 
                     currentLevelController = levelControllers.FirstOrDefault(c => c.GetType() == currentLevel.LevelControllerType);
 
@@ -349,18 +365,18 @@ namespace LanroTra.Systems.Levels
         /// </summary>
         public ILevel GetNextLevelOnLevelEnd()
         {
-            if (LanroTra.Systems.RemoteConfig.RemoteConfigSystem.Instance.IsForceBaseGame)
+            if (RemoteConfigurationSystem.Instance.IsForceBaseGame)
             {
-                var data = allLeves.AllLevelsDatas[0] as LevelData;
+                var data = allLeves.Levels[0] as LevelData;
                 if (data != null)
                 {
                     CurrentLevelNumber = data.DependentGameLevelID;
-                    return allLeves.AllLevelsDatas[CurrentLevelNumber];
+                    return allLeves.Levels[CurrentLevelNumber];
                 }
                 else
                 {
                     Console.ZLog("Level.RemoteConfig", $"RemoteConfigSystemSystem reports an error: \nForceBaseGame has been enabled but no DependentGameLevelID has been declared in logic#4");
-                    return allLeves.AllLevelsDatas[0];
+                    return allLeves.Levels[0];
                 }
             }
             else
@@ -368,31 +384,33 @@ namespace LanroTra.Systems.Levels
 
         }
         /// <summary>
-        /// With progression frozen the dependent level is returned again; otherwise the index comes
-        /// from the static AllLevels.CurrentLevelNumber, not from this system's properties.
+        /// With progression frozen the dependent level is returned again; otherwise the level at
+        /// CurrentLevelNumber.
         /// </summary>
+        public LevelData GetNextLevelData() => CurrentLevelNumber + 1 < allLeves.Levels.Count ? allLeves.Levels[CurrentLevelNumber + 1] as LevelData : null;
+
         public ILevel GetNextLevel()
         {
-            if (LanroTra.Systems.RemoteConfig.RemoteConfigSystem.Instance.IsFreezeProgression)
+            if (RemoteConfigurationSystem.Instance.IsFreezeProgression)
             {
-                var data = allLeves.AllLevelsDatas[0] as LevelData;
+                var data = allLeves.Levels[0] as LevelData;
                 if (data != null)
                 {
                     CurrentLevelNumber = data.DependentGameLevelID;
-                    return allLeves.AllLevelsDatas[CurrentLevelNumber];
+                    return allLeves.Levels[CurrentLevelNumber];
                 }
                 else
                 {
                     Console.ZLog("Level.RemoteConfig", $"RemoteConfigSystemSystem reports an error: \nIsFreezeProgression has been enabled but no DependentGameLevelID has been declared in logic4");
 
-                    return allLeves.AllLevelsDatas[0];
+                    return allLeves.Levels[0];
                 }
             }
             else
             {
                
               
-                return allLeves.AllLevelsDatas[Data.AllLevels.CurrentLevelNumber];
+                return allLeves.Levels[CurrentLevelNumber];
                 
             }
         }
@@ -414,18 +432,18 @@ namespace LanroTra.Systems.Levels
                     return;
                 }
 
-            int currentLevelIndex = Data.AllLevels.CurrentLevelNumber;
+            int currentLevelIndex = CurrentLevelNumber;
 
             // Every SpecificLevelSceneNumber-th index, 0 included, gets the bonus controller. With
-            // 5 that means 0, 5, 10. A value of 0 would throw DivideByZeroException.
-            if (currentLevelIndex % allLeves.SpecificLevelSceneNumber== 0)
+            // 5 that means 0, 5, 10. A value of 0 means no bonus levels.
+            if (allLeves.SpecificLevelSceneNumber != 0 && currentLevelIndex % allLeves.SpecificLevelSceneNumber== 0)
             {
                 previousLevelController = currentLevelController;
 
                 // The match needs both the same scene and the same runtime type as the asset's
                 // controller.
                 currentLevelController = levelControllers.FirstOrDefault
-                    (x => x.SceneReference.Equals(allLeves.BonusLevelController.SceneReference) &&
+                    (x => x.SceneReference.ScenePath == allLeves.BonusLevelController.SceneReference.ScenePath &&
                     x?.GetType() == allLeves.BonusLevelController.GetType());
 
                 IsLevelReady = true;
@@ -439,7 +457,7 @@ namespace LanroTra.Systems.Levels
                     previousLevelController = currentLevelController;
 
                     currentLevelController = levelControllers.FirstOrDefault
-                        (x => x.SceneReference.Equals(allLeves.DefaultLevelController.SceneReference)
+                        (x => x.SceneReference.ScenePath == allLeves.DefaultLevelController.SceneReference.ScenePath
                         && x?.GetType() == allLeves.DefaultLevelController.GetType());
 
                     IsLevelReady = true;
@@ -463,20 +481,17 @@ namespace LanroTra.Systems.Levels
             currentLevelController.LoadLevel(currentLevel, previousLevelController);
 
 
-            // This event carries no level data; LevelLoaded sends the filled version.
-            this.Dispatch(new LevelLoadedEvent());
-
         
         }
 
         public void LevelLoaded<T>(T level, object levelRef = null) where T : ILevel
         {
-            this.Dispatch(LevelLoadedEvent.Create(level, levelRef));
+            EventManager.Send(LevelLoadedEvent.Create(level, levelRef));
         }
 
         public void LevelUnLoaded()
         {
-            this.Dispatch(LevelUnloadedEvent.Create());
+            EventManager.Send(LevelUnloadedEvent.Create());
         }
         #endregion
         /// <summary>

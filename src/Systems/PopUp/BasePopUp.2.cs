@@ -1,15 +1,12 @@
 using System.Collections;
-using System.Collections.Generic;
-using Coffee.UIEffects;
-using DG.Tweening;
 using LanroTra.Systems.Windows;
+using LanroTra.Utility.Extentions;
 using UnityEngine;
 using UnityEngine.UI;
-using Debug = LanroTra.Utils.Debug;
 
 namespace LanroTra.Systems.PopUp
     {
-        public abstract class BasePopUp : BaseWindow, IPopUp
+        public abstract partial class BasePopUp : BaseWindow, IPopUp
         {
             [SerializeField] private Button _customButtonInit;
             private IEnumerator Start()
@@ -18,7 +15,7 @@ namespace LanroTra.Systems.PopUp
                 // close the popup.
                 yield return new WaitForEndOfFrame();
 
-                _customButtonInit?.onClick.AddListener(Hide);
+                _customButtonInit?.onClick.AddListener(() => this.Hide());
             }
 
             private void OnDestroy()

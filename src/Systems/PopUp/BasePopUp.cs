@@ -6,12 +6,12 @@ using UnityEngine.UI;
 
 namespace LanroTra.Systems.PopUp
 {
-    public abstract class BasePopUp : BaseWindow, IPopUp
+    public abstract partial class BasePopUp : BaseWindow, IPopUp
     {
-        private RectTransform _contentsRectTransform;
+        [SerializeField] private RectTransform _contentsRectTransform;
         protected RectTransform contentsRectTransform => _contentsRectTransform;
 
-        private Graphic _backGroundGraphic;
+        [SerializeField] private Graphic _backGroundGraphic;
         protected Graphic backgroundGraphic => _backGroundGraphic;
 
         private Button _backgroundButton;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using LanroTra.Extensions;
-using LanroTra.Systems.EditorSystem;
+using LanroTra.Utility.Extentions;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -59,6 +58,15 @@ namespace LanroTra.Systems.PopUp
         /// </summary>
         public void Show<T>(float? delay = null, float? duration = null) where T : IPopUp
         {
+            var popUp = popupPrefabs.Find(item => item.GetType() == typeof(T));
+
+            if (popUp == null) return;
+
+            // Initialised at its first show, once the systems it reads have loaded the save.
+            if (!popUp.IsInitialized) popUp.ForceInitialize();
+
+            popUp.SetActive();
+            popUp.Appear(delay, duration);
         }
 
         public void Hide<T>(float? delay = null, float? duration = null) where T : IPopUp

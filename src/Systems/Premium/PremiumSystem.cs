@@ -1,6 +1,3 @@
-using LanroTra.Managers;
-using LanroTra.Systems.Platforms;
-using LanroTra.Systems.Publishing.Ad;
 using LanroTra.Systems.Save;
 using UnityEngine;
 

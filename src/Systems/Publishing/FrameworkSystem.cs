@@ -6,21 +6,19 @@ using Firebase;
 using Firebase.Analytics;
 using GameAnalyticsSDK;
 using LanroTra.OrderLinker;
-using LanroTra.OrderLinker.Events;
 using LanroTra.OrderLinker.Orders;
-using LanroTra.Pools;
 using LanroTra.Systems.Analytics.Events;
-using LanroTra.Systems.Event;
 using LanroTra.Systems.EventSystem;
-using LanroTra.Systems.Events;
 using LanroTra.Systems.GameStates;
 using LanroTra.Systems.GameStates.Events;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Levels.Events;
 using LanroTra.Systems.Save;
+using LanroTra.Systems.Publishing.Ad;
 using LanroTra.Systems.Publishing.RemoteConfig;
+using LanroTra.Systems.Windows;
+using LanroTra.Systems.Windows.MainUIWindows;
 using LanroTra.UI;
-using LanroTra.UI.Popups.Models;
 using RennoNia.Advertisements;
 using UnityEngine;
 
@@ -97,6 +95,7 @@ namespace LanroTra.Systems.Publishing
 
         private void InitializeGameAnalytics()
         {
+            GameAnalytics.Initialize();
         }
 
         private void InitializeFacebook()
@@ -112,35 +111,35 @@ namespace LanroTra.Systems.Publishing
         
         private void ListenEvents()
         {
-            EventListener.AddListener<LevelLoadedEvent>(OnLevelLoaded);
-            EventListener.AddListener<ShowRewardedVideoEvent>(OnShowRewardedVideo);
-            EventListener.AddListener<ShowInterstitialAdEvent>(OnShowInterstitial);
-            EventListener.AddListener<GamePlayingEvent>(OnGamePlaying);
-            EventListener.AddListener<GameWonEvent>(OnGameWon);
-            EventListener.AddListener<GameFailedEvent>(OnGameFailed);
-            EventListener.AddListener<IsRewardedAdReadyEvent>(OnRewardedVideoReady);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.RegisterHandler<ShowRewardedVideoEvent>(OnShowRewardedVideo);
+            EventManager.RegisterHandler<ShowInterstitialAdEvent>(OnShowInterstitial);
+            EventManager.RegisterHandler<GamePlayingEvent>(OnGamePlaying);
+            EventManager.RegisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.RegisterHandler<GameFailedEvent>(OnGameFailed);
+            EventManager.RegisterHandler<IsRewardedAdReadyEvent>(OnRewardedVideoReady);
             MonetizationEvents.onAdsInitialized += OnAdsInitialized;
             MonetizationEvents.onInterstitialShown += OnInsterstitialShown;
-            EventListener.AddListener<OrderCompleteEvent>(OnOrderComplete);
+            EventManager.RegisterHandler<OrderCompleteEvent>(OnOrderComplete);
         }
 
         private void RemoveEventListeners()
         {
-            EventListener.RemoveListener<LevelLoadedEvent>(OnLevelLoaded);
-            EventListener.RemoveListener<ShowRewardedVideoEvent>(OnShowRewardedVideo);
-            EventListener.RemoveListener<ShowInterstitialAdEvent>(OnShowInterstitial);
-            EventListener.RemoveListener<GamePlayingEvent>(OnGamePlaying);
-            EventListener.RemoveListener<GameWonEvent>(OnGameWon);
-            EventListener.RemoveListener<GameFailedEvent>(OnGameFailed);
-            EventListener.RemoveListener<IsRewardedAdReadyEvent>(OnRewardedVideoReady);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.UnregisterHandler<ShowRewardedVideoEvent>(OnShowRewardedVideo);
+            EventManager.UnregisterHandler<ShowInterstitialAdEvent>(OnShowInterstitial);
+            EventManager.UnregisterHandler<GamePlayingEvent>(OnGamePlaying);
+            EventManager.UnregisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.UnregisterHandler<GameFailedEvent>(OnGameFailed);
+            EventManager.UnregisterHandler<IsRewardedAdReadyEvent>(OnRewardedVideoReady);
             MonetizationEvents.onAdsInitialized -= OnAdsInitialized;
             MonetizationEvents.onInterstitialShown -= OnInsterstitialShown;
-            EventListener.RemoveListener<OrderCompleteEvent>(OnOrderComplete);
+            EventManager.UnregisterHandler<OrderCompleteEvent>(OnOrderComplete);
         }
         
         private void OnOrderComplete(OrderCompleteEvent obj)
         {
-            if (obj.Order is FirebaseOrder firebaseOrder)
+            if (obj.order is FirebaseOrder firebaseOrder)
             {
                 FirebaseAnalytics.LogEvent(firebaseOrder.ProductName, firebaseOrder.FirebaseParameters.ToArray());
             }
@@ -156,8 +155,8 @@ namespace LanroTra.Systems.Publishing
         {
             get
             {
-                var levelsValue = levelSystem.GetParameteredLevels().Length - 1;
-                return Mathf.Min(LevelSystem.LevelCounter + 1, levelsValue);
+                var levelsValue = levelSystem.AllLevels.Levels.Count - 1;
+                return Mathf.Min(levelSystem.CumulativeLevelNumber + 1, levelsValue);
             }
         }
 
@@ -165,7 +164,7 @@ namespace LanroTra.Systems.Publishing
         {
             var cumulativeLevelCounter = CumulativeLevelNumber;
             
-            var rcLevelNo = cumulativeLevelCounter % levelSystem.GetParameteredLevels().Length;
+            var rcLevelNo = cumulativeLevelCounter % levelSystem.AllLevels.Levels.Count;
             
             levelName = "Level_" + rcLevelNo;
 
@@ -229,19 +228,19 @@ namespace LanroTra.Systems.Publishing
 
             TrackingLog(AnalyticsTracks.REW_BEGIN);
 
-            if (showRewardedVideoEvent.RewardedAdCategory.HasValue)
+            if (string.IsNullOrEmpty(showRewardedVideoEvent.Category) == false)
             {
-                category = GetAsRollicCategory(showRewardedVideoEvent.RewardedAdCategory.Value);
+                category = GetAsRollicCategory(showRewardedVideoEvent.Category);
             }
 
-            if (showRewardedVideoEvent.RewardedAdSource.HasValue)
+            if (string.IsNullOrEmpty(showRewardedVideoEvent.Source) == false)
             {
-                source = GetAsRollicSource(showRewardedVideoEvent.RewardedAdSource.Value);
+                source = GetAsRollicSource(showRewardedVideoEvent.Source);
             }
 
-            if (showRewardedVideoEvent.Level.HasValue)
+            if (showRewardedVideoEvent.Level != null)
             {
-                string levelName = showRewardedVideoEvent.Level.Value;
+                string levelName = showRewardedVideoEvent.Level;
                 if (string.IsNullOrWhiteSpace(levelName) == false)
                 {
                     RewardedTrackingTask task = RewardedTrackingTask.Task(levelName);
@@ -260,19 +259,19 @@ namespace LanroTra.Systems.Publishing
                 number = showRewardedVideoEvent.Number.Value;
             }
 
-            if (showRewardedVideoEvent.OnRewardedCompleteCallback != null)
+            if (showRewardedVideoEvent.OnCompletedCallback != null)
             {
-                this.rewardedCompletedCallback = showRewardedVideoEvent.OnRewardedCompleteCallback;
+                this.rewardedCompletedCallback = showRewardedVideoEvent.OnCompletedCallback;
             }
 
-            if (showRewardedVideoEvent.OnRewardedSkippedCallback != null)
+            if (showRewardedVideoEvent.OnSkipCallback != null)
             {
-                this.rewardedSkippedCallback = showRewardedVideoEvent.OnRewardedSkippedCallback;
+                this.rewardedSkippedCallback = showRewardedVideoEvent.OnSkipCallback;
             }
 
-            if (showRewardedVideoEvent.OnRewardedFailedCallback != null)
+            if (showRewardedVideoEvent.OnFailedCallback != null)
             {
-                this.rewardedFailedCompletedCallback = showRewardedVideoEvent.OnRewardedFailedCallback;
+                this.rewardedFailedCompletedCallback = showRewardedVideoEvent.OnFailedCallback;
             }
 
 #if UNITY_EDITOR  
@@ -562,9 +561,9 @@ namespace LanroTra.Systems.Publishing
 
         private void ShowAdIsNotReadyToastMessage()
         {
-            if (ToastMessageGroupUI.Instance != null)
+            if (WindowSystem.Instance.Get<ToastMessageWindow>() != null)
             {
-                ToastMessageGroupUI.Instance.ShowToast(Loc.Get(RewardedAdCategories.GENERAL_AD_NOT_READY));
+                WindowSystem.Instance.Get<ToastMessageWindow>().ShowPanel(Loc.Get(RewardedAdCategories.GENERAL_AD_NOT_READY));
             }
         }
 
@@ -590,7 +589,7 @@ namespace LanroTra.Systems.Publishing
 
                     break;
 
-                case RLRewardedAdResult.CompletedAdvert:
+                case RLRewardedAdResult.Finished:
                     rewardedCompletedCallback?.Invoke();
                     rewardedCompletedCallback = null;
                     rewardedFailedCompletedCallback = null;
@@ -676,6 +675,12 @@ namespace LanroTra.Systems.Publishing
             }
         }
 
+        private void TrackingLog(string track)
+        {
+            GameAnalytics.NewDesignEvent(track);
+            FirebaseAnalytics.LogEvent(track);
+        }
+
         #endregion
         #endregion
     }
@@ -685,7 +690,7 @@ namespace LanroTra.Systems.Publishing
 
         public static IsRewardedAdReadyEvent Create(Action<bool> onRewardedVideoReadyCallback)
         {
-            IsRewardedAdReadyEvent newEvent = PoolingHelper.GetObjectWithPooled<IsRewardedAdReadyEvent>();
+            IsRewardedAdReadyEvent newEvent = Get<IsRewardedAdReadyEvent>();
             newEvent.OnRewardedVideoReadyCallback = onRewardedVideoReadyCallback;
             return newEvent;
         }
@@ -696,7 +701,7 @@ namespace LanroTra.Systems.Publishing
 
         public static ShowInterstitialAdEvent Create(string source)
         {
-            ShowInterstitialAdEvent newEvent = PoolingHelper.GetObjectWithPooled<ShowInterstitialAdEvent>();
+            ShowInterstitialAdEvent newEvent = Get<ShowInterstitialAdEvent>();
             newEvent.Source = source;
             return newEvent;
         }

@@ -26,6 +26,15 @@ namespace LanroTra.Systems.Publishing
 
         public string Item { get; private set; }
 
+        /// <summary>
+        /// Create never sets Level, AdSessionId or Number.
+        /// </summary>
+        public string Level { get; private set; }
+
+        public string AdSessionId { get; private set; }
+
+        public int? Number { get; private set; }
+
         #endregion
 
         #region Creator
@@ -52,5 +61,13 @@ namespace LanroTra.Systems.Publishing
         }
 
         #endregion
+
+        public void ClearEventCallbacks()
+        {
+            OnCompletedCallback = null;
+            OnFailedCallback = null;
+            OnSkipCallback = null;
+            OnEditorCallback = null;
+        }
     }
 }

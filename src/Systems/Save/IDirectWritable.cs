@@ -8,5 +8,7 @@ namespace LanroTra.Systems.Save
         public byte[] GetByteArray();
 
         public void SetWritable(byte[] byteArray);
+
+        public void InitializeValue();
     }
 }

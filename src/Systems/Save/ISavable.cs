@@ -12,5 +12,7 @@ namespace LanroTra.Systems.Save
         public void PreSave();
 
         public void Save();
+
+        public void SetDefaults();
     }
 }

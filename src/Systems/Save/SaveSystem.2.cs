@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using LanroTra.Managers;
 using LanroTra.Systems.Localization;
 using LanroTra.Systems.Save.Strategy;
 using Sirenix.Serialization;
@@ -10,16 +9,16 @@ using Debug = LanroTra.Utils.Debug;
 namespace LanroTra.Systems.Save
 {
     /// <summary>
-    /// Order -998 registers SaveService in Awake before later-ordered components call
-    /// ServiceLocator.Get for it.
+    /// Order -998 creates SaveService in Awake before later-ordered components need it.
     /// </summary>
-    [DefaultExecutionOrder(-998)]
-    [DisallowMultipleComponent]
-    public class SaveSystem : BaseSystem<SaveSystem>
+    public partial class SaveSystem : BaseSystem<SaveSystem>
     {
+        private SaveService saveService;
+
         private void Awake()
         {
-            ServiceLocator.Register(new SaveService());
+            Init();
+            saveService = new SaveService();
         }
 
         private IEnumerator Start()
@@ -46,7 +45,7 @@ namespace LanroTra.Systems.Save
             var metaSaveLoadStrategy = new MetaSaveLoadStrategy("MetaSave");
             // The chosen character defaults to Base, so it always points at a character that is
             // unlocked by default.
-            var meta = new SaveableData<MetaData>("Meta", new Dictionary<string, object>()
+            var meta = new SaveableData<Names>("Meta", new Dictionary<string, object>()
             {
                 {Names.Character.ToString(), CharacterNames.Base},
             }, metaSaveLoadStrategy);
@@ -55,12 +54,14 @@ namespace LanroTra.Systems.Save
             // signals are registered.
             yield return null;
 
+            Read();
+
             Debug.Log("[START] Registering save signals", parent: "SaveSystem");
             // Registration happens after the default objects are built, so auto-save always sees a
             // complete data set.
-            ServiceLocator.Get<SaveService>().RegisterSignalForAutoSave(user);
-            ServiceLocator.Get<SaveService>().RegisterSignalForAutoSave(characters);
-            ServiceLocator.Get<SaveService>().RegisterSignalForAutoSave(meta);
+            saveService.RegisterSignalForAutoSave(user);
+            saveService.RegisterSignalForAutoSave(characters);
+            saveService.RegisterSignalForAutoSave(meta);
             Debug.Log("[END] Registering save signals", parent: "SaveSystem");
         }
     }

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using LanroTra.Pools;
+using System.Reflection;
 using Lofelt.NiceVibrations;
 using UnityEngine;
 
@@ -66,6 +66,7 @@ namespace LanroTra.Systems.Save
         {
             // Start with empty data so Get and Set work before the first Read replaces it.
             saveData = new SaveData();
+            directWritableSaveData = new SaveData();
             isFirstRun = true;
 
             // Written with isFirstRun true, so the first Write stores FIRST_RUN even if Read never
@@ -128,6 +129,11 @@ namespace LanroTra.Systems.Save
                 hibritSave = true;
             else
                 Write();
+        }
+
+        private void OnApplicationQuit()
+        {
+            Write();
         }
         
         public void Read()
@@ -292,19 +298,39 @@ namespace LanroTra.Systems.Save
             return defaultValue;
         }
 
+        /// <summary>
+        /// Each [SavedAs] field is read under its key as its own type, its current value being the
+        /// default; Load then runs PostLoad on the loaded values.
+        /// </summary>
         public void Load<T>(T target) where T : ISavable
         {
-            target.Load(this);
+            foreach (var (field, key) in GetSavedFields(target))
+                field.SetValue(target, typeof(SaveSystem).GetMethod(nameof(Get)).MakeGenericMethod(field.FieldType).Invoke(this, new[] { key, field.GetValue(target) }));
+
+            target.Load();
         }
 
+        /// <summary>
+        /// Save runs PreSave first; then each [SavedAs] field is written under its key.
+        /// </summary>
         public void Save<T>(T source) where T : ISavable
         {
-            source.Save(this);
+            source.Save();
+
+            foreach (var (field, key) in GetSavedFields(source))
+                typeof(SaveSystem).GetMethod(nameof(Set)).MakeGenericMethod(field.FieldType).Invoke(this, new[] { key, field.GetValue(source) });
         }
 
         public void SaveDefaults<T>(T source) where T : ISavable
         {
-            source.SaveDefaults(this);
+            source.SetDefaults();
+        }
+
+        private static IEnumerable<(FieldInfo field, string key)> GetSavedFields(object savable)
+        {
+            return savable.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Select(field => (field, field.GetCustomAttribute<SavedAsAttribute>()?.Key))
+                .Where(saved => saved.Key != null);
         }
         
         #endregion

@@ -12,10 +12,15 @@ namespace LanroTra.Systems.Save
         #region Private Odin Fields
 
         /// <summary>
-        /// Key has a private setter and no constructor sets it.
+        /// Key has a private setter; the constructor sets it.
         /// </summary>
         [ShowInInspector] public string Key { get; private set; }
 
         #endregion
+
+        public SavedAsAttribute(string key)
+        {
+            Key = key;
+        }
     }
 }

@@ -36,6 +36,11 @@ namespace LanroTra.Systems.Save
             texture = byteArray.ByteArrayToTexture2D();
         }
 
+        public void InitializeValue()
+        {
+            texture = new Texture2D(2, 2);
+        }
+
         #endregion
     }
 }

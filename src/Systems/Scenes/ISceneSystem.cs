@@ -6,6 +6,8 @@ namespace LanroTra.Systems.Scenes
 {
     public interface ISceneSystem
     {
+        public static ISceneSystem Instance => SceneSystem.Instance;
+        public bool CanSceneDraw { get; set; }
         public List<SceneReference> GameScenes { get; }
         /// <summary>
         /// Defaults are index 0, LoadingType.None and no callback, so OnSceneLoaded may be null.

@@ -15,8 +15,8 @@ namespace LanroTra.Systems.Scenes
 
         public string ScenePath
         {
-            get => null;
-            set { }
+            get => scenePath;
+            set => scenePath = value;
         }
         
         /// <summary>
@@ -24,7 +24,7 @@ namespace LanroTra.Systems.Scenes
         /// </summary>
         public static implicit operator string(SceneReference sceneReference)
         {
-            return null;
+            return sceneReference.ScenePath;
         }
 
         public void OnBeforeSerialize()

@@ -1,15 +1,7 @@
 using DG.Tweening;
-using LanroTra.Managers.Sounds;
-using LanroTra.Model.Services;
-using LanroTra.Pools;
 using LanroTra.Systems.Levels;
-using LanroTra.Systems.Levels.LevelSpawner;
-using LanroTra.Systems.MainMenu;
-using LanroTra.Systems.Music;
 using LanroTra.Systems.Scenes.Bundles;
-using LanroTra.Systems.Scenes.EngineObjects;
 using LanroTra.Systems.Windows.Loading;
-using LanroTra.Systems.Windows.MainMenu.Screens.MainScreen;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -19,9 +11,7 @@ namespace LanroTra.Systems.Scenes
     /// Runs late (order 999) so that systems with lower execution orders, such as the save system
     /// at -998, have already run their Awake before this one.
     /// </summary>
-    [DefaultExecutionOrder(999)]
-    [DisallowMultipleComponent]
-    public class SceneSystem : BaseSystem<SceneSystem>, ISceneSystem, ILoadingApperable
+    public partial class SceneSystem : BaseSystem<SceneSystem>, ISceneSystem, ILoadingApperable
     {
         /// <summary>
         /// Order -999 makes this subsystem's Awake run before the save system's (-998), so bundle
@@ -32,7 +22,7 @@ namespace LanroTra.Systems.Scenes
         {
             private void Awake()
             {
-                var bundleService = ServiceLocator.Get<SceneBundleService>();
+                var bundleService = SceneBundleService.Instance;
                 // The bundle loads as a coroutine on this component, so it stops if this
                 // GameObject is disabled or destroyed.
                 StartCoroutine(bundleService.LoadBundle());

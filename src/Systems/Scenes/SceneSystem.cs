@@ -9,7 +9,6 @@ using LanroTra.Systems.Scenes.Events;
 using LanroTra.Systems.Scenes.Helpers;
 using LanroTra.Systems.Windows;
 using LanroTra.Systems.Windows.Loading;
-using LanroTra.Systems.Windows.Loading.Events;
 using LanroTra.Systems.Windows.Loading.Subjects;
 using Lean.Pool;
 using Sirenix.OdinInspector;
@@ -25,7 +24,7 @@ namespace LanroTra.Systems.Scenes
     /// </summary>
     [DefaultExecutionOrder(999)]
     [DisallowMultipleComponent]
-    public class SceneSystem : BaseSystem<SceneSystem>, ISceneSystem, ILoadingApperable
+    public partial class SceneSystem : BaseSystem<SceneSystem>, ISceneSystem, ILoadingApperable
     {
         #region Private Inspector Fields
 
@@ -61,6 +60,8 @@ namespace LanroTra.Systems.Scenes
 
         public List<SceneReference> GameScenes => gameScenes;
 
+        public bool CanSceneDraw { get; set; }
+
         #endregion
 
         #region Methods
@@ -84,11 +85,9 @@ namespace LanroTra.Systems.Scenes
         protected override void Start()
         {
             // Sistem kapandıysa loading de kapansın
-            if (MainSystem.Instance.IsAnySystemClosed(typeof(SceneSystem), typeof(SaveSystem), typeof(LoadingSystem)))
+            if (SceneSystem.Instance == null || SaveSystem.Instance == null || LoadingSystem.Instance == null)
             {
-                // If any one of the three related systems is closed, all three are closed and no
-                // initial scene is loaded.
-                MainSystem.Instance.CloseSystems(typeof(SceneSystem), typeof(SaveSystem), typeof(LoadingSystem));
+                // If any one of the three related systems is closed, no initial scene is loaded.
                 return;
             }
 
@@ -166,13 +165,13 @@ namespace LanroTra.Systems.Scenes
                     return true;
                 }
 
-                return false;
+                return sceneRootObjects.Length == 0;
             }));
 
 
-            // The loop above has already ensured this, so the index is always applied once the
-            // wait ends.
-            if (sceneRootObject.HasComponent<DontDestroyOnLoad>() == false)
+            // The loop above has already ensured this, so the index is applied once the wait ends
+            // unless the scene has no root object.
+            if (sceneRootObject != null && sceneRootObject.HasComponent<DontDestroyOnLoad>() == false)
             {
                 if (sceneOrderIndex == -1)
                 {
@@ -199,18 +198,17 @@ namespace LanroTra.Systems.Scenes
         /// </summary>
         private IEnumerator LoadAdditiveSceneAsyncWithLoading(string sceneName, int sceneOrderIndex, LoadingType loadingType, Action OnSceneLoaded = null)
         {
-            LoadingSystem loadingSystem = MainSystem.Instance.GetSystem<LoadingSystem>();
-            AssertSystem(loadingSystem);
+            LoadingSystem loadingSystem = Galnono.GetSystem<LoadingSystem>();
+            Debug.Assert(loadingSystem != null);
 
-            CoroutineManager appearCoroutineManager = new CoroutineManager(this);
-            appearCoroutineManager.StartCoroutine(AppearLoadingWindow(loadingSystem.LoadingWindow, loadingType));
-            New(out LoadingProgressSubject loadingProgress);
+            Coroutine appearing = StartCoroutine(AppearLoadingWindow(loadingSystem.LoadingWindow, loadingType));
+            var loadingProgress = new LoadingProgressSubject();
             loadingSystem.AddEventData(loadingProgress);
             // Shows half progress while the window appears; it jumps to 1 when the scene has
             // finished loading.
             loadingProgress.Execute(0.5f);
 
-            yield return new WaitUntil(() => appearCoroutineManager.IsAllRunnedCoroutinesCompleted);
+            yield return appearing;
 
             yield return LoadAdditiveSceneAsync(sceneName, sceneOrderIndex);
             loadingProgress.Execute(1f);
@@ -218,10 +216,7 @@ namespace LanroTra.Systems.Scenes
             // Gives the loaded scene one frame before the window starts hiding.
             yield return null;
 
-            CoroutineManager disappearCoroutineManager = new CoroutineManager(this);
-            disappearCoroutineManager.StartCoroutine(DisappearLoadingWindow(loadingSystem.LoadingWindow, loadingType));
-
-            yield return new WaitUntil((() => disappearCoroutineManager.IsAllRunnedCoroutinesCompleted));
+            yield return DisappearLoadingWindow(loadingSystem.LoadingWindow, loadingType);
 
             OnSceneLoaded?.Invoke();
         }
@@ -308,12 +303,12 @@ namespace LanroTra.Systems.Scenes
             {
                 var gameSceneLoadedEvent = GameSceneLoadedEvent.Create(scene);
 
-                EventManager.Execute(gameSceneLoadedEvent);
+                EventManager.Send(gameSceneLoadedEvent);
             }
 
             var sceneLoadedEvent = SceneLoadedEvent.Create(scene);
 
-            EventManager.Execute(sceneLoadedEvent);
+            EventManager.Send(sceneLoadedEvent);
 
             // Adds a scene again if it loads twice, and Remove deletes one entry per unload.
             activeScenes.Add(scene.path);
@@ -327,12 +322,12 @@ namespace LanroTra.Systems.Scenes
             {
                 var gameSceneUnloadedEvent = GameSceneUnloadedEvent.Create(scene);
 
-                EventManager.Execute(gameSceneUnloadedEvent);
+                EventManager.Send(gameSceneUnloadedEvent);
             }
 
             var sceneUnloadedEvent = SceneUnloadedEvent.Create(scene);
 
-            EventManager.Execute(sceneUnloadedEvent);
+            EventManager.Send(sceneUnloadedEvent);
 
             activeScenes.Remove(scene.path);
         }

@@ -16,15 +16,23 @@ namespace LanroTra.Systems.TimeScale
         /// </summary>
         public void SetSlower(float slowScale, float delay)
         {
+            SetTimeScale(slowScale);
+
+            if (slowCoroutine != null)
+                StopCoroutine(slowCoroutine);
+
+            slowCoroutine = StartCoroutine(SlowCoroutine(delay));
         }
 
         private IEnumerator SlowCoroutine(float delay)
         {
-            yield break;
+            yield return new WaitForSecondsRealtime(delay);
+            SetTimeScale(1);
         }
 
         public void SetTimeScale(float timeScale)
         {
+            Time.timeScale = timeScale;
         }
     }
 }

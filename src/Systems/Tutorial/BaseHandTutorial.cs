@@ -4,11 +4,11 @@ using UnityEngine.UI;
 using System.Collections;
 using LanroTra.Systems.Input;
 using LanroTra.Systems.Input.Events;
-using LanroTra.Systems.Input.Screen;
 using UnityEngine.EventSystems;
 using Lean.Pool;
 using TMPro;
 using LanroTra.Systems.Levels.Events;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Windows;
 using Sirenix.OdinInspector;
 
@@ -34,17 +34,17 @@ namespace LanroTra.Systems.Tutorial
         protected override void Initialize()
         {
             // Every subscription added here is removed in OnDestroy. Keep the two lists in step.
-            pointerScreenEventChannel.PointerDownEvent += OnPointerDownEvent;
-            LevelEvents.LevelLoaded += OnLevelLoaded;
-            LevelEvents.LevelUnloaded += OnLevelUnloaded;
+            EventManager.RegisterHandler<PointerDownEvent>(OnPointerDownEvent);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.RegisterHandler<LevelUnloadedEvent>(OnLevelUnloaded);
             SetDefaults();
         }
 
         protected override void OnDestroy()
         {
-            pointerScreenEventChannel.PointerDownEvent -= OnPointerDownEvent;
-            LevelEvents.LevelLoaded -= OnLevelLoaded;
-            LevelEvents.LevelUnloaded -= OnLevelUnloaded;
+            EventManager.UnregisterHandler<PointerDownEvent>(OnPointerDownEvent);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.UnregisterHandler<LevelUnloadedEvent>(OnLevelUnloaded);
         }
 
         private void OnLevelUnloaded(LevelUnloadedEvent obj)
@@ -72,7 +72,7 @@ namespace LanroTra.Systems.Tutorial
         {
             // Only an active tutorial reacts, so touches while it is hidden start no further
             // disappear.
-            if (isActive)
+            if (IsVisible)
             {
                 Disappear();
             }
@@ -99,6 +99,11 @@ namespace LanroTra.Systems.Tutorial
 
         public void OnSpawn()
         {
+        }
+
+        public void Dispose()
+        {
+            LeanPool.Despawn(this);
         }
 
         public void OnDespawn()

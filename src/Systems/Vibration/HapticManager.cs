@@ -1,6 +1,6 @@
 using DG.Tweening;
-using GameExtensions;
 using LanroTra.OrderLinker.Orders;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates.Events;
 using Sirenix.OdinInspector;
 using UnityEngine;
@@ -28,7 +28,7 @@ namespace LanroTra.Systems.Vibration
 
         /// <summary>
         /// Subscribes on enable and unsubscribes on disable, so the handlers stay off the
-        /// singletons while this object is inactive.
+        /// event bus while this object is inactive.
         /// </summary>
         private void OnEnable()
         {
@@ -41,33 +41,35 @@ namespace LanroTra.Systems.Vibration
         }
 
         /// <summary>
-        /// OrderManager and GameStateManager instances must already exist when this component is
-        /// enabled.
+        /// The events are sent through EventManager by the order and game-state code.
         /// </summary>
         private void ListenEvents()
         {
-            OrderManager.Instance.OnOrderCompleteEvent += OnOrderCompleteEvent;
-            GameStateManager.Instance.OnGameWon += OnGameWon;
-            GameStateManager.Instance.OnGameFailed += OnGameFailed;
+            EventManager.RegisterHandler<OrderCompleteEvent>(OnOrderCompleteEvent);
+            EventManager.RegisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.RegisterHandler<GameFailedEvent>(OnGameFailed);
         }
 
         private void RemoveEventListeners()
         {
-            OrderManager.Instance.OnOrderCompleteEvent -= OnOrderCompleteEvent;
-            GameStateManager.Instance.OnGameWon -= OnGameWon;
-            GameStateManager.Instance.OnGameFailed -= OnGameFailed;
+            EventManager.UnregisterHandler<OrderCompleteEvent>(OnOrderCompleteEvent);
+            EventManager.UnregisterHandler<GameWonEvent>(OnGameWon);
+            EventManager.UnregisterHandler<GameFailedEvent>(OnGameFailed);
         }
 
         private void OnOrderCompleteEvent(OrderCompleteEvent obj)
         {
+            vibrationSystem.TriggerHaptic();
         }
 
         private void OnGameWon(GameWonEvent gameWonEvent)
         {
+            vibrationSystem.TriggerSuccess();
         }
 
         private void OnGameFailed(GameFailedEvent gameFailedEvent)
         {
+            vibrationSystem.TriggerFailure();
         }
     }
 }

@@ -24,12 +24,13 @@ namespace LanroTra.Systems.Vibration
 
         public bool IsVibrationEnabled
         {
-            get => false;
+            get => isVibrationEnabled;
             private set => isVibrationEnabled = value;
         }
 
         public override void Initialize()
         {
+            isSupported = DeviceCapabilities.isVersionSupported;
         }
 
         public override void SetDefaults()
@@ -59,6 +60,7 @@ namespace LanroTra.Systems.Vibration
 
         public void TriggerSuccess()
         {
+            TriggerHapticIfEnabled(HapticPatterns.PresetType.Success);
         }
 
         public void TriggerWarning()
@@ -91,7 +93,7 @@ namespace LanroTra.Systems.Vibration
             var previousVibrationStatus = IsVibrationEnabled;
             IsVibrationEnabled = !previousVibrationStatus;
 
-            return false;
+            return IsVibrationEnabled;
         }
 
 

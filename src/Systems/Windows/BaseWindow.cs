@@ -19,7 +19,7 @@ namespace LanroTra.Systems.Windows {
         [SerializeField]
         private GameObject blockerGameObject;
 
-        private CanvasGroup canvasGroup;
+        protected CanvasGroup canvasGroup;
 
         private Canvas canvas;
 
@@ -174,7 +174,7 @@ namespace LanroTra.Systems.Windows {
         /// <summary>
         /// Children are faded but never deactivated here, since disActivate is not passed down.
         /// </summary>
-        private IEnumerator DisAppearCoroutine(float? delay, float? duration, bool disactivate) {
+        protected IEnumerator DisAppearCoroutine(float? delay, float? duration, bool disactivate) {
             IsVisible = false;
             IsDisappearing = true;
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using LanroTra.Systems.Cameras;
 using UnityEngine;
 
 namespace LanroTra.Systems.Windows {
@@ -36,6 +37,7 @@ namespace LanroTra.Systems.Windows {
         public void Add(IWindow panel) {
             // Null entries in the prefab list are skipped silently.
             if (panel == null) return;
+            if (panel is BaseWindow window && !window.IsInitialized) window.ForceInitialize();
             Windows.Add(panel);
         }
 
@@ -50,7 +52,7 @@ namespace LanroTra.Systems.Windows {
             // stays null and the next line throws.
             window ??= windowPrefabs.Find(item => item.GetType() == typeof(T));
 
-            if (window.Canvas != null) window.Canvas.worldCamera = Camera;
+            if (window.Canvas != null) window.Canvas.worldCamera = CameraSystem.Instance.UICamera;
 
             // Adds without a duplicate check, so creating an already registered window lists it
             // twice.

@@ -1,12 +1,9 @@
-using LanroTra.Systems.AdMob;
 using LanroTra.Systems.Analytics;
 using System.Threading;
 using UnityEngine;
-using Facebook.Unity.Canvas;
 using TMPro;
 using Cysharp.Threading.Tasks;
 using LanroTra.Systems.UI;
-using LanroTra.Systems.Cores;
 
 namespace LanroTra.UI.Footer
 {

@@ -1,7 +1,10 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
+using LanroTra.OrderLinker.Orders;
 using LanroTra.Systems.Analytics;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.UI;
+using LanroTra.UI.Footer.Events;
 using TMPro;
 using UnityEngine;
 
@@ -54,14 +57,14 @@ namespace LanroTra.UI.Footer
         {
             // Shows and counts whichever multiplier applies; coin wins if both are on. 1.5 shows
             // as 150%.
-            if (ScoreManager.Instance.GetCoinMultiplierStatus() == true)
+            if (OrderSystem.Instance.CurrentCurrencyMultiplier != 1)
             {
-                multiplierText.text = $"{(int)(ScoreManager.Instance.GetCoinMultiplier() * 100f)}%";
+                multiplierText.text = $"{(int)(OrderSystem.Instance.CurrentCurrencyMultiplier * 100f)}%";
                 PlayerPrefs.SetInt("PowerUpCoin", PlayerPrefs.GetInt("PowerUpCoin", 0) + 1);
             }
             else
             {
-                multiplierText.text = $"{(int)(ScoreManager.Instance.GetXpMultiplier() * 100f)}%";
+                multiplierText.text = $"{(int)(OrderSystem.Instance.CurrentXpMultiplier * 100f)}%";
                 PlayerPrefs.SetInt("PowerUpXp", PlayerPrefs.GetInt("PowerUpXp", 0) + 1);
             }
 
@@ -106,27 +109,27 @@ namespace LanroTra.UI.Footer
         protected override void OnTimerCompleted()
         {
             // Both multipliers are turned off whichever one was boosted.
-            ScoreManager.Instance.DisableCoinMultiplier();
-            ScoreManager.Instance.DisableXpMultiplier();
+            EventManager.Send(UserLostCoinMultiplierEvent.Create(0));
+            EventManager.Send(UserLostXpMultiplierEvent.Create(0));
             FSM_UiManager.Instance.AutomaticClaimGainButton.SetAutomaticClaimGainStatus(false);
             SetActive(false);
         }
 
         private void SendCoinMultiplierAnalyticsEvent()
         {
-            if (ScoreManager.Instance.IsCoinMultiplierActive() == true)
+            if (OrderSystem.Instance.CurrentCurrencyMultiplier != 1)
             {
                 // The percent is cut to an int, so 1.255 sends "coin_multiplier_125".
-                string coinMultiplierValue = ((int)(ScoreManager.Instance.GetCoinMultiplier() * 100f)).ToString();
+                string coinMultiplierValue = ((int)(OrderSystem.Instance.CurrentCurrencyMultiplier * 100f)).ToString();
                 OrderGainAnalytics.SendCoinMultiplierEvent("coin_multiplier_" + coinMultiplierValue);
             }
         }
 
         private void SendXpMultiplierAnalyticsEvent()
         {
-            if (ScoreManager.Instance.IsXpMultiplierActive() == true)
+            if (OrderSystem.Instance.CurrentXpMultiplier != 1)
             {
-                string xpMultiplierValue = ((int)(ScoreManager.Instance.GetXpMultiplier() * 100f)).ToString();
+                string xpMultiplierValue = ((int)(OrderSystem.Instance.CurrentXpMultiplier * 100f)).ToString();
                 OrderGainAnalytics.SendXpMultiplierEvent("xp_multiplier_" + xpMultiplierValue);
             }
         }

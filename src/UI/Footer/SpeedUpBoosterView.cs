@@ -1,5 +1,4 @@
 using UnityEngine;
-using Facebook.Unity.Canvas;
 using LanroTra.Systems.Analytics;
 
 namespace LanroTra.UI.Footer

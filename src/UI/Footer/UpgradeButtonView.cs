@@ -4,6 +4,9 @@ namespace LanroTra.UI.Footer {
     using Systems;
     using Systems.Levels.Events;
     using Systems.Currency.Events;
+    using Systems.EventSystem;
+    using Systems.Windows;
+    using Windows.Upgrade;
     using OrderLinker.LevelEnd.Events;
     using OrderLinker.Orders;
     using OrderLinker.Upgrade;
@@ -45,15 +48,15 @@ namespace LanroTra.UI.Footer {
         }
 
         private void RegisterEvents() {
-            GalnonoEvents.LevelUnloadedEventCallback += OnLevelUnloadedEvent;
-            GalnonoEvents.LevelEndConditionsUpdatedCallback += OnLevelEndConditionsUpdatedEvent;
-            GalnonoEvents.CurrencyUpdatedCallback += OnCurrencyUpdatedEvent;
+            EventManager.RegisterHandler<LevelUnloadedEvent>(OnLevelUnloadedEvent);
+            EventManager.RegisterHandler<LevelEndConditionsUpdatedEvent>(OnLevelEndConditionsUpdatedEvent);
+            EventManager.RegisterHandler<CurrencyUpdatedEvent>(OnCurrencyUpdatedEvent);
         }
 
         private void UnregisterEvents() {
-            GalnonoEvents.LevelUnloadedEventCallback -= OnLevelUnloadedEvent;
-            GalnonoEvents.LevelEndConditionsUpdatedCallback -= OnLevelEndConditionsUpdatedEvent;
-            GalnonoEvents.CurrencyUpdatedCallback -= OnCurrencyUpdatedEvent;
+            EventManager.UnregisterHandler<LevelUnloadedEvent>(OnLevelUnloadedEvent);
+            EventManager.UnregisterHandler<LevelEndConditionsUpdatedEvent>(OnLevelEndConditionsUpdatedEvent);
+            EventManager.UnregisterHandler<CurrencyUpdatedEvent>(OnCurrencyUpdatedEvent);
         }
 
         private void OnLevelUnloadedEvent(LevelUnloadedEvent obj) {
@@ -80,12 +83,12 @@ namespace LanroTra.UI.Footer {
         /// </summary>
         private void SetNotificationStatu() {
             switch (OrderSystem.IsAnyOrdersAvailableAndLevelAchievable()) {
-                case true when UpgradeSystem.IsAnyUpgradeIsAvailableInAnyKit():
+                case true when !UpgradeSystem.IsAllItemsFullyUpgraded():
                     button.interactable = true;
                     IsReadyForLevelUp = true;
                     SetShownNotificationStatu(true);
                     break;
-                case true when !UpgradeSystem.IsAnyUpgradeIsAvailableInAnyKit():
+                case true when UpgradeSystem.IsAllItemsFullyUpgraded():
                     IsReadyForLevelUp = true;
                     button.interactable = true;
                     SetShownNotificationStatu(true);
@@ -119,6 +122,7 @@ namespace LanroTra.UI.Footer {
 
         public void _OnClicked() {
             OnClickedCallback?.Invoke();
+            WindowSystem.Instance.Show<UpgradeWindow>(duration: 0.4f);
         }
 
         /// <summary>

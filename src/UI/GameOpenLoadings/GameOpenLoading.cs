@@ -26,14 +26,14 @@ namespace LanroTra.UI.GameOpenLoadings
         #region Unity Events
         private void OnEnable()
         {
-            EventBusManager.Subscribe<SetGameOpenLoadingPercentageEvent>(OnPercentageSet);
-            EventBusManager.Subscribe<GameSceneLoadedEvent>(OnGameSceneLoadedEvent);
+            EventManager.RegisterHandler<SetGameOpenLoadingPercentageEvent>(OnPercentageSet);
+            EventManager.RegisterHandler<GameSceneLoadedEvent>(OnGameSceneLoadedEvent);
         }
 
         private void OnDisable()
         {
-            EventBusManager.Unsubscribe<SetGameOpenLoadingPercentageEvent>(OnPercentageSet);
-            EventBusManager.Unsubscribe<GameSceneLoadedEvent>(OnGameSceneLoadedEvent);
+            EventManager.UnregisterHandler<SetGameOpenLoadingPercentageEvent>(OnPercentageSet);
+            EventManager.UnregisterHandler<GameSceneLoadedEvent>(OnGameSceneLoadedEvent);
         }
         #endregion
 

@@ -2,11 +2,10 @@ using UnityEngine;
 using TMPro;
 using LanroTra.Systems.UI;
 using System;
-using LanroTra.Systems.Cores;
-using TinyFSM;
 using Sirenix.OdinInspector;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Levels.Events;
+using LanroTra.Systems.EventSystem;
 
 namespace LanroTra.UI.Level
 {
@@ -24,14 +23,14 @@ namespace LanroTra.UI.Level
         #region Lazy Fields
         private LevelSystem _levelSystem;
         /// <summary>
-        /// Resolved on first use rather than in Awake, so the UI manager only has to exist by the
+        /// Resolved on first use rather than in Awake, so the level system only has to exist by the
         /// time this is read.
         /// </summary>
         private LevelSystem levelSystem
         {
             get
             {
-                if (_levelSystem == null) _levelSystem = FSM_UiManager.Instance.levelSystem;
+                if (_levelSystem == null) _levelSystem = LevelSystem.Instance;
                 return _levelSystem;
             }
         }
@@ -42,19 +41,19 @@ namespace LanroTra.UI.Level
         {
             // Paired with the unsubscribe in OnDisable so a disabled or destroyed panel is never
             // called back.
-            EventBusManager.Subscribe<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
         }
 
         private void OnDisable()
         {
-            EventBusManager.Unsubscribe<LevelLoadedEvent>(OnLevelLoaded);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
         }
         #endregion
 
         #region Event Listeners
         private void OnLevelLoaded(LevelLoadedEvent levelLoadedEvent)
         {
-            levelText.text = $"TEST LEVEL {levelLoadedEvent.levelIndex}";
+            levelText.text = $"TEST LEVEL {levelSystem.CurrentLevelNumber}";
         }
         #endregion
 

@@ -15,7 +15,7 @@ namespace LanroTra.UI.Level
         #endregion
 
         #region Lazy Fields
-        private LevelSystem LevelSystem { get => _levelSystem == null ? _levelSystem = FSM_UiManager.Instance.levelSystem : _levelSystem; }
+        private LevelSystem LevelSystem { get => _levelSystem == null ? _levelSystem = LevelSystem.Instance : _levelSystem; }
         #endregion
 
         #region Unity Events
@@ -26,7 +26,7 @@ namespace LanroTra.UI.Level
 
         private void OnDisable()
         {
-            // Dropping the cached system makes the next enable fetch it again from the UI manager.
+            // Dropping the cached system makes the next enable fetch it again.
             _levelSystem = default;
         }
         #endregion
@@ -39,7 +39,7 @@ namespace LanroTra.UI.Level
 
             // The UI manager is told first, then the level system restarts the level.
             FSM_UiManager.Instance.RestartLevel();
-            LevelSystem.RestartLevel();
+            LevelSystem.ConfigureAndLoadLevel();
         }
         #endregion
     }

@@ -1,4 +1,3 @@
-using LanroTra.OrderLinker.GameScreenMain;
 using LanroTra.Systems.EventSystem;
 using UnityEngine;
 

@@ -13,7 +13,7 @@ namespace LanroTra.Utilities.HelperClasses
             // Index counted from the end: i = 0 gives the last item, and i = Count gives it again.
             // Count 0 throws DivideByZeroException, and a negative i can produce an out-of-range
             // index.
-            int index = Count - ((i + 1) % Count) - 1;
+            int index = Count - (i % Count) - 1;
             return this[index];
         }
 

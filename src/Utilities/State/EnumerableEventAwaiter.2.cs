@@ -3,7 +3,7 @@ using LanroTra.Systems.EventSystem;
 
 namespace LanroTra.Utilities.State
 {
-    public class EnumerableEventAwaiter<T> where T : CustomEvent
+    public partial class EnumerableEventAwaiter<T> where T : CustomEvent
     {
         #region Yield Instructions
 

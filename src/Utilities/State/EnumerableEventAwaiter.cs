@@ -7,7 +7,7 @@ namespace LanroTra.Utilities.State
     /// <summary>
     /// Lets a coroutine wait for an event of type T and then read that event's data.
     /// </summary>
-    public class EnumerableEventAwaiter<T> where T : CustomEvent
+    public partial class EnumerableEventAwaiter<T> where T : CustomEvent
     {
         private T _eventToAwait;
         private bool _hasTriggered;
@@ -15,7 +15,9 @@ namespace LanroTra.Utilities.State
         public IEnumerator AwaitPhase()
         {
             // Waits until DummyListener has been called with the event.
+            EventManager.RegisterHandler<T>(DummyListener);
             yield return new WaitUntil(() => _hasTriggered);
+            EventManager.UnregisterHandler<T>(DummyListener);
         }
 
         public T RetrieveData()

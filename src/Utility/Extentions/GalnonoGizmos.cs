@@ -54,7 +54,7 @@ namespace LanroTra.Utility.Extentions
   
         private static float GetAnglesFromDir(Vector3 position, Vector3 dir)  
         {  
-            return Mathf.Atan2(dir.z - position.z, dir.x - position.x) * Mathf.Rad2Deg;  
+            return Mathf.Atan2(dir.z, dir.x) * Mathf.Rad2Deg;  
         }  
     }  
 }

@@ -20,7 +20,7 @@ namespace LanroTra.Utility.Extentions
         public static IFeedback SetAppearPosition(this IFeedback feedback, 
             Vector3 appearWorldPosition)
         {
-            feedback.AppearWorldPosition = appearWorldPosition;
+            feedback.AppearPosition = appearWorldPosition;
             
             return feedback;
         }
@@ -76,7 +76,7 @@ namespace LanroTra.Utility.Extentions
         /// </summary>
         public static IFeedback SetFadeOffOnDisappear(this IFeedback feedback, bool hasFadeOffDisappear)
         {
-            feedback.HasFadeOffOnDisappear = hasFadeOffDisappear;
+            feedback.HasFadeOffDisappear = hasFadeOffDisappear;
             
             return feedback;
         }

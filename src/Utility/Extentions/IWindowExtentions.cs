@@ -10,7 +10,7 @@ namespace LanroTra.Utility.Extentions
         /// </summary>
         public static void Show(this IWindow iWindow, float? delay = null, float? duration = null)
         {
-            iWindow.Show(iWindow, delay ?? 0.4f, duration ?? 0.4f);
+            iWindow.Appear(delay ?? 0.4f, duration ?? 0.4f);
         }
 
         /// <summary>
@@ -18,7 +18,7 @@ namespace LanroTra.Utility.Extentions
         /// </summary>
         public static void Hide(this IWindow iWindow, float? delay = null, float? duration = null)
         {
-            iWindow.Hide(iWindow, delay ?? 0.6f, duration ?? 0.4f);
+            iWindow.Disappear(delay ?? 0.6f, duration ?? 0.4f);
         }
         
         /// <summary>
@@ -26,8 +26,7 @@ namespace LanroTra.Utility.Extentions
         /// </summary>
         public static bool IsVisible(this IWindow iWindow)
         {
-            return iWindow.WindowVisibility == WindowVisibility.Visible ||
-                   iWindow.WindowVisibility == WindowVisibility.Displaying;
+            return iWindow.IsVisible || iWindow.IsAppearing;
         }
     }
 }

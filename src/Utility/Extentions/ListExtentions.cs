@@ -137,5 +137,45 @@ namespace LanroTra.Utility.Extentions
 
             return copiedList;
         }
+
+        /// <summary>
+        /// Fisher-Yates, in place.
+        /// </summary>
+        public static void Shuffle<T>(this List<T> list)
+        {
+            for (int i = list.Count - 1; i > 0; i--)
+            {
+                int j = Random.Range(0, i + 1);
+                (list[i], list[j]) = (list[j], list[i]);
+            }
+        }
+
+        public static List<T> Shuffled<T>(this List<T> list)
+        {
+            var copy = list.Clone();
+            copy.Shuffle();
+            return copy;
+        }
+
+        /// <summary>
+        /// Exactly parts groups; item i goes into group i % parts.
+        /// </summary>
+        public static List<List<T>> Split<T>(this List<T> list, int parts)
+        {
+            var groups = new List<List<T>>();
+            for (int i = 0; i < parts; i++)
+            {
+                groups.Add(new List<T>());
+            }
+
+            for (int i = 0; i < list.Count; i++)
+            {
+                groups[i % parts].Add(list[i]);
+            }
+
+            return groups;
+        }
+
+        public static void RemoveLast<T>(this List<T> list) => list.RemoveAt(list.Count - 1);
     }
 }

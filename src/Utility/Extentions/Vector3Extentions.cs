@@ -13,6 +13,8 @@ namespace LanroTra.Utility.Extentions
         {
             return new Vector2(vector3.x, vector3.z);
         }
+
+        public static Vector2 ToScreenAnchoredPosition(this Vector3 v) => Camera.main.WorldToScreenPoint(v);
         
         /// <summary>
         /// Vector3 is passed by value, so the caller's vector is not changed. Use the return value.

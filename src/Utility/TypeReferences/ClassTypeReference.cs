@@ -11,6 +11,9 @@ namespace LanroTra.Utility.TypeReferences
 	[System.Serializable]
 	public sealed partial class ClassTypeReference : ISerializationCallbackReceiver
 	{
+		[SerializeField] private string classRef;
+		private Type type;
+
 		public static string GetClassRef(Type type)
 		{
 			return type?.AssemblyQualifiedName;

@@ -1,6 +1,8 @@
 using System;
 using Cysharp.Threading.Tasks;
-using LanroTra.Systems.ServiceLocation;
+using LanroTra.Systems;
+using LanroTra.Systems.Windows;
+using LanroTra.Systems.Windows.Loading;
 using UnityEngine;
 
 namespace LanroTra.OrderLinker.Onboarding.Commands
@@ -8,6 +10,11 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
     public class ApplyActionCommand : Base.IOnboardingCommand
     {
         private Action _action;
+
+        public ApplyActionCommand(Action action)
+        {
+            _action = action;
+        }
         
         /// <summary>
         /// Waits until the loading view has been switched off before the action runs, so the action
@@ -16,10 +23,10 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
         /// </summary>
         public async UniTask Execute()
         {
-            var loadingView = ServiceLocator.Instance.GetService<LoadingView>();
+            var loadingView = Galnono.GetSystem<WindowSystem>().Get<LoadingWindow>();
             if (loadingView != null)
             {
-                await loadingView.ChangeState(false);
+                await UniTask.WaitUntil(() => !loadingView.IsVisible);
             }
             _action();
         }

@@ -17,25 +17,34 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
         private GridManager _gridManager;
         private GridManager GridManager => _gridManager ??= GameObject.FindObjectOfType<GridManager>();
 
+        public ChangeGridInteractionCommand(bool isInteractable, bool applyForAllCells = true, bool unused = false)
+        {
+            _isInteractable = isInteractable;
+            _applyForAllCells = applyForAllCells;
+        }
+
+        public ChangeGridInteractionCommand(List<Vector2Int> cells, bool isInteractable, bool applyForAllCells)
+        {
+            _cellPositions = cells;
+            _isInteractable = isInteractable;
+            _applyForAllCells = applyForAllCells;
+        }
+
         public async UniTask Execute()
         {
             if (_applyForAllCells)
             {
-                foreach (var cells in GridManager.Cells)
+                foreach (var cell in GridManager.GridElements.Values)
                 {
-                    foreach (var cell in cells)
-                    {
-                        cell.IsInteractable = _isInteractable;
-                    }
+                    cell.IsInteractable = _isInteractable;
                 }
             }
             else
             {
-                // Positions must lie inside the grid. Cells is indexed as [x][y], and an
-                // out-of-range position throws.
+                // Positions must lie inside the grid; a position not on the board throws.
                 foreach (var cell in _cellPositions)
                 {
-                    GridManager.Cells[cell.x][cell.y].IsInteractable = _isInteractable;
+                    GridManager.GridElements[cell].IsInteractable = _isInteractable;
                 }
             }
         }

@@ -6,8 +6,8 @@ using UnityEngine;
 namespace LanroTra.OrderLinker.Onboarding.Commands
 {
     /// <summary>
-    /// Dims the screen around a target rect. Only the Orders visibility type does anything; All and
-    /// Grids return without showing or hiding.
+    /// Dims the screen around a target rect. Only the Order visibility type does anything;
+    /// Fullscreen and Grid return without showing or hiding.
     /// </summary>
     public class OverlayVisibilityCommand : Base.IOnboardingCommand
     {
@@ -25,11 +25,11 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
         {
             switch (_visibilityType)
             {
-                case OverlayVisibilityType.All:
+                case OverlayVisibilityType.Fullscreen:
                     break;
-                case OverlayVisibilityType.Grids:
+                case OverlayVisibilityType.Grid:
                     break;
-                case OverlayVisibilityType.Orders:
+                case OverlayVisibilityType.Order:
                     var dialogueCanvas = GameObject.FindGameObjectWithTag("DialogCanvas");
                     if(!dialogueCanvas)
                         throw new Exception("Cannot find canvas for dialogues.");
@@ -39,7 +39,7 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
                     _overlayInstance ??= await AddressablesManager.LoadFromAddress<GameObject>("Prefabs/Onboarding/Overlay",
                         parentTransform:dialogueCanvas.transform, activateOnLoad:false);
                     var view = _overlayInstance.GetComponentInChildren<OverlayView>();
-                    view.SetTargetRect(_targetUIRect);
+                    view.SetTargetUIRect(_targetUIRect);
                     if (_activate)
                         await view.Show(_backgroundAlpha);
                     else

@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using LanroTra.Core;
 using LanroTra.OrderLinker.Onboarding.Commands.Base;
 using LanroTra.Systems.AudioSystems;
 using LanroTra.Systems.AudioSystems.SoundSystem;

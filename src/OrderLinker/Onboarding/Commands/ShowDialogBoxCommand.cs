@@ -1,4 +1,5 @@
 using Cysharp.Threading.Tasks;
+using LanroTra.UI.Onboarding;
 using UnityEngine;
 
 namespace LanroTra.OrderLinker.Onboarding.Commands
@@ -15,7 +16,7 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
         public async UniTask Execute()
         {
             var textPanelInstance= await AddressablesManager.LoadFromAddress<GameObject>(
-                AddressablesConstants.DIALOG_VIEW_ADDRESS);
+                Constants.Addressables.Onboarding.DialogueBox);
             // The balloon sits lower once an order is done, at -635 instead of -275 on the
             // anchored y axis.
             if(_orderDone)
@@ -23,13 +24,10 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
             else
                 textPanelInstance.GetComponent<RectTransform>().anchoredPosition = new Vector2(0,-275);
 
-            var view = textPanelInstance.GetComponent<DialogueBalloonView>();
+            var view = textPanelInstance.GetComponent<DialogueBoxView>();
             ScreenUtility.WorldCoordsToNormalized(_screenPoint, out var normalizedPoint);
             
-            view.SetTexts(dialogue);
-            view.SetArrowTransform(normalizedPoint);
-            // Not awaited, so the step completes while the balloon is still showing.
-            view.Show();
+            view.UpdateView(dialogue, normalizedPoint);
         }
     }
 }

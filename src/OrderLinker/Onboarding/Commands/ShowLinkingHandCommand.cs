@@ -5,6 +5,8 @@ using System.Threading;
 using Cysharp.Threading.Tasks;
 using LanroTra.OrderLinker.Grids;
 using LanroTra.OrderLinker.Orders;
+using LanroTra.Systems.EventSystem;
+using LanroTra.UI.Onboarding;
 using UnityEngine;
 
 namespace LanroTra.OrderLinker.Onboarding.Commands
@@ -65,8 +67,7 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
                 for (var i = _linkDoneCount; i < vector2List.Count; i++)
                     worldPositions.Add(vector2List[i]);
                 
-                view.StartHandSequence(worldPositions,
-                    false, -1, 2f, 0.25f, false, _handMoveCts.Token);
+                view.PlayLinking(worldPositions, _handMoveCts.Token);
                 
                 return;
             }
@@ -98,7 +99,7 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
             }
 
             // Single and BetweenCells reach here with an empty position list.
-            view.StartHandSequence(worldPositions);
+            view.PlayLinking(worldPositions, _handMoveCts.Token);
             
             // Only an order completing ends this wait. Collecting the sequence cells just cancels
             // the hand movement.
@@ -110,26 +111,24 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
         {
             foreach (var cell in GetCells())
             {
-                if(!GridManager.GetGridObjectForCell(cell.Coordinates, out var gridObject))
+                if(!cell.TryGetGridObject(out var gridObject))
                     continue;
 
-                gridObject.onObjectDetachedFromGridElement += OnGridObjectCollected;
+                gridObject.OnCollect += OnGridObjectCollected;
                 _registeredGridObjects.Add(gridObject);
             }
             
-            GridManager.OrderManager.OnOrderCompletedEvent += OnOrderCompleted;
+            EventManager.RegisterHandler<OrderCompleteEvent>(OnOrderCompleted);
         }
 
         private void UnregisterEvents()
         {
             foreach (var gridObject in _registeredGridObjects)
             {
-                gridObject.onObjectDetachedFromGridElement -= OnGridObjectCollected;
+                gridObject.OnCollect -= OnGridObjectCollected;
             }
 
-            // Checked because the order manager may already be destroyed when this runs.
-            if(GridManager.OrderManager)
-                GridManager.OrderManager.OnOrderCompletedEvent -= OnOrderCompleted;
+            EventManager.UnregisterHandler<OrderCompleteEvent>(OnOrderCompleted);
         }
 
         private void OnOrderCompleted(OrderCompleteEvent obj)
@@ -172,17 +171,17 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
                     case GridObjectType.Donut:
                         foreach (var cell in GridManager.RegisteredGridObjects)
                         {
-                            if(cell.GridElement == null || cell.GridElement.IsOccupied())
+                            if(cell.Grid == null || cell.Grid.HasGridObject)
                                 continue;
-                            _sequenceCellCoordinates.Add(cell.GridElement.Coordinates);
+                            _sequenceCellCoordinates.Add(cell.Grid.Coordinates);
                         }
                         break;
                     case GridObjectType.DonutHole:
                         foreach (var cell in _gridManager.RegisteredObstacles) 
                         {
-                            if(cell.GridElement == null || cell.GridElement.IsOccupied())
+                            if(cell.Grid == null || cell.Grid.HasGridObject)
                                 continue;
-                            _sequenceCellCoordinates.Add(cell.GridElement.Coordinates);
+                            _sequenceCellCoordinates.Add(cell.Grid.Coordinates);
                         }
                         break;
                 }
@@ -190,7 +189,7 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
             else
             {
                 var boolEnumerable = GridManager.GridElements.Values;
-                _sequenceCellCoordinates.AddRange(from cell in boolEnumerable where cell.IsEmpty() select cell.Coordinates);
+                _sequenceCellCoordinates.AddRange(from cell in boolEnumerable where !cell.HasGridObject select cell.Coordinates);
             }
         }
 
@@ -205,7 +204,7 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
                 if (cell.Coordinates.x == _startCell.x
                     && cell.Coordinates.y <= _startCell.y
                     && cell.Coordinates.y >= _endCell.y
-                    && cell.IsEmpty())
+                    && !cell.HasGridObject)
                     _sequenceCellCoordinates.Add(cell.Coordinates);
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using Cysharp.Threading.Tasks;
+using LanroTra.UI.Onboarding;
 using UnityEngine;
 
 namespace LanroTra.OrderLinker.Onboarding.Commands
@@ -19,7 +20,7 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
             var view = handInstance.GetComponentInChildren<TutorialHandView>();
             // Not awaited and never destroyed here, so the step finishes right away and the hand
             // stays.
-            view.StartHandTapAnimation(screenPositionCallbackCallback);
+            view.PlayClicking(screenPositionCallbackCallback());
         }
     }
 }

@@ -13,6 +13,12 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
     {
         Horizontal = 0,
         Vertical = 1,
-        Mix = 2
+        Mix = 2,
+        Single,
+        StartToEnd,
+        StartToEndObstacle,
+        Sequence,
+        SequenceBetweenStartEnd,
+        BetweenCells
     }
 }

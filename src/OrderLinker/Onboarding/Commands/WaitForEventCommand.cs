@@ -15,9 +15,9 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
 
         public async UniTask Execute()
         {
-            EventSystem.Instance.RegisterEvent<T>(OnEventTriggered);
+            EventManager.RegisterHandler<T>(OnEventTriggered);
             await UniTask.WaitUntil(() => _isEventTriggered);
-            EventSystem.Instance.UnregisterEvent<T>(OnEventTriggered);
+            EventManager.UnregisterHandler<T>(OnEventTriggered);
         }
         
         private void OnEventTriggered(T data)

@@ -18,9 +18,9 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
         
         public async UniTask Execute()
         {
-            EventSystem.Instance.RegisterEvent<GridSizeUpdatedEvent>(OnGridSizeUpdated);
+            EventManager.RegisterHandler<GridSizeUpdatedEvent>(OnGridSizeUpdated);
             await UniTask.WaitUntil(() => _updateDone);
-            EventSystem.Instance.UnregisterEvent<GridSizeUpdatedEvent>(OnGridSizeUpdated);
+            EventManager.UnregisterHandler<GridSizeUpdatedEvent>(OnGridSizeUpdated);
         }
 
         private void OnGridSizeUpdated(GridSizeUpdatedEvent data)

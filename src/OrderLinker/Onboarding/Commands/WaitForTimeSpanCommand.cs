@@ -11,6 +11,11 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
     public class WaitForTimeSpanCommand : IOnboardingCommand
     {
         private TimeSpan _timeSpan;
+
+        public WaitForTimeSpanCommand(float seconds)
+        {
+            _timeSpan = TimeSpan.FromSeconds(seconds);
+        }
         
         public async UniTask Execute()
         {

@@ -7,7 +7,7 @@ using LanroTra.Systems.EventSystem;
 namespace LanroTra.OrderLinker.Onboarding.Commands
 {
     /// <summary>
-    /// Finishes after two collect events on which the first order system reports a satisfied order,
+    /// Finishes after two collect events on which the order system reports a satisfied order,
     /// not two collect events.
     /// </summary>
     public class WaitUntilOrdersSatisfiedCommand : IOnboardingCommand
@@ -18,13 +18,10 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
         
         public async UniTask Execute()
         {
-            OrderUIHandler orderUIHandler = GameObjectAccess.GetOrderUIHandler();
-            // Only the first order system is watched; an empty list throws here before the handler
-            // is registered.
-            _orderSystem = orderUIHandler.orderSystems[0];
-            EventSystem.Instance.RegisterEvent<GridObjectCollectEvent>(OnGridObjectCollected);
+            _orderSystem = OrderSystem.Instance;
+            EventManager.RegisterHandler<GridObjectCollectEvent>(OnGridObjectCollected);
             await UniTask.WaitUntil(() => _ordersSatisfied);
-            EventSystem.Instance.UnregisterEvent<GridObjectCollectEvent>(OnGridObjectCollected);
+            EventManager.UnregisterHandler<GridObjectCollectEvent>(OnGridObjectCollected);
         }
 
         private void OnGridObjectCollected(GridObjectCollectEvent data)

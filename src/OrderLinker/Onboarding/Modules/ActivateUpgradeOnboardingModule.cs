@@ -1,5 +1,6 @@
 using Cysharp.Threading.Tasks;
 using LanroTra.OrderLinker.Onboarding.Commands;
+using LanroTra.Systems.Input.Events;
 using LanroTra.UI.Footer;
 using LanroTra.UI.Windows.Upgrade;
 using UnityEngine;
@@ -35,7 +36,7 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
         
             {
                 _commands.Add(new ApplyActionCommand(
-                    () => upgradeWindow.Prepaporate()
+                    () => upgradeWindow.ForceInitialize()
                 ));
                 _commands.Add(new ChangeGridInteractionCommand(
                     false, true, false
@@ -60,7 +61,7 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
                     }
                 ));
                 // Holds here until the player taps the upgrade button.
-                _commands.Add(new WaitForInputCommand());
+                _commands.Add(new WaitForEventCommand<PointerTapEvent>());
                 _commands.Add(new HideTappingHandCommand());
                 _commands.Add(new HideDialogBoxCommand());
                 // The window opens only after the hand and dialog are hidden, so they never show
@@ -68,13 +69,13 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
                 _commands.Add(new ApplyActionCommand(
                     () => upgradeWindow.gameObject.SetActive(true)
                 ));
-                _commands.Add(new WaitForInputCommand());
+                _commands.Add(new WaitForEventCommand<PointerTapEvent>());
                 // Same pattern as the menu hint, but anchored to the speed button inside the
                 // window.
                 _commands.Add(new ApplyActionCommand(
                     () =>
                     {
-                        var upgradeFeatureButtonScreenPosition = upgradeWindow.UpgradeFeatureButton.transform.position;
+                        var upgradeFeatureButtonScreenPosition = upgradeWindow.GetTopLeftEntryView().transform.position;
                         var upgradeFeatureButtonCanvasPosition = new Vector2(0, 225);
                         
                         var tapHandPosition = new Vector2(-200, 200);
@@ -82,25 +83,25 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
                         ViewUtils.Instance.ShowInputBlocker().Forget();
                         ViewUtils.Instance.ShowTutorialDialog(upgradeFeatureButtonScreenPosition, upgradeFeatureButtonCanvasPosition, Tutorials.SIMULATION_UPGRADE_SPEED);
                         ViewUtils.Instance.ShowTappingHand(tapHandPosition);
-                        ViewUtils.Instance.PlayMagnifyEffectForTarget(upgradeWindow.UpgradeFeatureButton.transform, upgradeWindow.UpgradeFeatureButton.GetComponentInChildren<RectTransform>().sizeDelta).Forget();
+                        ViewUtils.Instance.PlayMagnifyEffectForTarget(upgradeWindow.GetTopLeftEntryView().transform, upgradeWindow.GetTopLeftEntryView().GetComponentInChildren<RectTransform>().sizeDelta).Forget();
                     }
                 ));
-                _commands.Add(new WaitForInputCommand());
+                _commands.Add(new WaitForEventCommand<PointerTapEvent>());
                 _commands.Add(new HideTappingHandCommand());
                 _commands.Add(new HideDialogBoxCommand());
                 // Short pause after the speed tap so the income demonstration does not start under
                 // the player's finger.
-                _commands.Add(new WaitSecondsCommand(Constants.COMMAND_DEFAULT_WAIT_SECONDS));
+                _commands.Add(new WaitForTimeSpanCommand(Constants.COMMAND_DEFAULT_WAIT_SECONDS));
                 _commands.Add(new ApplyActionCommand(
                     () => upgradeWindow.DemonstrateUpgradeIncome()
                 ));
-                _commands.Add(new WaitSecondsCommand(Constants.COMMAND_MINIMUM_WAIT_SECONDS));
+                _commands.Add(new WaitForTimeSpanCommand(Constants.COMMAND_MINIMUM_WAIT_SECONDS));
                 // Anchored to the income button. The variable names are reused from the speed
                 // step.
                 _commands.Add(new ApplyActionCommand(
                     () =>
                     {
-                        var upgradeFeatureButtonScreenPosition = upgradeWindow.UpgradeIncomeButton.transform.position;
+                        var upgradeFeatureButtonScreenPosition = upgradeWindow.GetTopLeftEntryView().transform.position;
                         var upgradeFeatureButtonCanvasPosition = new Vector2(0, 216);
                         
                         var tapHandPosition = new Vector2(-75, 375);
@@ -108,10 +109,10 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
                         ViewUtils.Instance.ShowInputBlocker().Forget();
                         ViewUtils.Instance.ShowTutorialDialog(upgradeFeatureButtonScreenPosition, upgradeFeatureButtonCanvasPosition, Tutorials.SIMULATION_UPGRADE_INCOME);
                         ViewUtils.Instance.ShowTappingHand(tapHandPosition);
-                        ViewUtils.Instance.PlayMagnifyEffectForTarget(upgradeWindow.UpgradeIncomeButton.transform, upgradeWindow.UpgradeIncomeButton.GetComponentInChildren<RectTransform>().sizeDelta).Forget();
+                        ViewUtils.Instance.PlayMagnifyEffectForTarget(upgradeWindow.GetTopLeftEntryView().transform, upgradeWindow.GetTopLeftEntryView().GetComponentInChildren<RectTransform>().sizeDelta).Forget();
                     }
                 ));
-                _commands.Add(new WaitForInputCommand());
+                _commands.Add(new WaitForEventCommand<PointerTapEvent>());
                 _commands.Add(new HideTappingHandCommand());
                 _commands.Add(new HideDialogBoxCommand());
                 // The demonstration is cancelled before the next input, so the income preview is
@@ -119,7 +120,7 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
                 _commands.Add(new ApplyActionCommand(
                     () => upgradeWindow.CancelUpgradeDemonstration()
                 ));
-                _commands.Add(new WaitForInputCommand());
+                _commands.Add(new WaitForEventCommand<PointerTapEvent>());
                 _commands.Add(new ApplyActionCommand(
                     () => upgradeWindow.gameObject.SetActive(false)
                 ));

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using LanroTra.OrderLinker.Grids;
 using LanroTra.OrderLinker.Onboarding.Commands;
 using LanroTra.OrderLinker.Orders;
+using LanroTra.Systems.AudioSystems.SoundSystem;
+using LanroTra.Systems.Input.Events;
 using UnityEngine;
 
 namespace LanroTra.OrderLinker.Onboarding.Modules
@@ -23,7 +25,7 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
                 // Stores the order system's GridWeirdnessLevel, cast to int, under the
                 // night-background key.
                 _commands.Add(new ApplyActionCommand(
-                    () => SaveSystem.SavePlayerPref(Constants.BACKGROUND_UNLOCKED_NIGHT_KEY_STRING, (int)OrderSystem.GridWeirdnessLevel)
+                    () => SaveSystem.Set(Constants.BACKGROUND_UNLOCKED_NIGHT_KEY_STRING, (int)OrderSystem.GridWeirdnessLevel)
                 ));
                 _commands.Add(new ApplyActionCommand(
                     () => CityWeatherManager.Instance.ApplyShuffledWeathers()
@@ -32,7 +34,7 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
                     new List<Vector2Int>() { }, true, false
                 ));
                 // Pause so the grid can settle before the dialogs start.
-                _commands.Add(new WaitSecondsCommand(1.5f));
+                _commands.Add(new WaitForTimeSpanCommand(1.5f));
 
                 _commands.Add(new ChangeGridInteractionCommand(
                     false, true, true
@@ -61,14 +63,14 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
                         ViewUtils.Instance.PlayMagnifyEffectForTarget(orderNewField.transform).Forget();
                     }
                 ));
-                _commands.Add(new WaitForAnyInputCommand());
+                _commands.Add(new WaitForEventCommand<PointerTapEvent>());
                 _commands.Add(new ApplyActionCommand(
                     () =>
                     {
                         var orderNew = OrderSystem.Orders.Find(_ => _.OrderState == OrderSystem.OrderState.New);
                         // Clears feedback on a New order that has a Ready line, so the claim below
                         // is shown without leftover effects.
-                        var orderReady = OrderSystem.Orders.Find(_ => _.OrderState == OrderSystem.OrderState.New && _.OrderUIList.Some(_ => _.OrderLine == OrderLine.Ready));
+                        var orderReady = OrderSystem.Orders.Find(_ => _.OrderState == OrderSystem.OrderState.New && _.OrderUIList.Exists(_ => _.OrderLine == OrderLine.Ready));
                         if (orderReady != null)
                         {
                             foreach (var orderUI in orderReady.OrderUIList)
@@ -93,8 +95,8 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
                 ));
                 // Keeps the claimed cell on screen for at least 3 seconds before a tap can move
                 // on.
-                _commands.Add(new WaitSecondsCommand(3f));
-                _commands.Add(new WaitForAnyInputCommand());
+                _commands.Add(new WaitForTimeSpanCommand(3f));
+                _commands.Add(new WaitForEventCommand<PointerTapEvent>());
                 _commands.Add(new ApplyActionCommand(
                     () => ViewUtils.Instance.CleanupDialogBox()
                 ));
@@ -104,7 +106,7 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
                     {
                         // Selects a New order with no Ready line. The result may be null if every
                         // New order has one.
-                        var selectedOrder = OrderSystem.Orders.Find(_ => _.OrderState == OrderSystem.OrderState.New && _.OrderUIList.None(_ => _.OrderLine == OrderLine.Ready));
+                        var selectedOrder = OrderSystem.Orders.Find(_ => _.OrderState == OrderSystem.OrderState.New && !_.OrderUIList.Exists(_ => _.OrderLine == OrderLine.Ready));
                         OrderSystem.SelectedOrder = selectedOrder;
                     }
                 ));
@@ -127,7 +129,7 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
                         ViewUtils.Instance.PlayMagnifyEffectForTarget(selectedOrder.PureOrder.ItemRenderer.transform, new Vector2(50f, 50f)).Forget();
                     }
                 ));
-                _commands.Add(new WaitForAnyInputCommand());
+                _commands.Add(new WaitForEventCommand<PointerTapEvent>());
                 _commands.Add(new ApplyActionCommand(
                     () => ViewUtils.Instance.CleanupDialogBox()
                 ));
@@ -169,7 +171,7 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
                     }
                 ));
                 
-                _commands.Add(new WaitForAnyInputCommand());
+                _commands.Add(new WaitForEventCommand<PointerTapEvent>());
                 _commands.Add(new ApplyActionCommand(
                     () => ViewUtils.Instance.CleanupDialogBox()
                 ));
@@ -186,14 +188,14 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
                 // Claims the (0, 0) cell of the first order that has no field at (0, 1). This
                 // throws if no such order or cell exists.
                 _commands.Add(new ApplyActionCommand(
-                    () => OrderSystem.Orders.Find(_ => _.OrderUIList.None(__ => __.CellPosition == Vector2.up)).OrderUIList.Find(_ => _.CellPosition == Vector2.zero).Cell.Claim()
+                    () => OrderSystem.Orders.Find(_ => !_.OrderUIList.Exists(__ => __.CellPosition == Vector2.up)).OrderUIList.Find(_ => _.CellPosition == Vector2.zero).Cell.Claim()
                 ));
                 _commands.Add(new ApplyActionCommand(
                     () => OrderSystem.UpdateOrdersGridWithLevelProgression()
                 ));
-                _commands.Add(new WaitSecondsCommand(0.2f));
+                _commands.Add(new WaitForTimeSpanCommand(0.2f));
                 _commands.Add(new ApplyActionCommand(
-                    () => AudioManager.Instance.PlayNewOrdersAppearedClip()
+                    () => SoundSystem.Instance.PlayUI(name: "NewOrdersAppeared")
                 ));
                 // Evaluated while the list is built, not when the commands run. The chosen order
                 // is the one whose level is one below DesiredLevelToBeUnlocked.
@@ -202,11 +204,11 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
                 CommandHelpers.AnimateRandomOrderForTutorial(orderForAnimation, this);
                 CommandHelpers.AnimateRandomOrderForTutorial(orderForAnimation, this);
 
-                _commands.Add(new WaitSecondsCommand(0.8f));
+                _commands.Add(new WaitForTimeSpanCommand(0.8f));
                 _commands.Add(new ApplyActionCommand(
                     () => ViewUtils.Instance.SpawnOrderLinkAnimationForUI(GetRandomOrderPointOnScreen(), UI.Orders.FeedbackType.BigFeedback)
                 ));
-                _commands.Add(new WaitSecondsCommand(0.5f));
+                _commands.Add(new WaitForTimeSpanCommand(0.5f));
             }
         }
 
@@ -217,7 +219,7 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
         /// </summary>
         private Vector2 GetRandomOrderPointOnScreen()
         {
-            var orders = OrderSystem.Orders.FindAll(_ => _.OrderUIList.None(_ => _.CellPosition == Vector2.up));
+            var orders = OrderSystem.Orders.FindAll(_ => !_.OrderUIList.Exists(_ => _.CellPosition == Vector2.up));
             var order = orders[Random.Range(0, orders.Count)];
             var orderFields = order.OrderUIList.FindAll(_ => _.CellPosition == Vector2.one || _.CellPosition == Vector2.right);
             return Camera.main.WorldToScreenPoint(orderFields[Random.Range(0, orderFields.Count)].transform.position);

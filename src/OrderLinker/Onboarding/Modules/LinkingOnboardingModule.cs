@@ -17,9 +17,9 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
         {
             {
                 _commands.Add(new ChangeGridInteractionCommand(false));
-                _commands.Add(new WaitSecondsCommand(0.25f));
+                _commands.Add(new WaitForTimeSpanCommand(0.25f));
                 // The 0.25 s wait before this lets the disabled state take effect first.
-                _commands.Add(new RunGridTutorialCommand());
+                _commands.Add(new ShowLinkingHandCommand());
             }
         }
     }

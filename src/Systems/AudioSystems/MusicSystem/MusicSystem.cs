@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using LanroTra.Systems.AudioSystems.MusicSystem.Events;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Save;
-using LanroTra.Utility.Music;
 using UnityEngine;
 using UnityEngine.Audio;
-using UnityEngine.Serialization;
 using Object = UnityEngine.Object;
 
 namespace LanroTra.Systems.AudioSystems.MusicSystem
@@ -20,6 +18,7 @@ namespace LanroTra.Systems.AudioSystems.MusicSystem
         [SerializeField, Range(0, 1)] private float volume;
         [SerializeField, Range(-3, 3)] private float pitch;
         [SerializeField] private bool loop;
+        [SerializeField] private MusicType transitionMusicType;
 
         public int Type => (int)type;
         public MusicType TypeEnum => type;
@@ -28,6 +27,7 @@ namespace LanroTra.Systems.AudioSystems.MusicSystem
         public float Volume => volume;
         public float Pitch => pitch;
         public bool Loop => loop;
+        public MusicType TransitionMusicType => transitionMusicType;
     }
 
     [DisallowMultipleComponent]
@@ -83,12 +83,12 @@ namespace LanroTra.Systems.AudioSystems.MusicSystem
             
             if (_music != null)
             {
-                staticAudioSource.Play(_music);
+                AudioSource.loop = _music.Loop;
+                staticAudioSource.Play(_music, false);
             }
             else
             {
-                SystemManager.Instance.GetSystem<DebugLogSystem>()
-                    .LogError($"There is no music with name: {name} and type: {musicType}", this);
+                Debug.LogError($"There is no music with name: {name} and type: {musicType}", this);
             }
         }
         
@@ -107,8 +107,7 @@ namespace LanroTra.Systems.AudioSystems.MusicSystem
             }
             else
             {
-                SystemManager.Instance.GetSystem<DebugLogSystem>()
-                    .LogError($"There is no music with name: {name} and type: {musicType}", this);
+                Debug.LogError($"There is no music with name: {name} and type: {musicType}", this);
             }
         }
         
@@ -141,7 +140,7 @@ namespace LanroTra.Systems.AudioSystems.MusicSystem
             IsMusicEnabled = !IsMusicEnabled;
             
             // Listeners are notified before the audio changes, with the new state.
-            SystemManager.Instance.GetSystem<EventNotifierSystem>().NotifyEvent(MusicStatusChangedEvent.Create(IsMusicEnabled));
+            EventManager.Send(MusicStatusChangedEvent.Create(IsMusicEnabled));
 
             if (!IsMusicEnabled)
             {
@@ -157,5 +156,7 @@ namespace LanroTra.Systems.AudioSystems.MusicSystem
             // Always true; callers cannot detect a failed resume from this.
             return true;
         }
+
+        private MusicType GetMusicType() => MusicType.Music1;
     }
 }

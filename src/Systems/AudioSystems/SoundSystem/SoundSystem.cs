@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
-using DG.Tweening.Core;
 using LanroTra.Systems.AudioSystems.SoundSystem.Events;
-using LanroTra.Systems.CoreSystems;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Save;
-using LanroTra.Tools;
 using UnityEngine;
 using UnityEngine.Audio;
 
@@ -52,7 +49,7 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem
         }
 
         /// <summary>
-        /// Returns at once while sound is off; when sound is on, nothing in this body plays.
+        /// Returns at once while sound is off; otherwise plays the sound once on the soundable's source.
         /// </summary>
         public void Play(ISoundable soundable, Sound sound)
         {
@@ -60,6 +57,8 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem
             {
                 return;
             }
+
+            soundable.AudioSource.PlayOneShot(sound.Clip, sound.Volume);
         }
 
         /// <summary>
@@ -68,21 +67,21 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem
         public bool ChangeSoundStatus()
         {
             IsSoundEnabled = !IsSoundEnabled;
-            EventSystem.EventSystem.Instance.Trigger(SoundStatusChangedEvent.Create(IsSoundEnabled));
+            EventManager.Send(SoundStatusChangedEvent.Create(IsSoundEnabled));
 
             return IsSoundEnabled;
         }
 
         /// <summary>
         /// A non-empty name wins over the type. Passing neither, or matching no entry in uiSounds,
-        /// throws BaseException. With duplicates, the first match wins.
+        /// throws. With duplicates, the first match wins.
         /// </summary>
         private ISoundData GetSoundData(string name = "", SoundType musicType = SoundType.None)
         {
             ISoundData soundData;
             if (string.IsNullOrEmpty(name) && musicType == SoundType.None)
             {
-                throw new BaseException(new System.Exception("Music Type Or name is not assigned to Sound"));
+                throw new System.Exception("Music Type Or name is not assigned to Sound");
             }
 
             if (!string.IsNullOrEmpty(name))
@@ -90,7 +89,7 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem
                 soundData = uiSounds.FirstOrDefault(x => x.Name == name);
                 if (soundData == null)
                 {
-                    throw new BaseException(new System.Exception("Ui Sound data is null"));
+                    throw new System.Exception("Ui Sound data is null");
                 }
             }
             else
@@ -99,7 +98,7 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem
 
                 if (soundData == null)
                 {
-                    throw new BaseException(new System.Exception("Ui Sound data is null"));
+                    throw new System.Exception("Ui Sound data is null");
                 }
             }
 

@@ -13,7 +13,7 @@ namespace LanroTra.Systems.Feedback.Emoji
     /// </summary>
     public Sprite GetSprite(EmojiType emojiType)
     {
-      var detail = emojiDetails.Find(p => p.emojiType == emojiType);
+      var detail = emojiDetails.Find(p => p.type == emojiType);
       // Reading the field of a missing entry fails when EmojiDetail is a class.
       return detail.emojiSprite;
     }

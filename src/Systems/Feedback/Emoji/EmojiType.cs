@@ -24,6 +24,13 @@ namespace LanroTra.Systems.Feedback.Emoji
         Muck,
         RollCrySmiling,
         SimpleSmile,
-        Sad
+        Sad,
+        Normal,
+        ThumbsUp,
+        RedHeart,
+        MaxGood,
+        Good,
+        Great,
+        Amazing
     }
 }

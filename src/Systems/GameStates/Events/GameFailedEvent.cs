@@ -9,7 +9,7 @@ namespace LanroTra.Systems.GameStates.Events
 		public GameFailedState GameState { get; private set; }
 		public static GameFailedEvent Create(GameFailedState gameState)
 		{
-			GameFailedEvent gameFailedEvent = Create<GameFailedEvent>();
+			GameFailedEvent gameFailedEvent = Get<GameFailedEvent>();
 			gameFailedEvent.GameState = gameState;
 			return gameFailedEvent;
 		}

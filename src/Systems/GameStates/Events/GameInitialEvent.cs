@@ -9,7 +9,7 @@ namespace LanroTra.Systems.GameStates.Events
 		public GameInitialState GameInitialState { get; private set; }
 		public static GameInitialEvent Create(GameInitialState gameInitialState)
 		{
-			GameInitialEvent gameInitialEvent = Create<GameInitialEvent>();
+			GameInitialEvent gameInitialEvent = Get<GameInitialEvent>();
 			gameInitialEvent.GameInitialState = gameInitialState;
 			return gameInitialEvent;
 		}

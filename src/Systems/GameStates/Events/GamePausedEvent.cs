@@ -9,7 +9,7 @@ namespace LanroTra.Systems.GameStates.Events
 		public GamePausedState GameState { get; private set; }
 		public static GamePausedEvent Create(GamePausedState gameState)
 		{
-			GamePausedEvent gamePausedEvent = Create<GamePausedEvent>();
+			GamePausedEvent gamePausedEvent = Get<GamePausedEvent>();
 			gamePausedEvent.GameState = gameState;
 			return gamePausedEvent;
 		}

@@ -8,7 +8,7 @@ namespace LanroTra.Systems.GameStates.Events
 	{
 		public static GamePlayingEndEvent Create()
 		{
-			GamePlayingEndEvent gamePlayingEndEvent = Create<GamePlayingEndEvent>();
+			GamePlayingEndEvent gamePlayingEndEvent = Get<GamePlayingEndEvent>();
 			return gamePlayingEndEvent;
 		}
 	}

@@ -11,7 +11,7 @@ namespace LanroTra.Systems.GameStates.Events
         public GamePlayingState GamePlayingState { get; private set; }
         public static GamePlayingEvent Create(GamePlayingState gamePlayingState)
         {
-            GamePlayingEvent gamePlayingEvent = Create<GamePlayingEvent>();
+            GamePlayingEvent gamePlayingEvent = Get<GamePlayingEvent>();
             gamePlayingEvent.GamePlayingState = gamePlayingState;
             return gamePlayingEvent;
         }

@@ -10,7 +10,7 @@ namespace LanroTra.Systems.GameStates.Events
 		
 		public static GameReadyEvent Create(GameReadyState gameReadyState)
 		{
-			GameReadyEvent gameReadyEvent = Create<GameReadyEvent>();
+			GameReadyEvent gameReadyEvent = Get<GameReadyEvent>();
 			gameReadyEvent.GameReadyState = gameReadyState;
 			return gameReadyEvent;
 		}

@@ -9,7 +9,7 @@ namespace LanroTra.Systems.GameStates.Events
 		public GameWonState GameState { get; private set; }
 		public static GameWonEvent Create(GameWonState gameState)
 		{
-			GameWonEvent gameWonEvent = Create<GameWonEvent>();
+			GameWonEvent gameWonEvent = Get<GameWonEvent>();
 			gameWonEvent.GameState = gameState;
 			return gameWonEvent;
 		}

@@ -12,7 +12,7 @@ namespace LanroTra.Systems.Input.Events
 
         public static PanBeganEvent Create(LeanFinger leanFinger)
         {
-            PanBeganEvent anEvent = GetObject<PanBeganEvent>();
+            PanBeganEvent anEvent = Get<PanBeganEvent>();
             anEvent.leanFinger = leanFinger;
             return anEvent;
         }

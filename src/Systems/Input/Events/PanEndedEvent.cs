@@ -12,7 +12,7 @@ namespace LanroTra.Systems.Input.Events
 
         public static PanEndedEvent Create(LeanFinger leanFinger)
         {
-            PanEndedEvent anEvent = GetObject<PanEndedEvent>();
+            PanEndedEvent anEvent = Get<PanEndedEvent>();
             anEvent.leanFinger = leanFinger;
             return anEvent;
         }

@@ -12,7 +12,7 @@ namespace LanroTra.Systems.Input.Events
 
         public static PanExecutingEvent Create(LeanFinger leanFinger)
         {
-            PanExecutingEvent anEvent = GetObject<PanExecutingEvent>();
+            PanExecutingEvent anEvent = Get<PanExecutingEvent>();
             anEvent.leanFinger = leanFinger;
             return anEvent;
         }

@@ -12,7 +12,7 @@ namespace LanroTra.Systems.Input.Events
 
         public static PointerDownEvent Create(LeanFinger leanFinger)
         {
-            PointerDownEvent anEvent = GetObject<PointerDownEvent>();
+            PointerDownEvent anEvent = Get<PointerDownEvent>();
             anEvent.leanFinger = leanFinger;
             return anEvent;
         }

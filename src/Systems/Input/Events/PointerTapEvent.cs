@@ -12,7 +12,7 @@ namespace LanroTra.Systems.Input.Events
 
         public static PointerTapEvent Create(LeanFinger leanFinger)
         {
-            PointerTapEvent anEvent = GetObject<PointerTapEvent>();
+            PointerTapEvent anEvent = Get<PointerTapEvent>();
             anEvent.leanFinger = leanFinger;
             return anEvent;
         }

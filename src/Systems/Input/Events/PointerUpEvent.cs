@@ -12,7 +12,7 @@ namespace LanroTra.Systems.Input.Events
 
         public static PointerUpEvent Create(LeanFinger leanFinger)
         {
-            PointerUpEvent anEvent = GetObject<PointerUpEvent>();
+            PointerUpEvent anEvent = Get<PointerUpEvent>();
             anEvent.leanFinger = leanFinger;
             return anEvent;
         }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using LanroTra.Systems.Levels.LevelController;
 
 namespace LanroTra.Systems.Levels.Data
 {
@@ -10,5 +11,8 @@ namespace LanroTra.Systems.Levels.Data
     public class AllLevels : ScriptableObject
     {
         public List<BaseLevel> Levels;
+        public int SpecificLevelSceneNumber;
+        public BonusLevelController BonusLevelController;
+        public DefaultLevelController DefaultLevelController;
     }
 }

@@ -16,5 +16,6 @@ namespace LanroTra.Systems.Levels.Data
             get => id;
             set => id = value;
         }
+        public bool IsInitialized => true;
     }
 }

@@ -12,6 +12,10 @@ namespace LanroTra.Systems.Levels.Data
     public class LevelData : BaseLevel
     {
         public GameObject GridManagerPrefab;
+        public bool UseCustomGridTheme;
+        public bool hasThemeEnvironment;
+        public int DependentGameLevelID;
+        public int RequiredCurrency;
         public GameObject ThemeEnvironmentPrefab;
         public string StageName;
         /// <summary>

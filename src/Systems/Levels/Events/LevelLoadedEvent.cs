@@ -11,12 +11,11 @@ namespace LanroTra.Systems.Levels.Events
         public object Reference { get => _levelReference; private set => _levelReference = value; }
 
         /// <summary>
-        /// Taken from the pool, so both fields are always reset; a subscriber should not keep the
-        /// event after handling it.
+        /// A new instance with both fields set.
         /// </summary>
         public static LevelLoadedEvent Create(ILevel levelData, object reference) 
         {
-            var @event = PoolMan.Spawn<LevelLoadedEvent>();
+            var @event = Get<LevelLoadedEvent>();
 
             @event.LevelData = levelData;
             @event.Reference = reference;

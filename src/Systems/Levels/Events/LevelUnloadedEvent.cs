@@ -6,8 +6,7 @@ namespace LanroTra.Systems.Levels.Events
     {
         public static LevelUnloadedEvent Create()
         {
-            // Pooled the same way as the loaded event, so the instance may be reused.
-            var @event = PoolMan.Spawn<LevelUnloadedEvent>();
+            var @event = Get<LevelUnloadedEvent>();
 
             return @event;
         }

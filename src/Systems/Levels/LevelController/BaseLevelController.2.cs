@@ -1,15 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using LanroTra.Systems.Levels.LevelChecker;
 using LanroTra.Systems.Levels.LevelSpawner;
-using LanroTra.Systems.Musics.LevelsMusic;
-using LanroTra.Systems.Phase;
-using LanroTra.Systems.Tutorial.LevelsTutorial;
 using LanroTra.Systems.Windows.Loading;
 using LanroTra.Utils;
-using Sirenix.Utilities;
-using DalroTra.CoroutineLoader;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Debug = LanroTra.Utils.Debug;
@@ -17,13 +11,13 @@ using Debug = LanroTra.Utils.Debug;
 
 namespace LanroTra.Systems.Levels.LevelController
 {
-    public class BaseLevelController<T> : MonoBehaviour, ILevelController, ILoadingApperable where T : ILevel
+    public partial class BaseLevelController<T> : MonoBehaviour, ILevelController, ILoadingApperable where T : ILevel
     {
         /// <summary>
         /// Collects the levels from root objects in every loaded scene, without duplicates, then
         /// spawns the level behind the loading screen.
         /// </summary>
-        private IEnumerator Initialize()
+        private IEnumerator InitializeLevels()
         {
             // Yields one frame so the scenes loaded this frame report as loaded.
             yield return null;
@@ -56,12 +50,12 @@ namespace LanroTra.Systems.Levels.LevelController
             
             // Only the first level found is awaited, so the others may still be initializing when
             // spawning starts.
-            yield return new CustomWaitUntil(() => existingLevels[0].IsInitialized);
+            yield return new WaitUntil(() => existingLevels[0].IsInitialized);
 
             Debug.Log("[START] Loading and spawning level...", parent: LogName.APP);
             
-            var loadingSystem = ServiceLocator.Get<LoadingSystemV2>();
-            var levelSpawnerSystem = ServiceLocator.Get<BaseLevelSpawnerV2>();
+            var loadingSystem = LoadingSystem.Instance;
+            var levelSpawnerSystem = BaseLevelSpawnerV2.Instance;
             
             // The loading screen is taken down first, then the level is spawned.
             yield return loadingSystem.DisappearLoadingSystem().WaitForCompletion();
@@ -90,10 +84,10 @@ namespace LanroTra.Systems.Levels.LevelController
         {
             // Initialize only runs if this object's own level has not finished initializing yet.
             if (!GetComponent<T>().IsInitialized)
-                yield return Initialize();
+                yield return InitializeLevels();
             
             // The loading screen is shown on every path, without waiting for its tween to finish.
-            ServiceLocator.Get<LoadingSystemV2>().AppearLoadingSystem();
+            LoadingSystem.Instance.AppearLoadingSystem();
         }
     }
 }

@@ -1,13 +1,13 @@
-using LanroTra.Systems.Managers;
 using LanroTra.Systems.Scenes;
 using LanroTra.Systems.Windows.Loading;
 using LanroTra.Systems.Levels.Data;
 using LanroTra.OrderLinker.Grids;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using LanroTra.OrderLinker.LevelEnd;
-using LanroTra.Systems.Gates;
-using LanroTra.OrderLinker.Gates;
+using LanroTra.Systems.Levels.LevelGenerator;
+using Lean.Pool;
 
 namespace LanroTra.Systems.Levels.LevelController
 {
@@ -22,7 +22,7 @@ namespace LanroTra.Systems.Levels.LevelController
         protected static bool sessionFirstOpen = false;
         protected T currentLevel;
         public SceneReference SceneReference => sceneReference;
-        protected readonly SceneReference _sceneReference;
+        [SerializeField] protected SceneReference _sceneReference;
 
         protected ISceneSystem sceneSystem => _sceneSystem ??= ISceneSystem.Instance;
 
@@ -94,9 +94,9 @@ namespace LanroTra.Systems.Levels.LevelController
 
             // Grid and scene drawing are turned off unless the level count is a nonzero multiple
             // of the specific scene number. OnSceneLoadedCoroutine turns them back on.
-            if (Data.AllLevels.Instance.
-                specificLevelSceneNumber == 0 ||
-                Data.AllLevels.LevelCount % Data.AllLevels.Instance.specificLevelSceneNumber != 0)
+            if (LevelSystem.Instance.AllLevels.
+                SpecificLevelSceneNumber == 0 ||
+                LevelSystem.Instance.CurrentLevelNumber % LevelSystem.Instance.AllLevels.SpecificLevelSceneNumber != 0)
             {
                 DisableGridManagerDraw();
 
@@ -112,12 +112,11 @@ namespace LanroTra.Systems.Levels.LevelController
 
 
             ISceneSystem.Instance.
-                LoadScenes(sceneReference, this.OnSceneLevelLoaded);
+                LoadScene(sceneReference, OnSceneLoaded: this.OnSceneLevelLoaded);
 
 
-            // Only after the first load of the session does the system send the filled loaded
-            // event.
-            if (sessionFirstOpen && loadingType == LoadingType.OnlyDailyActivity)
+            // Every load sends the filled loaded event, after the level's assets have spawned.
+            if (loadingType == LoadingType.OnlyDailyActivity)
                 LevelSystem.Instance.
                     LevelLoaded(currentLevel);
             
@@ -161,29 +160,63 @@ namespace LanroTra.Systems.Levels.LevelController
         }
         #endregion
 
+        /// <summary>
+        /// No grid draw switch exists; the new board spawns after the disable call.
+        /// </summary>
+        protected void DisableGridManagerDraw() { }
+
+        protected void EnableGridManagerDraw() { }
+
         #region Apperable
 
         public IEnumerator AppearLoadingWindow(LoadingWindow loadingWindow, LoadingType loadingType)
         {
-
-            Manager.Instance.GetManager<LoadingManager>().AppearLoadingWindow(loadingWindow, loadingType);
-
-            // Blocks until the window reports Opened; a window that never opens stalls the load.
-            yield return new WaitUntil(() =>
-                Manager.Instance
-                .GetManager<LoadingManager>()
-                .Windows[loadingWindow].State == ApperableState.Opened);
+            // Blocks until the window has appeared.
+            yield return SceneSystem.Instance.AppearLoadingWindow(loadingWindow, loadingType);
         }
 
         public IEnumerator DisappearLoadingWindow(LoadingWindow loadingWindow, LoadingType loadingType)
         {
-            Manager.Instance.
-                GetManager<LoadingManager>().
-                DissappearLoadingWindow(LoadingWindow.Window, loadingType);
-
-            yield return new WaitUntil(() =>
-                Manager.Instance.GetManager<LoadingManager>().Windows[loadingWindow].State == ApperableState.Closed);
+            yield return SceneSystem.Instance.DisappearLoadingWindow(loadingWindow, loadingType);
         }
         #endregion
+
+        #region Level Generation
+        protected const int LevelLengthOffset = 1;
+        protected LevelGenerationData _config, _levelData;
+        protected Transform _levelStartPoint, _levelParent;
+        protected Vector3 _groundSpawnPosition;
+        protected BaseLevelProperties _currentStartRampProps, _levelSupport, _randomlySelectedLevelGenerator;
+        protected GameObject _currentObstacleProps, _levelEnd, _levelSplitters;
+        protected List<BaseLevelProperties> _levelProperties = new List<BaseLevelProperties>();
+        protected List<Vector3[]> _path = new List<Vector3[]>();
+        protected int _pathAdditiveVectorCount, _pathAdditiveVectorCountTemp, _selectionCounter;
+        protected bool edgeHit;
+        protected List<List<BaseLevelProperties>> _availableLevels = new List<List<BaseLevelProperties>>();
+        protected LevelCheck _levelCheck = new LevelCheck();
+
+        protected virtual IEnumerator GenerateLevel() { yield break; }
+
+        protected BaseLevelProperties GenerateLevelFromPool(LevelPartType type, int index, Vector3 position, Transform parent, bool isLast = false)
+        {
+            var levelProperties = LeanPool.Spawn(_availableLevels[(int)type][index], position, Quaternion.identity, parent);
+            _levelProperties.Add(levelProperties);
+            return levelProperties;
+        }
+
+        protected void CheckForEdgeAttachmentAndRedirect(int index) { }
+
+        protected void HandleFallBackLevel() { }
+
+        protected bool abc(int a, int b) => false;
+        #endregion
+    }
+
+    /// <summary>
+    /// A level controller that carries its generation data, found by the ready state.
+    /// </summary>
+    public class BaseLevelController : MonoBehaviour
+    {
+        public LevelGenerationData levelData;
     }
 }

@@ -2,8 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using LanroTra.Systems.Data;
-using LanroTra.Systems.Helpers;
+using LanroTra.Utility.Extentions;
 using LanroTra.Systems.Informant;
 using LanroTra.Systems.Levels.Data;
 using LanroTra.Systems.Levels.LevelGenerator;
@@ -16,7 +15,7 @@ namespace LanroTra.Systems.Levels.LevelController
 	/// Builds a bonus level: a start ramp, one randomly picked level part, the level end, then
 	/// either random parts or a predefined level splitter.
 	/// </summary>
-	public class BonusLevelController : BaseLevelController<BonusLevelData>
+	public partial class BonusLevelController : BaseLevelController<BonusLevelData>
 	{
 		protected override IEnumerator GenerateLevel()
 		{

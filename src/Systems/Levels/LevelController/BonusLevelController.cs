@@ -1,10 +1,7 @@
-using LanroTra.Assets.Managers;
-using LanroTra.Systems.Assets;
 using UnityEngine;
 using System.Collections;
 using LanroTra.Systems.Levels.Data;
 using LanroTra.Systems.Scenes;
-using LanroTra.OrderLinker.Gates;
 
 namespace LanroTra.Systems.Levels.LevelController
 {
@@ -12,10 +9,10 @@ namespace LanroTra.Systems.Levels.LevelController
     /// Controller for bonus levels; loading and unloading its assets do nothing beyond yielding one
     /// frame.
     /// </summary>
-    public class BonusLevelController : BaseLevelController<BonusLevelData>
+    public partial class BonusLevelController : BaseLevelController<BonusLevelData>
     {
         /// <summary>
-        /// Returns the readonly base field, which is never assigned in the code here.
+        /// Returns the base field, set in the inspector.
         /// </summary>
         protected override SceneReference sceneReference => _sceneReference;
 

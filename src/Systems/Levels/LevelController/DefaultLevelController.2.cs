@@ -2,8 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using LanroTra.Systems.Data;
-using LanroTra.Systems.Helpers;
+using LanroTra.Utility.Extentions;
 using LanroTra.Systems.Informant;
 using LanroTra.Systems.Levels.Data;
 using LanroTra.Systems.Levels.LevelGenerator;
@@ -17,7 +16,7 @@ namespace LanroTra.Systems.Levels.LevelController
     /// Builds a normal level: a start ramp, ground pieces, the level end, then either random parts
     /// or every predefined generator in order.
     /// </summary>
-    public class DefaultLevelController : BaseLevelController<LevelData>
+    public partial class DefaultLevelController : BaseLevelController<LevelData>
     {
         protected override IEnumerator GenerateLevel()
         {

@@ -1,11 +1,8 @@
-using LanroTra.Systems.Managers;
 using LanroTra.Systems.Scenes;
 using LanroTra.Systems.Levels.Data;
 using LanroTra.Systems.Levels.Managers;
 using UnityEngine;
 using System.Collections;
-using LanroTra.Systems.Gates;
-using LanroTra.OrderLinker.Gates;
 using LanroTra.OrderLinker.Grids;
 using LanroTra.OrderLinker.LevelEnd;
 
@@ -15,7 +12,7 @@ namespace LanroTra.Systems.Levels.LevelController
     /// Controller for normal LevelData levels; it clears the spawn managers under it when
     /// unloading.
     /// </summary>
-    public class DefaultLevelController : BaseLevelController<LevelData>
+    public partial class DefaultLevelController : BaseLevelController<LevelData>
     {
         private ISpawnManager<LevelData>[] _spawnControllers;
         /// <summary>
@@ -36,7 +33,8 @@ namespace LanroTra.Systems.Levels.LevelController
 
         public override IEnumerator LoadLevelAssetsAndConfiguration()
         {
-            
+            foreach (var item in spawnControllers)
+                item.Spawn(currentLevel);
 
             yield return null;
 

@@ -14,7 +14,7 @@ namespace LanroTra.Systems.Levels.Managers
 
             // A custom grid theme gives a null name, so no grid manager is created.
             string themeName = data.UseCustomGridTheme == false
-                ? data.GridManagerPrefabs[Data.AllLevels.CurrentLevelNumber].name
+                ? data.GridManagerPrefab.name
                 : null;
 
             if (themeName != null)

@@ -1,3 +1,4 @@
+using System;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Publishing.Ad;
 using LanroTra.Systems.Save;
@@ -15,6 +16,26 @@ namespace LanroTra.Systems.Publishing.RemoteConfig
         private LevelSystem levelSystem => _levelSystem = _levelSystem ?? LevelSystem.Instance;
 
         public int RateUsLevel { get; set; }
+
+        /// <summary>
+        /// There is no remote backend, so both flags stay false.
+        /// </summary>
+        public bool IsForceBaseGame { get; set; }
+
+        public bool IsFreezeProgression { get; set; }
+
+        public static int RCInterstitialFrequency;
+        public static int InterstitialStartLevel;
+        public static int InterstitialLevelFrequency;
+
+        /// <summary>
+        /// There is no remote backend, so the values keep their defaults and onFetched runs at
+        /// once.
+        /// </summary>
+        public static void FetchRemoteValues(Action onFetched)
+        {
+            onFetched();
+        }
 
         public static T TryGetJson<T>(string json, T defaultValue)
         {

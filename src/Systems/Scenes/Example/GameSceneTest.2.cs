@@ -1,5 +1,3 @@
-using LanroTra.Serializers;
-using DalroTra.Systems;
 using UnityEngine;
 
 namespace LanroTra.Systems.Scenes.Example
@@ -7,7 +5,7 @@ namespace LanroTra.Systems.Scenes.Example
     /// <summary>
     /// Empty component, kept only so it can be attached to a scene object.
     /// </summary>
-    public class GameSceneTest : MonoBehaviour
+    public partial class GameSceneTest : MonoBehaviour
     {
     }
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace LanroTra.Systems.Scenes.Example
 {
-    public class GameSceneTest : MonoBehaviour
+    public partial class GameSceneTest : MonoBehaviour
     {
         /// <summary>
         /// Does nothing after SceneSystem reports it is initialized; it only shows how to wait for
@@ -13,7 +13,7 @@ namespace LanroTra.Systems.Scenes.Example
         /// </summary>
         private IEnumerator Start()
         {
-            yield return ISystem.WaitForInitialize<SceneSystem>();
+            yield return Galnono.WaitForInitialize<SceneSystem>();
         }
     }
 }

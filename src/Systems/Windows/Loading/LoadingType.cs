@@ -8,6 +8,10 @@ namespace LanroTra.Systems.Windows.Loading
         None,
         InAndOut,
         InOnly,
-        OutOnly
+        OutOnly,
+        Classic,
+        Lucky,
+        First,
+        OnlyDailyActivity
     }
 }

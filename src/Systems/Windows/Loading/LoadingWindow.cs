@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using DG.Tweening;
 using LanroTra.Systems.Windows;
@@ -7,6 +8,26 @@ namespace LanroTra.Systems.Windows.Loading
 {
     public class LoadingWindow : BaseWindow
     {
+        [Serializable]
+        public class LoadingWindowParts
+        {
+            public RectTransform Frame;
+        }
+
+        [SerializeField] private LoadingWindowParts parts;
+        [SerializeField] private GameObject reels;
+        [SerializeField] private GameObject waitingCircle;
+
+        public LoadingWindowParts Parts => parts;
+
+        public static LoadingWindow Window => WindowSystem.Instance.Get<LoadingWindow>();
+
+        public void PlayGamesForReels() => reels.SetActive(true);
+
+        public void StopAllGamesForReels() => reels.SetActive(false);
+
+        public void HideWaitingCircle() => waitingCircle.SetActive(false);
+
         protected override void Initialize()
         {
         }

@@ -1,5 +1,7 @@
 using System.Collections;
 using DG.Tweening;
+using LanroTra.Systems.Levels;
+using LanroTra.Systems.Levels.Data;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,12 +19,12 @@ namespace LanroTra.Systems.Windows.MainUIWindows {
         /// becomes visible.
         /// </summary>
         protected override void OnPreAppear() {
-            var stageInfo = GameManager.Instance.CurrentStageRewardTagTitle;
+            var stageInfo = LevelSystem.Instance.CurrentLevel as LevelData;
 
             // With no current stage info the previous picture and name stay shown.
             if (stageInfo != null) {
-                stageImage.sprite = stageInfo.Image;
-                stageNameText.text = stageInfo.Level;
+                stageImage.sprite = stageInfo.levelEndSprite;
+                stageNameText.text = stageInfo.StageName;
             }
         }
 

@@ -5,13 +5,13 @@ namespace LanroTra.UI.Footer.Events {
         /// <summary>
         /// Stays 0 unless set through Create.
         /// </summary>
-        public float Multiplier { get; private set; } = 0;
+        public float AddingMultiplier { get; private set; } = 0;
 
         /// <summary>
         /// Builds an event carrying the given multiplier; the value is stored unchanged.
         /// </summary>
         public static UserGainXpMultiplierEvent Create(float multiplier) {
-            var result = new UserGainXpMultiplierEvent {Multiplier = multiplier};
+            var result = new UserGainXpMultiplierEvent {AddingMultiplier = multiplier};
 
             return result;
         }

@@ -1,3 +1,4 @@
+using Lean.Touch;
 using UnityEngine;
 
 namespace LanroTra.UI.Stars.Cursors
@@ -22,5 +23,11 @@ namespace LanroTra.UI.Stars.Cursors
         public abstract void SetState(bool isTouchDown);
 
         public abstract void SetActivation(bool activate);
+
+        public void SetSize(Vector2 size) => GetComponent<RectTransform>().sizeDelta = size;
+
+        public void Press(LeanFinger f) => SetState(true);
+
+        public void Release(LeanFinger f) => SetState(false);
     }
 }

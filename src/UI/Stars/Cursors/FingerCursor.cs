@@ -3,7 +3,7 @@ namespace LanroTra.UI.Stars.Cursors {
     using UnityEngine.UI;
 
     public class FingerCursor : BaseCursor {
-        private RectTransform rectTransform;
+        [SerializeField] private RectTransform rectTransform;
         private Image image;
 
         private Vector3 defaultScale;

@@ -3,38 +3,40 @@ namespace LanroTra.UI.Stars.Cursors {
     using UnityEngine;
 
     public class FingerCursorController : BaseCursorController {
-        private BaseCursor cursor;
-        private Vector2 size;
+        [SerializeField] private BaseCursor cursor;
+        [SerializeField] private Vector2 size;
 
         private void Awake() {
-            UIManager.Event.OnDragEvent.Get(0).Register(_OnDrag);
-            UIManager.Event.OnDropEvent.Get(0).Register(_OnDrop);
+            LeanTouch.OnFingerUpdate += _OnDrag;
+            LeanTouch.OnFingerUp += _OnDrop;
         }
 
+        private void _OnDrag(LeanFinger finger) => cursor.SetPosition(finger.ScreenPosition);
+
+        private void _OnDrop(LeanFinger finger) => cursor.SetPosition(finger.ScreenPosition);
+
         private void Start() {
-            InitializeBase();
+            Initialize();
         }
 
         public override void Initialize() {
             cursor.SetSize(size);
 
-            UIManager.InputPressManager.OnPressDownAction += cursor.Press;
-            UIManager.InputPressManager.OnPressUpAction += cursor.Release;
-
-            StartCoroutine(UIManager.ListenInputActionsEndOfFrame());
+            LeanTouch.OnFingerDown += cursor.Press;
+            LeanTouch.OnFingerUp += cursor.Release;
         }
 
         public override void DeInitialize() {
-            UIManager.InputPressManager.OnPressDownAction -= cursor.Press;
-            UIManager.InputPressManager.OnPressUpAction -= cursor.Release;
+            LeanTouch.OnFingerDown -= cursor.Press;
+            LeanTouch.OnFingerUp -= cursor.Release;
         }
 
         public override void SetActive(bool activate) {
-            if (!UIManager)
+            if (!cursor)
                 return;
 
 
-            UIManager.gameObject.SetActive(activate);
+            cursor.gameObject.SetActive(activate);
         }
 
         private void Update() {
@@ -44,7 +46,7 @@ namespace LanroTra.UI.Stars.Cursors {
         private void Editor_OpenOrCloseFingerCursor() {
 #if UNITY_EDITOR
             if (Input.GetKeyDown(KeyCode.F2)) {
-                SetActive(!UIManager.gameObject.activeInHierarchy);
+                SetActive(!cursor.gameObject.activeInHierarchy);
             }
 #endif
         }

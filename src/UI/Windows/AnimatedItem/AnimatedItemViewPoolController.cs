@@ -14,7 +14,7 @@ namespace LanroTra.UI.Windows.AnimatedItem
         /// </summary>
         public AnimatedItemView Get(Vector3 position)
         {
-            GameObject gameObject = LeanPool.Spawn(prefab.gameObject, position, Quaternion.identity, popularPool.transform);
+            GameObject gameObject = LeanPool.Spawn(prefab.gameObject, position, Quaternion.identity, transform);
             return gameObject.GetComponent<AnimatedItemView>();
         }
     }

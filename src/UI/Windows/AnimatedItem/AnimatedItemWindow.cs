@@ -4,12 +4,8 @@ using DG.Tweening;
 using Lean.Pool;
 using LanroTra.OrderLinker.Grids;
 using LanroTra.Systems.GameSettingSystem;
-using LanroTra.Systems.EasingX;
 using LanroTra.Systems.EventSystem;
-using LanroTra.Systems.UISystem;
-using LanroTra.Systems.Windows.MainUIWindows.StaticMainWindow.Events;
 using LanroTra.UI.Windows.AnimatedItem.Events;
-using EasingFunction = LanroTra.Systems.EasingX.EasingFunction;
 
 namespace LanroTra.UI.Windows.AnimatedItem
 {
@@ -46,23 +42,23 @@ namespace LanroTra.UI.Windows.AnimatedItem
         /// </summary>
         private void OnEnable()
         {
-            EventBus.Subscribe<GridObjectCollectEvent>(OnGridObjectCollected);
-            EventBus.Subscribe<AnimateItemEvent>(OnAnimateItem);
+            EventManager.RegisterHandler<GridObjectCollectEvent>(OnGridObjectCollected);
+            EventManager.RegisterHandler<AnimateItemEvent>(OnAnimateItem);
         }
 
         private void OnDisable()
         {
-            EventBus.Unsubscribe<GridObjectCollectEvent>(OnGridObjectCollected);
-            EventBus.Unsubscribe<AnimateItemEvent>(OnAnimateItem);
+            EventManager.UnregisterHandler<GridObjectCollectEvent>(OnGridObjectCollected);
+            EventManager.UnregisterHandler<AnimateItemEvent>(OnAnimateItem);
         }
 
         private void OnGridObjectCollected(GridObjectCollectEvent data)
         {
             // Board cells live in world space, so their screen position comes from the main
             // camera.
-            Vector2 origin = MainCamera.WorldToScreenPoint(data.collectedObjectGrid.CellWorldPosition);
+            Vector2 origin = MainCamera.WorldToScreenPoint(data.gridElementWorldPosition);
             AnimateCollectedItem(
-                data.collectedObjectGrid.CurrentGridObjectDetail.Sprite,
+                data.objectData.Icon,
                 origin,
                 AnimatedItemTargetType.Order);
         }
@@ -109,7 +105,7 @@ namespace LanroTra.UI.Windows.AnimatedItem
                 Position = origin,
                 Followers = followers
             };
-            EventBus.Dispatch(data);
+            EventManager.Send(data);
 
             float originalScale = GameSettingProvider.Provider.AssetsData.GetAnimatedItem.OriginalScale;
             float randomAngleInDegree = GameSettingProvider.Provider.AssetsData.GetAnimatedItem.RandomAngleInDegree;
@@ -123,17 +119,17 @@ namespace LanroTra.UI.Windows.AnimatedItem
             gatherSeq.Join(
                 itemTransform
                     .DOScale(originalScale, GameSettingProvider.Provider.AssetsData.GetAnimatedItem.ItemGatherDuration)
-                    .SetEase(EasingFunction.BackEaseOut));
+                    .SetEase(Ease.OutBack));
             gatherSeq.Join(
                 itemTransform
                     .DORotate(Vector3.forward * -randomAngleInDegree, GameSettingProvider.Provider.AssetsData.GetAnimatedItem.ItemGatherDuration)
-                    .SetEase(EasingFunction.BackEaseOut));
+                    .SetEase(Ease.OutBack));
 
             Vector3 gatherMovement = origin + new Vector2(randomOffset.x, randomOffset.y);
             gatherSeq.Join(
                 itemTransform
                     .DOMove(gatherMovement, GameSettingProvider.Provider.AssetsData.GetAnimatedItem.ItemGatherDuration)
-                        .SetEase(EasingFunction.BackEaseInOut));
+                        .SetEase(Ease.InOutBack));
 
             float holdDelay = Random.Range(GameSettingProvider.Provider.AssetsData.GetAnimatedItem.MinDelay, GameSettingProvider.Provider.AssetsData.GetAnimatedItem.MaxDelay);
             bool isComplete = false;
@@ -174,10 +170,8 @@ namespace LanroTra.UI.Windows.AnimatedItem
 
             Sequence seq = DOTween.Sequence();
             seq.Append(itemTransform
-                    .DOMove(new Vector3(
-                            overshootDirection.x,
-                            overshootDirection.y), GameSettingProvider.Provider.AssetsData.GetAnimatedItem.OvershootDuration)
-                .SetEase(EasingFunction.CubicEaseOut));
+                    .DOMove((Vector3)itemTransformPosition + overshootDirection, GameSettingProvider.Provider.AssetsData.GetAnimatedItem.OvershootDuration)
+                .SetEase(Ease.OutCubic));
             seq.Join(itemTransform
                 .DOScale(originalScale, GameSettingProvider.Provider.AssetsData.GetAnimatedItem.OvershootDuration));
 
@@ -198,7 +192,7 @@ namespace LanroTra.UI.Windows.AnimatedItem
                         itemTransform.position = swingPos;
                     }, 1f,
                         GameSettingProvider.Provider.AssetsData.GetAnimatedItem.SwingDuration)
-                .SetEase(EasingFunction.CubicEaseInOut));
+                .SetEase(Ease.InOutCubic));
 // Half the swing duration with a two-loop yoyo tilts the item and brings it back level by the time
 // the swing ends.
 swingSeq.Join(itemTransform
@@ -207,7 +201,7 @@ swingSeq.Join(itemTransform
                             GameSettingProvider.Provider.AssetsData.GetAnimatedItem.MinSwingDegree,
                             GameSettingProvider.Provider.AssetsData.GetAnimatedItem.MaxSwingDegree),
                         GameSettingProvider.Provider.AssetsData.GetAnimatedItem.SwingDuration * 0.5f)
-                    .SetEase(EasingFunction.SinEaseInOut)
+                    .SetEase(Ease.InOutSine)
                     .SetLoops(2, LoopType.Yoyo));
 
             seq.Append(swingSeq);
@@ -218,7 +212,7 @@ swingSeq.Join(itemTransform
 
             seq.Append(itemTransform
                     .DOMove(targetPosition, GameSettingProvider.Provider.AssetsData.GetAnimatedItem.FinalDuration)
-                .SetEase(EasingFunction.ExpoEaseIn));
+                .SetEase(Ease.InExpo));
             seq.Join(itemTransform
                 .DOScale(GameSettingProvider.Provider.AssetsData.GetAnimatedItem.EndScale, GameSettingProvider.Provider.AssetsData.GetAnimatedItem.FinalDuration / 2f));
             // A single jump with half the swing magnitude as its height gives the final move an

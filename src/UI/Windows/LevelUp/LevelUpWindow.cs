@@ -3,15 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using LanroTra.Extensions;
+using LanroTra.Utility.Extentions;
 using LanroTra.OrderLinker.Grids;
-using LanroTra.Systems.EventBus;
+using LanroTra.OrderLinker.Orders;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Levels.Data;
 using LanroTra.Systems.Levels.Events;
-using LanroTra.Systems.Window;
 using LanroTra.Systems.Windows;
-using LanroTra.UI.Views.Blockers;
 using Lofelt.NiceVibrations;
 using Sirenix.OdinInspector;
 using UnityEngine;
@@ -24,7 +22,7 @@ namespace LanroTra.UI.Windows.LevelUp
     /// Popup shown on level-up: plays a haptic and shows up to four newly unlocked item icons, or a
     /// plain level-up panel if none.
     /// </summary>
-    public class LevelUpWindow : BaseWindow
+    public partial class LevelUpWindow : BaseWindow
     {
         [Header("CanvasGroupFade")]
         [SerializeField] private Image blockerImage;
@@ -52,7 +50,7 @@ namespace LanroTra.UI.Windows.LevelUp
             // controls are not interactable.
             canvasGroup.interactable = false;
 
-            var newlyUnlockedItems = SaveDataManager.Instance.Data.LastUnlockedObjects;
+            var newlyUnlockedItems = (LevelSystem.Instance.CurrentLevel as LevelData).GridObjectsData.GetObjectDatasByLevel(OrderSystem.Instance.Level);
             
             int unlockedItemCount = newlyUnlockedItems.Count;
             
@@ -84,8 +82,8 @@ namespace LanroTra.UI.Windows.LevelUp
             
             newItemPanelRect.gameObject.SetActive(true);
 
-            // Views are only added, never removed, so later code runs over every view, not just
-            // unlockedItemCount of them.
+            // Views are only added, never removed; the code below uses the first unlockedItemCount
+            // of them.
             int viewInstantiateCount = unlockedItemCount - views.Count;
             if (viewInstantiateCount > 0)
             {
@@ -101,14 +99,13 @@ namespace LanroTra.UI.Windows.LevelUp
             List<Sprite> sprites = new List<Sprite>();
             groupedItems.ForEach(delegate(List<ObjectData> items)
             {
-                sprites.Add(items.Last().Sprite);
+                sprites.Add(items.Last().Icon);
             });
             
-            // Indexes sprites by view position, so more views than groups would read past the end
-            // of the list.
-            views.ForEach(item => item.UpdateView(sprites[views.IndexOf(item)]));
+            // Indexes sprites by view position, one view per group.
+            views.Take(unlockedItemCount).ToList().ForEach(item => item.UpdateView(sprites[views.IndexOf(item)]));
 
-            views.ForEach(item => item.SetActive(true));
+            views.Take(unlockedItemCount).ToList().ForEach(item => item.SetActive(true));
         }
 
         protected override IEnumerator AppearProgress()
@@ -118,6 +115,7 @@ namespace LanroTra.UI.Windows.LevelUp
 
         protected override void OnAppearingComplete()
         {
+            canvasGroup.interactable = true;
         }
 
         protected override IEnumerator DisappearProgress()
@@ -138,7 +136,7 @@ namespace LanroTra.UI.Windows.LevelUp
 
         public void _OnClicked()
         {
-            ClosePanel();
+            Disappear(null, null, true);
         }
 
         public void UpdateView(List<ObjectData> newlyAddedItems)

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using LanroTra.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -25,5 +24,18 @@ namespace LanroTra.UI.Windows.LevelUp
         }
 
         public void SetActive(bool isActive) => gameObject.SetActive(isActive);
+
+        /// <summary>
+        /// Pops the view in from zero scale and spins the shine behind it for as long as the view
+        /// lives.
+        /// </summary>
+        private void OnAppearanceStart()
+        {
+            transform.DOKill();
+            shineRect.DOKill();
+            transform.localScale = Vector3.zero;
+            transform.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack).SetLink(gameObject);
+            shineRect.DORotate(new Vector3(0, 0, -360), 4f, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1).SetLink(gameObject);
+        }
     }
 }

@@ -1,8 +1,8 @@
 using DG.Tweening;
-using LanroTra.Extensions;
-using LanroTra.Extensions.Constants;
+using LanroTra.Constants;
 using LanroTra.OrderLinker.Grids;
-using LanroTra.Systems.Window;
+using LanroTra.OrderLinker.Upgrade.Events;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Windows;
 using TMPro;
 using UnityEngine;
@@ -64,7 +64,7 @@ namespace LanroTra.UI.Windows.Upgrade
             // maxed rows.
             int nextUpgradeCost = _objectData.CalculateUpgradePrice(savedUpgradeLevel);
             
-            itemOutlineIconImage.sprite = _objectData.Sprite;
+            itemOutlineIconImage.sprite = _objectData.Icon;
 
             // The normal background and a hidden lock are reset first because rows are reused;
             // only the locked branch changes them back.
@@ -81,8 +81,8 @@ namespace LanroTra.UI.Windows.Upgrade
             {
                 // Level is shown out of a fixed 5, e.g. level 3 reads "Name 3/5" with the counter
                 // at 80% size.
-                itemNameText.text = $"{_objectData.LocalizedObjectName}<size=80%> {savedUpgradeLevel}/5";
-                itemIconImage.sprite = _objectData.Sprite;
+                itemNameText.text = $"{_objectData.Name}<size=80%> {savedUpgradeLevel}/5";
+                itemIconImage.sprite = _objectData.Icon;
 
                 upgradeMultiplierText.text = $"+{_objectData.UpgradeStepAmount}%";
                 infoPanelRect.gameObject.SetActive(true);
@@ -103,8 +103,8 @@ namespace LanroTra.UI.Windows.Upgrade
                 return;
             }
             
-            itemNameText.text = $"{_objectData.LocalizedObjectName}<size=80%> {savedUpgradeLevel}/5";
-            itemIconImage.sprite = _objectData.Sprite;
+            itemNameText.text = $"{_objectData.Name}<size=80%> {savedUpgradeLevel}/5";
+            itemIconImage.sprite = _objectData.Icon;
             
             itemIconContainerRect.anchoredPosition = iconContainerDefaultAnchoredPos;
             
@@ -130,8 +130,8 @@ namespace LanroTra.UI.Windows.Upgrade
         private void SetViewLocked()
         {
             upgradeButtonBackgroundImage.sprite = lockedButtonBackground;
-            itemNameText.text = $"{_objectData.LocalizedObjectName}";
-            itemIconImage.sprite = _objectData.Sprite;
+            itemNameText.text = $"{_objectData.Name}";
+            itemIconImage.sprite = _objectData.Icon;
             itemOutlineIconImage.material = imageFillMaterial;
             itemOutlineIconImage.color = imageFillColor;
             
@@ -155,6 +155,7 @@ namespace LanroTra.UI.Windows.Upgrade
 
         public void _OnUpgradeClicked()
         {
+            EventManager.Send(ObjectUpgradeButtonClickedEvent.Create(_objectData.Id, this));
         }
 
         public void SetActive(bool isActive) => gameObject.SetActive(isActive);

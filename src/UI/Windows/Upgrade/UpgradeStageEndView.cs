@@ -1,10 +1,12 @@
 using DG.Tweening;
-using LanroTra.Data;
-using LanroTra.Extensions;
-using LanroTra.Extensions.Constants;
+using LanroTra.Constants;
+using LanroTra.OrderLinker.LevelEnd.Events;
 using LanroTra.Systems.Currency;
+using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.Levels;
 using LanroTra.Systems.Levels.Data;
-using LanroTra.Systems.Window;
+using LanroTra.Systems.Windows;
+using LanroTra.Systems.Windows.MainUIWindows;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -46,17 +48,17 @@ namespace LanroTra.UI.Windows.Upgrade
                 return;
             }
 
-            int currentCurrencyCount = CurrencySystem.GetCurrencyCount(SaveDataManager.Instance.Data.StageCurrencyId);
+            int currentCurrencyCount = (int)CurrencySystem.Instance.GetCurrency(GalnonoConstants.GOLD_CURRENCY).Currency;
             int requiredCurrencyCount = nextStageData.RequiredCurrency;
             bool isCurrencyConditionFulfilled = currentCurrencyCount >= requiredCurrencyCount;
             
-            string costColorString = ColorUtility.ToHtmlStringRGB(isCurrencyConditionFulfilled ? GlobalConstants.COLOR_WHITE : inAffordablePriceColor);
+            string costColorString = ColorUtility.ToHtmlStringRGB(isCurrencyConditionFulfilled ? Color.white : inAffordablePriceColor);
             // Only the owned amount is coloured, e.g. 7 of 10 shows "7" in the unaffordable colour
             // then " / 10".
             string costString = $"<color=#{costColorString}>{currentCurrencyCount}</color> / {requiredCurrencyCount}";
             nextStageCostText.text = costString;
             
-            Sprite nextLevelSprite = nextStageData.StagePreviewImage;
+            Sprite nextLevelSprite = nextStageData.levelEndSprite;
 
             nextLevelImage.sprite = nextLevelSprite;
             nextLevelImageOverlay.sprite = nextLevelSprite;
@@ -75,25 +77,21 @@ namespace LanroTra.UI.Windows.Upgrade
 
         public void _OnNextStageButtonClicked()
         {
-            int currentCurrencyCount = CurrencySystem.GetCurrencyCount(SaveDataManager.Instance.Data.StageCurrencyId);
-            // The requirement here comes from the current level's data, while UpdateView shows the
-            // next stage's RequiredCurrency.
-            int requiredCurrencyCount = GameManager.Instance.LevelManager.CurrentLevelData.RequiredCurrency;
+            int currentCurrencyCount = (int)CurrencySystem.Instance.GetCurrency(GalnonoConstants.GOLD_CURRENCY).Currency;
+            // The requirement is the next stage's RequiredCurrency, the cost UpdateView shows.
+            int requiredCurrencyCount = LevelSystem.Instance.GetNextLevelData().RequiredCurrency;
             bool isCurrencyConditionFulfilled = currentCurrencyCount >= requiredCurrencyCount;
             
             if (!isCurrencyConditionFulfilled)
             {
-                GameManager.Instance.WarningWindow.Open(LocalizationConstants.Common.INSUFFICIENT_FUNDS, LocalizationConstants.Common.KEEP_SELLING);
+                WindowSystem.Instance.Get<ToastMessageWindow>().ShowPanel($"{LocalizationConstants.Common.INSUFFICIENT_FUNDS}\n{LocalizationConstants.Common.KEEP_SELLING}");
                 return;
             }
             
-            // Spends a fixed 10, not requiredCurrencyCount; the return value is not checked.
-            CurrencySystem.TryToSpendCurrency(SaveDataManager.Instance.Data.StageCurrencyId, 10);
-            // The index is saved before the level loads, so the new stage persists even if loading
-            // is interrupted.
-            SaveDataManager.Instance.Data.StageIndex++;
-            SaveDataManager.Instance.Save();
-            GameManager.Instance.LevelManager.LoadLevel();
+            // Spends the shown cost, then LevelEndController raises the level and loads the next
+            // stage.
+            CurrencySystem.Instance.GetCurrency(GalnonoConstants.GOLD_CURRENCY).AddCurrency(-requiredCurrencyCount);
+            EventManager.Send(StageEndClickedEvent.Create());
         }
     }
 }

@@ -2,16 +2,14 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using LanroTra.Extensions;
-using LanroTra.Extensions.Constants;
+using LanroTra.Constants;
 using LanroTra.OrderLinker.Grids;
 using LanroTra.OrderLinker.LevelEnd.Events;
-using LanroTra.Orders;
-using LanroTra.Systems.EventBus;
+using LanroTra.OrderLinker.Upgrade.Events;
+using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Levels;
 using LanroTra.Systems.Levels.Data;
 using LanroTra.Systems.Levels.Events;
-using LanroTra.Systems.Window;
 using LanroTra.Systems.Windows;
 using Sirenix.OdinInspector;
 using UnityEngine;
@@ -22,7 +20,7 @@ namespace LanroTra.UI.Windows.Upgrade
     /// <summary>
     /// Upgrade list window; also keeps the stage-end panel in sync through event-bus subscriptions.
     /// </summary>
-    public class UpgradeWindow : BaseWindow
+    public partial class UpgradeWindow : BaseWindow
     {
         [Header("References")]
         [SerializeField] private Image blockerImage;
@@ -34,40 +32,41 @@ namespace LanroTra.UI.Windows.Upgrade
         private List<UpgradeItemEntryView> _activeViews;
         
         private LevelSystem _levelSystem;
-        private LevelSystem LevelSystem => _levelSystem ??= GameManager.Instance.LevelSystem;
+        private LevelSystem LevelSystem => _levelSystem ??= LevelSystem.Instance;
         
         public Action OnPreAppearCallback;
         public Action OnAppearCompleted;
+        public Action OnDisappearCompleted;
 
         protected override void Start()
         {
             // Subscribed in Start and removed in OnDestroy, so the panel keeps updating while the
             // window is hidden.
-            EventBus<LevelEndConditionsUpdatedEvent>.Subscribe(OnLevelEndConditionsUpdated);
-            EventBus<LevelLoadedEvent>.Subscribe(OnLevelLoaded);
+            EventManager.RegisterHandler<LevelEndConditionsUpdatedEvent>(OnLevelEndConditionsUpdated);
+            EventManager.RegisterHandler<LevelLoadedEvent>(OnLevelLoaded);
         }
         
         protected override void OnDestroy()
         {
-            EventBus<LevelEndConditionsUpdatedEvent>.Unsubscribe(OnLevelEndConditionsUpdated);
-            EventBus<LevelLoadedEvent>.Unsubscribe(OnLevelLoaded);
+            EventManager.UnregisterHandler<LevelEndConditionsUpdatedEvent>(OnLevelEndConditionsUpdated);
+            EventManager.UnregisterHandler<LevelLoadedEvent>(OnLevelLoaded);
         }
 
         private void OnLevelEndConditionsUpdated(LevelEndConditionsUpdatedEvent data)
         {
-            LevelData currentLevelData = LevelSystem.CurrentLevel;
+            LevelData currentLevelData = LevelSystem.CurrentLevel as LevelData;
             LevelData nextLevelData = LevelSystem.GetNextLevelData();
             // Readiness is read from PlayerPrefs, where 1 means the level-up conditions were
             // reached; missing key counts as not ready.
-            bool readyForLevelUp = PlayerPrefs.GetInt(GlobalConstants.PLAYER_PREFS_REACHED_LEVEL_UP_CONDITIONS, 0) == 1;
-            stageEndView.UpdateView(currentLevelData, nextLevelData, data.CurrencyCondition, data.GridLevelCondition, data.UpgradeCondition, readyForLevelUp);
+            bool readyForLevelUp = PlayerPrefs.GetInt(GalnonoConstants.PLAYER_PREFS_REACHED_LEVEL_UP_CONDITIONS, 0) == 1;
+            stageEndView.UpdateView(currentLevelData, nextLevelData, data.CurrencyConditionSatisfied, data.GridLevelConditionSatisfied, data.ObjectUpgradeConditionSatisfied, readyForLevelUp);
         }
 
         private void OnLevelLoaded(LevelLoadedEvent data)
         {
-            LevelData currentLevelData = LevelSystem.CurrentLevel;
+            LevelData currentLevelData = LevelSystem.CurrentLevel as LevelData;
             LevelData nextLevelData = LevelSystem.GetNextLevelData();
-            bool readyForLevelUp = PlayerPrefs.GetInt(GlobalConstants.PLAYER_PREFS_REACHED_LEVEL_UP_CONDITIONS, 0) == 1;
+            bool readyForLevelUp = PlayerPrefs.GetInt(GalnonoConstants.PLAYER_PREFS_REACHED_LEVEL_UP_CONDITIONS, 0) == 1;
             // On a fresh level all conditions are passed as false, which shows both condition rows
             // until an update event arrives.
             stageEndView.UpdateView(currentLevelData, nextLevelData, false, false, false, readyForLevelUp);
@@ -75,9 +74,17 @@ namespace LanroTra.UI.Windows.Upgrade
 
         protected override void OnPreAppear()
         {
-            // A fresh empty list each time the window opens; OnPreAppearCallback is expected to
-            // fill it before AppearProgress runs.
+            // A fresh list each time the window opens, with one row per object of the stage; the
+            // rows are handed out to be filled before AppearProgress runs.
             _activeViews = new List<UpgradeItemEntryView>();
+            var objects = (LevelSystem.CurrentLevel as LevelData).GridObjectsData.Objects;
+            AddMissingViews(objects);
+            for (int i = 0; i < objects.Count; i++)
+            {
+                views[i].SetObjectData(objects[i]);
+                _activeViews.Add(views[i]);
+            }
+            EventManager.Send(UpgradeViewsCreatedEvent.Create(_activeViews));
             OnPreAppearCallback?.Invoke();
         }
 
@@ -125,6 +132,8 @@ namespace LanroTra.UI.Windows.Upgrade
         {
             OnAppearCompleted?.Invoke();
         }
+
+        protected override void OnDisappearingComplete() => OnDisappearCompleted?.Invoke();
 
         protected override IEnumerator DisappearProgress()
         {
@@ -178,12 +187,22 @@ namespace LanroTra.UI.Windows.Upgrade
 
         public void _OnCloseClicked()
         {
-            SystemManager.WindowSystem.CloseWindow(WindowType.Upgrade);
+            WindowSystem.Instance.Hide<UpgradeWindow>();
         }
 
         public void _OnBlockerClicked()
         {
             
+        }
+
+        /// <summary>
+        /// Plays the first row's upgrade pulse.
+        /// </summary>
+        public void DemonstrateUpgradeIncome() => GetTopLeftEntryView().OnUpgraded();
+
+        public void CancelUpgradeDemonstration()
+        {
+            // The pulse ends by itself within 0.9 s, before the next tap.
         }
     }
 }

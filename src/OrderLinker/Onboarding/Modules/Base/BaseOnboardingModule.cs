@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using LanroTra.OrderLinker.Onboarding.Commands.Base;
 using LanroTra.OrderLinker.Onboarding.Events;
-using LanroTra.OrderLinker.Saves;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Save;
-using LanroTra.Systems.ServiceLocation;
 using UnityEngine;
 
 namespace LanroTra.OrderLinker.Onboarding.Modules.Base
@@ -16,14 +14,14 @@ namespace LanroTra.OrderLinker.Onboarding.Modules.Base
     /// </summary>
     public abstract class BaseOnboardingModule
     {
-        protected List<IOnboardingCommand> _commands;
+        protected internal List<IOnboardingCommand> _commands = new List<IOnboardingCommand>();
         protected int _completedCommandsCount;
         
         private bool _isSetAsRestarted;
         private SaveSystem _saveSystem;
         
         protected string OnboardingCompletedCommandsKey => this.GetType().ToString();
-        protected SaveSystem SaveSystem => _saveSystem ??= ServiceLocator.Instance.GetService<SaveManager>().SaveSystem;
+        protected SaveSystem SaveSystem => _saveSystem ??= SaveSystem.Instance;
         public abstract string OnboardingSaveIdKey { get; }
      
         protected abstract void CreateCommands();
@@ -43,31 +41,32 @@ namespace LanroTra.OrderLinker.Onboarding.Modules.Base
         /// </summary>
         protected void ReadCompletedCommands()
         {
-            _completedCommandsCount = SaveSystem.ReadPlayerPrefInt(OnboardingCompletedCommandsKey);
+            _completedCommandsCount = SaveSystem.Get(OnboardingCompletedCommandsKey, 0);
             RemoveCompletedCommands();
         }
 
         protected void SaveCompletedCommands()
         {
             _completedCommandsCount = _commands.Count;
-            for (var i = 0; i < _completedCommandsCount; i++)
-            {
-                SaveSystem.SavePlayerPref(OnboardingCompletedCommandsKey, i);   
-            }
+            // One more command done, counted across runs.
+            SaveSystem.Set(OnboardingCompletedCommandsKey, SaveSystem.Get(OnboardingCompletedCommandsKey, 0) + 1);
         }
         
         protected void SetModuleAsCompleted()
         {
-            EventBroker.Instance.Publish(OnboardingModuleMarkedAsCompletedEvent.Create(OnboardingSaveIdKey));
+            EventManager.Send(OnboardingModuleMarkedAsCompletedEvent.Create(OnboardingSaveIdKey));
         }
         
         /// <summary>
-        /// While the restart flag is set, commands are skipped until the index matches the stored
-        /// count, and the first command is never the match. Progress is saved after each command,
-        /// and the completion event is published only after the loop ends.
+        /// Builds the commands and drops the ones saved as done. While the restart flag is set,
+        /// commands are skipped until the index matches the stored count, and the first command is
+        /// never the match. Progress is saved after each command, and the completion event is
+        /// published only after the loop ends.
         /// </summary>
         public async UniTask Execute(System.Threading.CancellationToken cancellationToken)
         {
+            CreateCommands();
+            ReadCompletedCommands();
             foreach (var command in _commands)
             {
                 // IndexOf is a linear search and returns the first match, so a command instance

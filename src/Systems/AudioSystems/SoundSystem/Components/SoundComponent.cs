@@ -1,8 +1,5 @@
-using DG.Tweening.Core;
 using LanroTra.Systems.AudioSystems.SoundSystem;
 using LanroTra.Systems.AudioSystems.SoundSystem.Events;
-using LanroTra.Systems.CoreSystems;
-using LanroTra.Tools;
 using UnityEngine;
 using UnityEngine.Audio;
 using Object = UnityEngine.Object;

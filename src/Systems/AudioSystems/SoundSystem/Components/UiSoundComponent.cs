@@ -1,5 +1,4 @@
 using LanroTra.Systems.AudioSystems.SoundSystem;
-using LanroTra.Systems.CoreSystems;
 using LanroTra.Systems.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -27,9 +27,9 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem.Example
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            // Plays only if the SoundComponent has a Sound of type CoinEarned; otherwise nothing
+            // Plays only if the SoundComponent has a Sound of type CurrencyUpdate; otherwise nothing
             // happens.
-            soundComponent.Play(SoundType.CoinEarned);
+            soundComponent.Play(SoundType.CurrencyUpdate);
         }
     }
 }

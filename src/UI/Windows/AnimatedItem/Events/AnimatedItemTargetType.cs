@@ -8,5 +8,7 @@ namespace LanroTra.UI.Windows.AnimatedItem.Events
         XPBar,
         CoinBar,
         Upgrade,
+        Orders,
+        Order,
     }
 }

@@ -1,0 +1,11 @@
+using LanroTra.Systems.EventSystem;
+
+namespace LanroTra.OrderLinker.Autoplay
+{
+    /// <summary>
+    /// Sent after each autoplay pass.
+    /// </summary>
+    public class AutoplayMoveEvent : CustomEvent
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace LanroTra.Systems.Currency
+{
+    public static class _PlayerVariables
+    {
+        public static int LevelCoinsEarned;
+    }
+}

@@ -1,0 +1,7 @@
+namespace LanroTra.Systems.Levels
+{
+    public interface ILevelSystem
+    {
+        static ILevelSystem Instance => LevelSystem.Instance;
+    }
+}

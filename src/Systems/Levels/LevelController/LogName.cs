@@ -1,0 +1,7 @@
+namespace LanroTra.Utils
+{
+    public static class LogName
+    {
+        public const string APP = "APP";
+    }
+}

@@ -1,0 +1,4 @@
+namespace LanroTra.Systems.Levels.LevelGenerator
+{
+    public enum LevelPartType { NORMAL }
+}

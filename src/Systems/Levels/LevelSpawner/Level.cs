@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace LanroTra.Systems.Levels.LevelSpawner
+{
+    public class Level : MonoBehaviour
+    {
+        public bool NeedsToLoadAssets() => true;
+
+        public void OnSkipAssetLoad() { }
+    }
+}

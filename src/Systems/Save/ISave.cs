@@ -1,0 +1,9 @@
+namespace LanroTra.Systems.Save
+{
+    public interface ISave
+    {
+        void Load();
+
+        void Save();
+    }
+}

@@ -1,0 +1,9 @@
+namespace LanroTra.Systems.Save.Strategy
+{
+    public enum SharedDataNames
+    {
+        FirstSession,
+        Language,
+        VideoInfoClaimed,
+    }
+}

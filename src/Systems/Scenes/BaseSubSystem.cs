@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace LanroTra.Systems
+{
+    public abstract class BaseSubSystem<T> : MonoBehaviour where T : BaseSystem<T> { }
+}

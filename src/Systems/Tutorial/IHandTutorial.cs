@@ -1,0 +1,6 @@
+namespace LanroTra.Systems.Tutorial
+{
+    public interface IHandTutorial
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace LanroTra.UI.Orders
+{
+    public enum FeedbackType
+    {
+        BigFeedback
+    }
+}
