@@ -174,7 +174,28 @@ namespace UnityEngine
                     if (p != null && p.CanWrite) p.SetValue(target, Read(prop.Value, p.PropertyType));
                     else throw new InvalidOperationException($"Asset field '{prop.Name}' not found on {type.FullName}");
                 }
+                FillNulls(target, 0);
                 if (target is ISerializationCallbackReceiver r) r.OnAfterDeserialize();
+            }
+
+            /// <summary>Unity's serializer never leaves a serialized list, array or [Serializable] class field null.</summary>
+            private static void FillNulls(object target, int depth)
+            {
+                if (depth > 7) return;
+                foreach (var f in UnitySerializer.SerializedFields(target.GetType()))
+                {
+                    var t = f.FieldType;
+                    if (f.GetValue(target) != null || typeof(Object).IsAssignableFrom(t) || t == typeof(string)) continue;
+                    object value = null;
+                    if (t.IsArray) value = Array.CreateInstance(t.GetElementType(), 0);
+                    else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(t);
+                    else if (t.IsClass && !t.IsAbstract && UnitySerializer.IsSerializableClass(t))
+                    {
+                        value = UnitySerializer.NewInstance(t);
+                        FillNulls(value, depth + 1);
+                    }
+                    if (value != null) f.SetValue(target, value);
+                }
             }
 
             private Object Resolve(string reference, Type type)
@@ -197,7 +218,10 @@ namespace UnityEngine
             {
                 if (tok == null || tok.Type == JTokenType.Null) return type.IsValueType ? Activator.CreateInstance(type) : null;
                 if (typeof(Object).IsAssignableFrom(type) || (type.IsInterface && tok is JObject ro && ro["$ref"] != null))
-                    return tok is JObject o && o["$ref"] != null ? Resolve((string)o["$ref"], type) : null;
+                {
+                    var found = tok is JObject o && o["$ref"] != null ? Resolve((string)o["$ref"], type) : null;
+                    return found is Component fc && type == typeof(GameObject) ? fc.gameObject : found;
+                }
                 if (type.IsArray)
                 {
                     var et = type.GetElementType();

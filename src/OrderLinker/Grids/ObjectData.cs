@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using JetBrains.Annotations;
+using LanroTra.OrderLinker.Upgrade;
 using UnityEngine;
 
 namespace LanroTra.OrderLinker.Grids
@@ -16,6 +17,7 @@ namespace LanroTra.OrderLinker.Grids
         public List<ObjectUpgradeData> UpgradeData;
         public int UpgradeStepAmount;
         public GameObject GridAssetPrefab;
+        public List<ObjectEffect> effects = new List<ObjectEffect>();
 
         /// <summary>
         /// Reaching UpgradeData.Count counts as final; with 3 entries, level 3 is final.

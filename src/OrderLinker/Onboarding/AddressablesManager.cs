@@ -8,12 +8,12 @@ namespace LanroTra.OrderLinker.Onboarding
     /// </summary>
     public static class AddressablesManager
     {
-        public static UniTask<T> LoadFromAddress<T>(string address, Vector3 position = default, Transform parentTransform = null, bool activateOnLoad = true) where T : Object
+        public static async UniTask<T> LoadFromAddress<T>(string address, Vector3 position = default, Transform parentTransform = null, bool activateOnLoad = true) where T : Object
         {
             var instance = Object.Instantiate((GameObject)Resources.Load(address), parentTransform);
             instance.transform.position = position;
             instance.SetActive(activateOnLoad);
-            return UniTask.FromResult((T)(Object)instance);
+            return (T)(Object)instance;
         }
     }
 }

@@ -1,10 +1,11 @@
 using DG.Tweening;
 using System;
+using Cysharp.Threading.Tasks;
 using LanroTra.OrderLinker.Onboarding.Commands;
 using LanroTra.Systems.CollectableSystem;
 using LanroTra.Systems.GameSettingSystem;
-using LanroTra.Systems.SwipeSystem;
 using LanroTra.Systems.Windows.MainUIWindows;
+using LanroTra.Utility.HelperClasses;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -17,7 +18,7 @@ namespace LanroTra.UI.Onboarding
     public class OverlayView : MonoBehaviour
     {
         [Serializable]
-        private class OverlayDictionary : SerializableDictionaryBase<OverlayVisibilityType, bool>
+        private class OverlayDictionary : SerializableDictionary<OverlayVisibilityType, bool>
         {
         }
 
@@ -26,6 +27,7 @@ namespace LanroTra.UI.Onboarding
         [SerializeField] private RectTransform _GridUnmaskedAreaRect;
         [SerializeField] private RectTransform _OrderUnmaskedAreaRect;
         [SerializeField] private RectTransform _UIButtonUnmaskedAreaRect;
+        [SerializeField] private CanvasGroup _CanvasGroup;
 
         private RectTransform _targetUIRect;
 
@@ -44,7 +46,7 @@ namespace LanroTra.UI.Onboarding
             // Exactly one area stays active, so moving between steps never leaves two holes open
             // at once.
             _GridUnmaskedAreaRect.gameObject.SetActive(visibilityType is OverlayVisibilityType.Grid);
-            _OrderUnmaskedAreaRect.gameObject.SetActive(visibilityType is OverlayVisibilityType.Bundle);
+            _OrderUnmaskedAreaRect.gameObject.SetActive(visibilityType is OverlayVisibilityType.Order);
             _UIButtonUnmaskedAreaRect.gameObject.SetActive(visibilityType is OverlayVisibilityType.UIButton);
 
             switch (visibilityType)
@@ -54,7 +56,7 @@ namespace LanroTra.UI.Onboarding
                     UpdateGridUnmaskedArea();
                     break;
                 }
-                case OverlayVisibilityType.Bundle:
+                case OverlayVisibilityType.Order:
                 {
                     UpdateOrderUnmaskedArea();
                     break;
@@ -106,6 +108,24 @@ namespace LanroTra.UI.Onboarding
         public void SetTargetUIRect(RectTransform targetUIRect)
         {
             _targetUIRect = targetUIRect;
+        }
+
+        /// <summary>
+        /// Activates the overlay and fades the background in to the given alpha.
+        /// </summary>
+        public async UniTask Show(float backgroundAlpha)
+        {
+            gameObject.SetActive(true);
+            await _CanvasGroup.DOFade(backgroundAlpha, 0.3f);
+        }
+
+        /// <summary>
+        /// Fades the background out, then deactivates the overlay.
+        /// </summary>
+        public async UniTask Hide()
+        {
+            await _CanvasGroup.DOFade(0, 0.3f);
+            gameObject.SetActive(false);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Cysharp.Threading.Tasks;
 using LanroTra.OrderLinker.Grids;
 using LanroTra.OrderLinker.Onboarding.Commands;
 using LanroTra.OrderLinker.Orders;
