@@ -9,10 +9,26 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
+    /// <summary>A listener set in the layout (Unity's persistent call): a method of an object, called with no argument.</summary>
+    [Serializable]
+    public class PersistentCall
+    {
+        public Object target;
+        public string method;
+    }
+
     [Serializable]
     public abstract class UnityEventBase
     {
+        [SerializeField] private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
         public abstract void RemoveAllListeners();
+
+        protected void InvokePersistent()
+        {
+            foreach (var call in m_PersistentCalls)
+                if (call.target) Engine.Invoke(call.target, call.method);
+        }
     }
 
     [Serializable]
@@ -22,7 +38,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public override void RemoveAllListeners() => listeners.Clear();
-        public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
+        public void Invoke() { InvokePersistent(); foreach (var l in listeners.ToArray()) l(); }
     }
 
     [Serializable]
@@ -32,6 +48,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
         public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         public override void RemoveAllListeners() => listeners.Clear();
-        public void Invoke(T0 arg) { foreach (var l in listeners.ToArray()) l(arg); }
+        public void Invoke(T0 arg) { InvokePersistent(); foreach (var l in listeners.ToArray()) l(arg); }
     }
 }
