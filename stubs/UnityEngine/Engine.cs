@@ -164,11 +164,13 @@ namespace UnityEngine
 
         internal static void Frame(float dt)
         {
+            // Destroys the host asked for between frames belong to the frame that just ended.
+            EndOfFrame();
             Time.Advance(dt);
             Input.BeginFrame();
             foreach (var c in LiveComponents())
             {
-                if (c.started || !c.IsLive) continue;
+                if (c.started || !c.IsLive || c.pendingDestroy || c.gameObject.pendingDestroy) continue;
                 c.started = true;
                 var r = Invoke(c, "Start");
                 if (r is System.Collections.IEnumerator e && c.IsLive) ((MonoBehaviour)c).StartCoroutine(e);
