@@ -42,6 +42,7 @@ internal static class Program
                 case "link": i = Link(args, i + 1) - 1; break;
                 case "tap": Tap(new Vector2(Float(args[++i]), Float(args[++i]))); break;
                 case "click": Click(args[++i]); break;
+                case "toggle": Toggle(args[++i]); break;
                 case "key": EngineHost.PressKey(Enum.Parse<KeyCode>(args[++i])); EngineHost.Step(); break;
                 case "pause": EngineHost.Pause(); EngineHost.Step(); break;
                 case "resume": EngineHost.Resume(); EngineHost.Step(); break;
@@ -104,6 +105,15 @@ internal static class Program
         EngineHost.RunFor(1f);
     }
 
+    /// <summary>Flips the active toggle whose object has the given name.</summary>
+    private static void Toggle(string name)
+    {
+        var toggle = UnityEngine.Object.FindObjectsOfType<Toggle>().FirstOrDefault(t => t.name == name);
+        if (toggle == null) { Console.WriteLine($"[host] no active toggle '{name}'"); return; }
+        toggle.isOn = !toggle.isOn;
+        EngineHost.RunFor(1f);
+    }
+
     private static void Board()
     {
         var grid = GridManager.Instance?.GridElements;
@@ -128,7 +138,7 @@ internal static class Program
                 Console.WriteLine("[status] order: " + string.Join(", ", ui.Order.orderItems.Select(o =>
                     $"{o.objectData.GridObjectType} {orders.GetCollectedObjectCount(o.objectData.GridObjectType)}/{o.targetCount}")) +
                     $" -> {ui.Order.GetPrice()} coins, {ui.Order.GetExperience()} xp");
-        var open = WindowSystem.Instance?.Windows.OfType<BaseWindow>().Where(w => w.IsVisible).Select(w => w.GetType().Name);
+        var open = UnityEngine.Object.FindObjectsOfType<BaseWindow>().Where(w => w.IsVisible).Select(w => w.GetType().Name);
         Console.WriteLine("[status] windows: " + string.Join(", ", open ?? Enumerable.Empty<string>()));
     }
 }
