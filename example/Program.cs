@@ -99,11 +99,13 @@ internal static class Program
     /// <summary>Clicks the active button whose object has the given name.</summary>
     private static void Click(string name)
     {
-        var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name);
+        var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => PathOf(b.transform).EndsWith("/" + name));
         if (button == null) { Console.WriteLine($"[host] no active button '{name}'"); return; }
         button.onClick.Invoke();
         EngineHost.RunFor(1f);
     }
+
+    private static string PathOf(Transform t) => t == null ? "" : PathOf(t.parent) + "/" + t.name;
 
     /// <summary>Flips the active toggle whose object has the given name.</summary>
     private static void Toggle(string name)
@@ -138,6 +140,8 @@ internal static class Program
                 Console.WriteLine("[status] order: " + string.Join(", ", ui.Order.orderItems.Select(o =>
                     $"{o.objectData.GridObjectType} {orders.GetCollectedObjectCount(o.objectData.GridObjectType)}/{o.targetCount}")) +
                     $" -> {ui.Order.GetPrice()} coins, {ui.Order.GetExperience()} xp");
+        foreach (var o in LanroTra.OrderLinker.Upgrade.UpgradeSystem.Instance?.UpgradeSaveData?.Objects ?? new System.Collections.Generic.List<LanroTra.OrderLinker.Upgrade.ObjectSaveData>())
+            Console.WriteLine($"[status] upgrade {o.Name} level {o.UpgradeLevel}");
         var open = UnityEngine.Object.FindObjectsOfType<BaseWindow>().Where(w => w.IsVisible).Select(w => w.GetType().Name);
         Console.WriteLine("[status] windows: " + string.Join(", ", open ?? Enumerable.Empty<string>()));
     }
