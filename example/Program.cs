@@ -25,6 +25,7 @@ internal static class Program
         {
             if (args[i] == "--data") data = args[++i];
             else if (args[i] == "--fresh" && Directory.Exists(data)) Directory.Delete(data, true);
+            else if (args[i] == "--key") EngineHost.PressKey(Enum.Parse<KeyCode>(args[++i]));
         }
         EngineHost.AssetsPath = Path.Combine(AppContext.BaseDirectory, "Resources");
         EngineHost.DataPath = data;
