@@ -5,6 +5,7 @@ using LanroTra.Systems.GameStates;
 using LanroTra.Systems.TimeScale;
 using LanroTra.Systems.Vibration;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -13,18 +14,39 @@ namespace Game.Tests
     {
         private static int Haptics(string preset) => EngineHost.Logs.Count(l => l.Contains("[Haptics] preset " + preset));
 
+        private static T Find<T>(string name) where T : Component => Object.FindObjectsOfType<T>().First(c => c.name == name);
+
+        private static void OpenSettings()
+        {
+            Find<Button>("SettingsButton").onClick.Invoke();
+            EngineHost.RunFor(1);
+        }
+
         [Fact]
-        public void SettingsSurviveARestart()
+        public void SettingsPopUpShowsSwitchesAndKeepsTheChoicesAcrossARestart()
         {
             TestGame.Start();
-            var sound = SoundSystem.Instance.ChangeSoundStatus();
-            MusicSystem.Instance.ChangeMusicStatus();
+            OpenSettings();
+            Assert.Equal(SoundSystem.Instance.IsSoundEnabled, Find<Toggle>("SoundToggle").isOn);
+            Assert.Equal(VibrationSystem.Instance.IsVibrationEnabled, Find<Toggle>("VibrationToggle").isOn);
+            Assert.False(SoundSystem.Instance.IsSoundEnabled);
+
+            AudioSource.Played.Clear();
+            Find<Toggle>("SoundToggle").isOn = true;
+            Find<Toggle>("VibrationToggle").isOn = true;
+            Find<Toggle>("MusicToggle").isOn = !Find<Toggle>("MusicToggle").isOn;
             var music = MusicSystem.Instance.IsMusicEnabled;
-            var haptics = VibrationSystem.Instance.ChangeVibrationStatus();
+            Assert.True(SoundSystem.Instance.IsSoundEnabled);
+            Assert.True(VibrationSystem.Instance.IsVibrationEnabled);
+            Assert.Contains("ToggleButtonEnabled", AudioSource.Played);
+            Find<Button>("PrivacyButton").onClick.Invoke();
+            Assert.True(TestGame.Logged("[Application] OpenURL http"));
+
             TestGame.Restart();
-            Assert.Equal(sound, SoundSystem.Instance.IsSoundEnabled);
+            OpenSettings();
+            Assert.True(Find<Toggle>("SoundToggle").isOn);
+            Assert.True(Find<Toggle>("VibrationToggle").isOn);
             Assert.Equal(music, MusicSystem.Instance.IsMusicEnabled);
-            Assert.Equal(haptics, VibrationSystem.Instance.IsVibrationEnabled);
         }
 
         [Fact]
