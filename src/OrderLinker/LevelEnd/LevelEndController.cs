@@ -232,7 +232,6 @@ namespace LanroTra.OrderLinker.LevelEnd
             {
                 _isReadyForStageComplete = true;
                 PlayerPrefs.SetInt(GalnonoConstants.PLAYER_PREFS_REACHED_LEVEL_UP_CONDITIONS, 1);
-                // In this branch all three conditions are satisfied and readiness is true.
                 EventManager.Send(LevelEndConditionsUpdatedEvent.Create(
                     _isCurrencyEnough,
                     _isLastGridLevelReached,

@@ -7,7 +7,7 @@ namespace LanroTra.OrderLinker.Orders
         public int CumulativeLevel { get; private set; }
         
         /// <summary>
-        /// The event is filled in and sent; it is not returned to the caller.
+        /// The event is filled in but not returned to the caller.
         /// </summary>
         public static void Create(int cumulativeLevel)
         {

@@ -54,8 +54,8 @@ namespace LanroTra.OrderLinker.Orders {
     }
 
     /// <summary>
-    /// Only the rows of the completed card change. IsCompleted then stays true until Init runs
-    /// again.
+    /// Only the rows of the completed card change. IsCompleted then stays true
+    /// until Init runs again.
     /// </summary>
     private void OnOrderCompleteEvent(OrderCompleteEvent e) {
       if (e.orderUI == orderUI) {
@@ -72,8 +72,8 @@ namespace LanroTra.OrderLinker.Orders {
     }
 
     /// <summary>
-    /// Clears IsCompleted and shows the count again, so a row can be reused for a new target. The
-    /// same sprite goes to both the outline and the icon.
+    /// Clears IsCompleted so a row can be reused for a new target. The same sprite goes to both the
+    /// outline and the icon.
     /// </summary>
     public void Init(ObjectData objectData, int targetCount, OrderUI orderUI) {
       IsCompleted = false;

@@ -210,7 +210,8 @@ namespace LanroTra.OrderLinker.Orders {
     }
 
     /// <summary>
-    /// Refreshes the piece pool from the newly loaded board, then deals fresh orders for it.
+    /// Refreshes the piece pool from the newly loaded board.
+    /// Then deals fresh orders for it.
     /// </summary>
     private void OnLevelLoadedEvent(LevelLoadedEvent e) {
       IsReady = true;

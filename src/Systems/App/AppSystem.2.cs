@@ -2,9 +2,11 @@ using System.Collections;
 using System.Collections.Generic;
 using Facebook.Unity;
 using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.EventSystem.Event_IDs;
 using LanroTra.Systems.Save;
 using LanroTra.Systems.Windows;
 using LanroTra.Systems.Windows.MainUIWindows;
+using MoreMountains.NiceVibrations;
 using UnityEngine;
 
 namespace LanroTra.Systems.App

@@ -1,8 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
+using LanroTra.Systems.EventSystem.Event_IDs;
 using LanroTra.Systems.Vibration;
 using LanroTra.Systems.Windows;
 using Lean.Pool;
+using MoreMountains.NiceVibrations;
 using Sirenix.Serialization;
 using UnityEngine;
 

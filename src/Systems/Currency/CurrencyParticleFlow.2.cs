@@ -1,4 +1,5 @@
 using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.EventSystem.Event_IDs;
 using LanroTra.Systems.Windows;
 using Lean.Pool;
 using Sirenix.OdinInspector;

@@ -383,12 +383,13 @@ namespace LanroTra.Systems.Levels
                 return GetNextLevel();
 
         }
+
+        public LevelData GetNextLevelData() => CurrentLevelNumber + 1 < allLeves.Levels.Count ? allLeves.Levels[CurrentLevelNumber + 1] as LevelData : null;
+
         /// <summary>
         /// With progression frozen the dependent level is returned again; otherwise the level at
         /// CurrentLevelNumber.
         /// </summary>
-        public LevelData GetNextLevelData() => CurrentLevelNumber + 1 < allLeves.Levels.Count ? allLeves.Levels[CurrentLevelNumber + 1] as LevelData : null;
-
         public ILevel GetNextLevel()
         {
             if (RemoteConfigurationSystem.Instance.IsFreezeProgression)

@@ -1,8 +1,11 @@
 using System.Collections;
+using System.Collections.Generic;
+using DG.Tweening;
 using LanroTra.Systems.Windows;
 using LanroTra.Utility.Extentions;
 using UnityEngine;
 using UnityEngine.UI;
+using Debug = LanroTra.Utils.Debug;
 
 namespace LanroTra.Systems.PopUp
     {

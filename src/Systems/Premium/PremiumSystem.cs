@@ -1,3 +1,4 @@
+using LanroTra.Systems.Publishing.Ad;
 using LanroTra.Systems.Save;
 using UnityEngine;
 

@@ -1,5 +1,6 @@
 using DG.Tweening;
 using LanroTra.Systems.Levels;
+using LanroTra.Systems.Levels.LevelSpawner;
 using LanroTra.Systems.Scenes.Bundles;
 using LanroTra.Systems.Windows.Loading;
 using UnityEngine;

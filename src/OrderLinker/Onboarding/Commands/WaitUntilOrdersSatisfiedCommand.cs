@@ -7,7 +7,7 @@ using LanroTra.Systems.EventSystem;
 namespace LanroTra.OrderLinker.Onboarding.Commands
 {
     /// <summary>
-    /// Finishes after two collect events on which the order system reports a satisfied order,
+    /// Finishes after two collect events on which the first order system reports a satisfied order,
     /// not two collect events.
     /// </summary>
     public class WaitUntilOrdersSatisfiedCommand : IOnboardingCommand

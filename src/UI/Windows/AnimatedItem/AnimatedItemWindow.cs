@@ -170,7 +170,9 @@ namespace LanroTra.UI.Windows.AnimatedItem
 
             Sequence seq = DOTween.Sequence();
             seq.Append(itemTransform
-                    .DOMove((Vector3)itemTransformPosition + overshootDirection, GameSettingProvider.Provider.AssetsData.GetAnimatedItem.OvershootDuration)
+                    .DOMove((Vector3)itemTransformPosition + new Vector3(
+                            overshootDirection.x,
+                            overshootDirection.y), GameSettingProvider.Provider.AssetsData.GetAnimatedItem.OvershootDuration)
                 .SetEase(Ease.OutCubic));
             seq.Join(itemTransform
                 .DOScale(originalScale, GameSettingProvider.Provider.AssetsData.GetAnimatedItem.OvershootDuration));

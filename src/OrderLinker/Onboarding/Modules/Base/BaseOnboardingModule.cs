@@ -58,10 +58,10 @@ namespace LanroTra.OrderLinker.Onboarding.Modules.Base
         }
         
         /// <summary>
-        /// Builds the commands and drops the ones saved as done. While the restart flag is set,
-        /// commands are skipped until the index matches the stored count, and the first command is
-        /// never the match. Progress is saved after each command, and the completion event is
-        /// published only after the loop ends.
+        /// Builds the commands and drops the ones saved as done.
+        /// While the restart flag is set, commands are skipped until the index matches the stored
+        /// count, and the first command is never the match. Progress is saved after each command,
+        /// and the completion event is published only after the loop ends.
         /// </summary>
         public async UniTask Execute(System.Threading.CancellationToken cancellationToken)
         {
