@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using LanroTra.Systems;
 using UnityEngine;
 using Xunit;
@@ -34,5 +35,14 @@ namespace Game.Tests
         public static Galnono Restart(float seconds = 3f) => Start(DataPath, seconds);
 
         public static bool Logged(string text) => EngineHost.Logs.Exists(l => l.Contains(text));
+
+        /// <summary>Clicks the active button whose object is named NAME or ends the path PARENT/NAME, as the example host does, then runs a second.</summary>
+        public static void Click(string path)
+        {
+            UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().First(b => PathOf(b.transform).EndsWith("/" + path)).onClick.Invoke();
+            EngineHost.RunFor(1f);
+        }
+
+        private static string PathOf(Transform t) => t == null ? "" : PathOf(t.parent) + "/" + t.name;
     }
 }

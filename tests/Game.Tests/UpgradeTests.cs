@@ -28,14 +28,6 @@ namespace Game.Tests
 
         private static int LevelOf(string id) => Upgrades.UpgradeSaveData.GetObjectSaveDataWithId(id).UpgradeLevel;
 
-        /// <summary>Clicks the active button with this object name under the given root (or anywhere), as the host does.</summary>
-        private static void Click(string name, Component under = null)
-        {
-            var buttons = under != null ? under.GetComponentsInChildren<Button>() : Object.FindObjectsOfType<Button>();
-            buttons.First(b => b.name == name && b.gameObject.activeInHierarchy).onClick.Invoke();
-            EngineHost.RunFor(1f);
-        }
-
         private static UpgradeItemEntryView Row(string id) =>
             Object.FindObjectsOfType<UpgradeItemEntryView>().Single(r => r.ObjectData != null && r.ObjectData.Id == id);
 
@@ -52,7 +44,7 @@ namespace Game.Tests
             var footer = Object.FindObjectsOfType<Button>().Single(b => b.name == "UpgradeButton");
             Assert.True(footer.interactable);
             Assert.True(footer.transform.Find("Notification").gameObject.activeSelf);
-            Click("UpgradeButton");
+            TestGame.Click("UpgradeButton");
             Assert.True(Window.IsVisible);
             // Rows the stage does not fill are left as the layout has them (reported: the layout holds five rows for four objects).
             var rows = Object.FindObjectsOfType<UpgradeItemEntryView>().Where(r => r.ObjectData != null).ToArray();
@@ -73,11 +65,11 @@ namespace Game.Tests
         {
             TestGame.Start();
             Gold.AddCurrency(100);
-            Click("UpgradeButton");
+            TestGame.Click("UpgradeButton");
             var row = Row("Coffee");
             Assert.True(BuyButton(row).interactable);
             var coins = Gold.Currency;
-            Click("BuyButton", row);
+            TestGame.Click(row.name + "/Content/BuyButton");
             Assert.Equal(coins - 20, Gold.Currency);
             Assert.Equal(1, LevelOf("Coffee"));
             Assert.Equal(0, LevelOf("Donut"));
@@ -89,9 +81,9 @@ namespace Game.Tests
         public void CloseButtonHidesTheWindow()
         {
             TestGame.Start();
-            Click("UpgradeButton");
+            TestGame.Click("UpgradeButton");
             Assert.True(Window.IsVisible);
-            Click("UpgradeCloseButton");
+            TestGame.Click("UpgradeCloseButton");
             Assert.False(Window.IsVisible);
             Assert.False(Window.transform.Find("Content").gameObject.activeSelf);
         }
@@ -118,7 +110,7 @@ namespace Game.Tests
             Assert.False(Upgrades.IsObjectFurtherUpgradable("Donut"));
 
             // The row of a maxed object shows it maxed: no price, no buy.
-            Click("UpgradeButton");
+            TestGame.Click("UpgradeButton");
             var row = Row("Donut");
             Assert.Equal("Donut<size=80%> 5/5", Text(row, "Content/Name"));
             Assert.False(row.transform.Find("Content/BuyButton/Price").gameObject.activeSelf);
@@ -162,7 +154,7 @@ namespace Game.Tests
             }
             Assert.True(Upgrades.IsAllItemsFullyUpgraded());
             // The next-stage panel no longer lists the upgrade condition.
-            Click("UpgradeButton");
+            TestGame.Click("UpgradeButton");
             Assert.False(Window.transform.Find("Content/StageEnd/UpgradeCondition").gameObject.activeSelf);
         }
 
@@ -171,14 +163,14 @@ namespace Game.Tests
         {
             TestGame.Start();
             Gold.AddCurrency(100);
-            Click("UpgradeButton");
-            Click("BuyButton", Row("Macaron"));
-            Click("BuyButton", Row("Macaron"));
+            TestGame.Click("UpgradeButton");
+            TestGame.Click(Row("Macaron").name + "/Content/BuyButton");
+            TestGame.Click(Row("Macaron").name + "/Content/BuyButton");
             Assert.Equal(2, LevelOf("Macaron"));
             TestGame.Restart();
             Assert.Equal(2, LevelOf("Macaron"));
             Assert.Equal(0, LevelOf("Donut"));
-            Click("UpgradeButton");
+            TestGame.Click("UpgradeButton");
             Assert.Equal("Macaron<size=80%> 2/5", Text(Row("Macaron"), "Content/Name"));
         }
     }
