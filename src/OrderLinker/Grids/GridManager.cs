@@ -245,7 +245,7 @@ namespace LanroTra.OrderLinker.Grids
                 linkedGridObjects[^2].HideLine();
                 linkedGridObjects.RemoveAt(linkedGridObjects.Count - 1);
             }
-            else if (IsLinkableToChain(lastGridObject, gridObject))
+            else if (IsLinkableToChain(linkedGridObjects, gridObject))
             {
                 lastGridObject.SetLineTarget(lastGridObject.transform.position, gridObject.transform.position);
                 linkedGridObjects.Add(gridObject);
@@ -258,10 +258,15 @@ namespace LanroTra.OrderLinker.Grids
             UpdateLinkableGlows();
         }
 
-        private bool IsLinkableToChain(GridObject lastGridObject, GridObject gridObject)
+        /// <summary>
+        /// A piece joins a chain when it has the type of the chain's last piece, is not in it yet
+        /// and is linkable to that last piece.
+        /// </summary>
+        private static bool IsLinkableToChain(List<GridObject> chain, GridObject gridObject)
         {
+            GridObject lastGridObject = chain[^1];
             return gridObject.GridObjectType == lastGridObject.GridObjectType &&
-                   !linkedGridObjects.Contains(gridObject) &&
+                   !chain.Contains(gridObject) &&
                    lastGridObject.IsLinkable(gridObject);
         }
 
@@ -269,10 +274,9 @@ namespace LanroTra.OrderLinker.Grids
         {
             StopLinkableGlows();
 
-            GridObject lastGridObject = linkedGridObjects[^1];
             foreach (GridObject gridObject in RegisteredGridObjects)
             {
-                if (IsLinkableToChain(lastGridObject, gridObject))
+                if (IsLinkableToChain(linkedGridObjects, gridObject))
                 {
                     gridObject.Grid.GlowForLinkable();
                     glowingGridElements.Add(gridObject.Grid);
@@ -408,10 +412,7 @@ namespace LanroTra.OrderLinker.Grids
                 GridObject nextGridObject;
                 do
                 {
-                    GridObject lastGridObject = moveList[^1];
-                    nextGridObject = gridObjects.FirstOrDefault(x => x.GridObjectType == lastGridObject.GridObjectType &&
-                                                                     !moveList.Contains(x) &&
-                                                                     lastGridObject.IsLinkable(x));
+                    nextGridObject = gridObjects.FirstOrDefault(x => IsLinkableToChain(moveList, x));
                     if (nextGridObject != null)
                         moveList.Add(nextGridObject);
                 } while (nextGridObject != null);
