@@ -11,6 +11,7 @@ using LanroTra.OrderLinker.Orders;
 using LanroTra.Systems;
 using LanroTra.Systems.Currency;
 using LanroTra.Systems.Levels;
+using LanroTra.Systems.Synthesize;
 using LanroTra.Systems.Windows;
 using UnityEngine;
 using UnityEngine.UI;
@@ -68,8 +69,12 @@ internal static class Program
     private static Vector2 CellPoint(string xy)
     {
         var p = xy.Split(',');
-        var cell = GridManager.Instance.GridElements.Get(int.Parse(p[0]), int.Parse(p[1]));
-        return Camera.main.WorldToScreenPoint(cell.WorldSpacePosition);
+        int x = int.Parse(p[0]), y = int.Parse(p[1]);
+        var cell = GridManager.Instance.GridElements.Get(x, y);
+        // A cell outside the board is the screen point where the grid would place it.
+        var world = cell != null ? cell.WorldSpacePosition
+            : GridManager.Instance.GridElements.Get(0, 0).WorldSpacePosition + new Vector3(x, y) * SynthesizeGridUtil.ElementHeightNew;
+        return Camera.main.WorldToScreenPoint(world);
     }
 
     /// <summary>Finger down on the first cell, moved over the next ones, up on the last.</summary>
@@ -97,11 +102,12 @@ internal static class Program
         EngineHost.RunFor(0.5f);
     }
 
-    /// <summary>Clicks the active button whose object has the given name.</summary>
+    /// <summary>Clicks the active button whose object has the given name; as in Unity, one that is not interactable does not respond.</summary>
     private static void Click(string name)
     {
         var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => PathOf(b.transform).EndsWith("/" + name));
         if (button == null) { Console.WriteLine($"[host] no active button '{name}'"); return; }
+        if (!button.interactable) { Console.WriteLine($"[host] button '{name}' is not interactable"); return; }
         button.onClick.Invoke();
         EngineHost.RunFor(1f);
     }

@@ -130,6 +130,9 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         private Animator() { }
+
+        /// <summary>There is no animation engine: nothing is played.</summary>
+        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
     }
 
     [Serializable]

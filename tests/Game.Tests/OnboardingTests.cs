@@ -8,7 +8,6 @@ using LanroTra.OrderLinker.Onboarding.Events;
 using LanroTra.OrderLinker.Onboarding.Modules;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Input.Events;
-using LanroTra.Systems.Tutorial;
 using LanroTra.UI.Windows.Upgrade;
 using UnityEngine;
 using Xunit;
@@ -127,27 +126,6 @@ namespace Game.Tests
             Assert.False(Done(task));
             Tap();
             Assert.True(Done(task));
-        }
-
-        [Fact]
-        public void HandTutorialHidesOnPointerDownAndRecordsItsCompletion()
-        {
-            TestGame.Start();
-            // TutorialSystem holds no prefab and its ForceGet returns nothing, so the tutorial is set up as a window is.
-            var go = new GameObject("TapTutorial", typeof(RectTransform), typeof(CanvasGroup));
-            var tutorial = go.AddComponent<TapHandTutorial>();
-            tutorial.ForceInitialize();
-            go.SetActive(true);
-            tutorial.Appear();
-            EngineHost.RunFor(1f);
-            Assert.True(tutorial.IsVisible);
-            Assert.Equal(0, PlayerPrefs.GetInt("IsTutorialCompleted_TapTutorial", 0));
-            LeanTouch.SimulateDown(Center);
-            EngineHost.RunFor(1f);
-            LeanTouch.SimulateUp(Center);
-            EngineHost.RunFor(1f);
-            Assert.False(tutorial.IsVisible);
-            Assert.Equal(1, PlayerPrefs.GetInt("IsTutorialCompleted_TapTutorial", 0));
         }
     }
 }

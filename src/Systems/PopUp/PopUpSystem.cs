@@ -22,12 +22,20 @@ namespace LanroTra.Systems.PopUp
         /// Rebuilt from the child hierarchy on every access, so it reflects added or removed
         /// pop-ups but allocates a new list each time.
         /// </summary>
-        private List<IPopUp> popUps => GetComponentsInChildren<IPopUp>().ToList();
+        private List<IPopUp> popUps => GetComponentsInChildren<IPopUp>(true).ToList();
 
         #region MonoBehaviour methods
 
         public override void Initialize()
         {
+            base.Initialize();
+
+            // Each serialized pop-up is registered as it is, so Get returns that very object, not a
+            // spawned copy.
+            foreach (var popUp in popupPrefabs)
+            {
+                Create<IPopUp>(popUp);
+            }
         }
 
         #endregion
@@ -40,17 +48,28 @@ namespace LanroTra.Systems.PopUp
         /// </summary>
         public T Create<T>(IPopUp prefab = null) where T : IPopUp
         {
-            return default(T);
+            var popUp = (BasePopUp)prefab;
+            // Falls back to the first serialized entry of exactly type T; if none exists, popUp
+            // stays null and the next line throws.
+            popUp ??= popupPrefabs.Find(item => item.GetType() == typeof(T));
+
+            // Registered by being a child of the safe area, where popUps finds it.
+            popUp.transform.SetParent(safeAreaRectTransform, false);
+            return (T)(IPopUp)popUp;
         }
 
         public T Get<T>() where T : IPopUp
         {
-            return default(T);
+            return (T)popUps.Find(item => item.GetType() == typeof(T));
         }
 
         public T ForceGet<T>(IPopUp prefab = null) where T : IPopUp
         {
-            return default(T);
+            var popUp = Get<T>();
+
+            popUp ??= Create<T>(prefab);
+
+            return popUp;
         }
 
         /// <summary>
@@ -58,7 +77,7 @@ namespace LanroTra.Systems.PopUp
         /// </summary>
         public void Show<T>(float? delay = null, float? duration = null) where T : IPopUp
         {
-            var popUp = popupPrefabs.Find(item => item.GetType() == typeof(T));
+            var popUp = Get<T>() as BasePopUp;
 
             if (popUp == null) return;
 
@@ -71,15 +90,26 @@ namespace LanroTra.Systems.PopUp
 
         public void Hide<T>(float? delay = null, float? duration = null) where T : IPopUp
         {
+            var popUp = Get<T>();
+
+            popUp?.Disappear(delay, duration);
         }
 
         public bool IsVisible<T>() where T : IPopUp
         {
-            return default(bool);
+            var popUp = Get<T>();
+            if (popUp == null)
+                return false;
+
+            return popUp.IsVisible;
         }
 
+        /// <summary>
+        /// Hides every pop-up that is shown.
+        /// </summary>
         public void HideAll(float? delay = null, float? duration = null)
         {
+            popUps.Where(popUp => popUp.IsVisible).ToList().ForEach(popUp => popUp.Disappear(delay, duration));
         }
 
         #endregion

@@ -10,10 +10,18 @@ namespace LanroTra.Systems.Scores
 
         public void Add(double currentScore)
         {
+            FinalScore = currentScore;
+
+            if (currentScore > BestScore)
+                BestScore = currentScore;
         }
 
+        /// <summary>
+        /// Clears the final score; the best score stays.
+        /// </summary>
         public void Reset()
         {
+            FinalScore = 0;
         }
     }
 }

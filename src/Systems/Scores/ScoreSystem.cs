@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.Save;
+using LanroTra.Systems.Scores.Events;
 
 namespace LanroTra.Systems.Scores
 {
@@ -12,24 +13,32 @@ namespace LanroTra.Systems.Scores
         private double previousScore;
         
         [SavedAs("Galnono.Score.Scores")]
-        private SavedScores savedScores;
+        private SavedScores savedScores = new SavedScores();
         
         public double CurrentScore
         {
-            get => default(double);
-            set { }
+            get => currentScore;
+            set => currentScore = value;
         }
 
         public double PreviousScore
         {
-            get => default(double);
+            get => previousScore;
             // The setter is private, so only ScoreSystem changes the previous score.
-            private set { }
+            private set => previousScore = value;
         }
 
-        public bool HasNewBestScore => default(bool);
+        /// <summary>
+        /// True while the current score is the best score.
+        /// </summary>
+        public bool HasNewBestScore => CurrentScore > 0 && CurrentScore >= savedScores.BestScore;
         public void Reset()
         {
+            CurrentScore = 0;
+            PreviousScore = 0;
+            savedScores.Reset();
+
+            EventManager.Send(ScoreResetEvent.Create());
         }
 
         /// <summary>
@@ -37,6 +46,17 @@ namespace LanroTra.Systems.Scores
         /// </summary>
         public void Add(int amount)
         {
+            PreviousScore = CurrentScore;
+            CurrentScore += amount;
+
+            double bestScore = savedScores.BestScore;
+            savedScores.Add(CurrentScore);
+
+            var scores = new Scores(CurrentScore, PreviousScore, savedScores.FinalScore, savedScores.BestScore);
+            EventManager.Send(ScoreAddedEvent.Create(scores));
+
+            if (savedScores.BestScore > bestScore)
+                EventManager.Send(ScoreNewBestEvent.Create(scores));
         }
     }
 }

@@ -11,10 +11,10 @@ namespace LanroTra.Systems.Scores
         private double finalScore;
         private double bestScore;
         
-        public double CurrentScore => default(double);
-        public double PreviousScore => default(double);
-        public double FinalScore => default(double);
-        public double BestScore => default(double);
+        public double CurrentScore => currentScore;
+        public double PreviousScore => previousScore;
+        public double FinalScore => finalScore;
+        public double BestScore => bestScore;
 
         /// <summary>
         /// All four arguments are doubles, so swapping their order still compiles but mixes up the

@@ -99,6 +99,7 @@ namespace LanroTra.Systems.Tutorial
 
         public void OnSpawn()
         {
+            SetDefaults();
         }
 
         public void Dispose()
@@ -125,8 +126,12 @@ namespace LanroTra.Systems.Tutorial
             PlayTutorialAnimation(isFirst);
         }
 
+        /// <summary>
+        /// A press on the hand itself hides it as a press on the screen does.
+        /// </summary>
         public void OnPointerDown(PointerEventData eventData)
         {
+            OnPointerDownEvent(null);
         }
     }
 }

@@ -11,14 +11,27 @@ namespace LanroTra.Systems.Tutorial
     {
         private Animator _animator;
 
-        Animator animator => null;
+        Animator animator => _animator ??= GetComponent<Animator>();
 
         protected override void SetDefaults()
         {
+            base.SetDefaults();
+            animator.enabled = false;
         }
 
+        /// <summary>
+        /// The Animator plays its state from the start for duration, then again after
+        /// delayBetweenLoops while the hand is shown.
+        /// </summary>
         protected override void PlayTutorialAnimation(bool isFirst = true)
         {
+            animator.enabled = true;
+            animator.Play(0, -1, 0f);
+
+            DOTween.Sequence()
+                .AppendInterval(duration + delayBetweenLoops)
+                .AppendCallback(() => { if (IsVisible) PlayAnimation(false); })
+                .SetId(this);
         }
     }
 }

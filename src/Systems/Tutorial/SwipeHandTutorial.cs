@@ -15,14 +15,28 @@ namespace LanroTra.Systems.Tutorial
 
         protected override void SetDefaults()
         {
+            base.SetDefaults();
+            handRectTransform.anchoredPosition = leftTo;
         }
 
         protected override void OnPreAppear()
         {
+            base.OnPreAppear();
+            SetDefaults();
         }
 
+        /// <summary>
+        /// The hand swipes right and back left, then plays again after delayBetweenLoops while it
+        /// is shown.
+        /// </summary>
         protected override void PlayTutorialAnimation(bool isFirst = true)
         {
+            DOTween.Sequence()
+                .Append(handRectTransform.DOAnchorPos(rightTo, duration).SetEase(ease))
+                .Append(handRectTransform.DOAnchorPos(leftTo, duration).SetEase(ease))
+                .AppendInterval(delayBetweenLoops)
+                .AppendCallback(() => { if (IsVisible) PlayAnimation(false); })
+                .SetId(this);
         }
     }
 }

@@ -14,10 +14,25 @@ namespace LanroTra.Systems.Tutorial
 
         protected override void SetDefaults()
         {
+            base.SetDefaults();
+            tapRectTransform.localScale = Vector3.zero;
+            tapImage.color = new Color(tapImage.color.r, tapImage.color.g, tapImage.color.b, 1);
         }
 
+        /// <summary>
+        /// The tap grows while it fades out, then plays again after delayBetweenLoops while the
+        /// hand is shown.
+        /// </summary>
         protected override void PlayTutorialAnimation(bool isFirst = true)
         {
+            SetDefaults();
+
+            DOTween.Sequence()
+                .Append(tapRectTransform.DOScale(1, duration).SetEase(ease))
+                .Join(tapImage.DOFade(0, duration).SetEase(ease))
+                .AppendInterval(delayBetweenLoops)
+                .AppendCallback(() => { if (IsVisible) PlayAnimation(false); })
+                .SetId(this);
         }
     }
 }

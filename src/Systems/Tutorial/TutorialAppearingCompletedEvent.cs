@@ -9,7 +9,7 @@ namespace LanroTra.Systems.Tutorial
     {
         public static TutorialAppearingCompletedEvent Create()
         {
-            return null;
+            return Get<TutorialAppearingCompletedEvent>();
         }
     }
 }

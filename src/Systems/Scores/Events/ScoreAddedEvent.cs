@@ -14,7 +14,9 @@ namespace LanroTra.Systems.Scores.Events
 
         public static ScoreAddedEvent Create(Scores scores)
         {
-            return null;
+            var e = Get<ScoreAddedEvent>();
+            e.Scores = scores;
+            return e;
         }
     }
 }

@@ -12,7 +12,9 @@ namespace LanroTra.Systems.Scores.Events
 
         public static ScoreNewBestEvent Create(Scores scores)
         {
-            return null;
+            var e = Get<ScoreNewBestEvent>();
+            e.Scores = scores;
+            return e;
         }
     }
 }

@@ -6,7 +6,7 @@ namespace LanroTra.Systems.Scores.Events
     {
         public static ScoreResetEvent Create()
         {
-            return null;
+            return Get<ScoreResetEvent>();
         }
     }
 }

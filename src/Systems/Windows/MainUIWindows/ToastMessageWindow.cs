@@ -11,14 +11,35 @@ namespace LanroTra.Systems.Windows.MainUIWindows
         [SerializeField] private RectTransform textPanelRectTransform;
         [SerializeField] private TextMeshProUGUI toastText;
 
+        /// <summary>
+        /// The panel fades and scales in over 0.25 s.
+        /// </summary>
         protected override IEnumerator AppearProgress()
         {
-            return null;
+            CanvasGroup.alpha = 1;
+            textCanvasGroup.alpha = 0;
+            textPanelRectTransform.localScale = Vector3.zero;
+
+            textCanvasGroup.DOFade(1, 0.25f);
+            textPanelRectTransform.DOScale(1, 0.25f).SetEase(Ease.OutBack);
+
+            yield return new WaitForSeconds(0.25f);
         }
 
         protected override IEnumerator DisappearProgress()
         {
-            return null;
+            textCanvasGroup.DOFade(0, 0.25f);
+            textPanelRectTransform.DOScale(0, 0.25f);
+
+            yield return new WaitForSeconds(0.25f);
+        }
+
+        /// <summary>
+        /// The toast stays two seconds, then disappears by itself and deactivates.
+        /// </summary>
+        protected override void OnAppearingComplete()
+        {
+            DOTween.Sequence().AppendInterval(2f).AppendCallback(() => Disappear(disActivate: true));
         }
 
         /// <summary>
@@ -34,6 +55,10 @@ namespace LanroTra.Systems.Windows.MainUIWindows
 
         public void ShowPanel(string message)
         {
+            toastText.text = message;
+
+            SetActive();
+            Appear();
         }
     }
 }
