@@ -113,6 +113,17 @@ namespace LanroTra.Systems.Tutorial
         }
 
 
+        /// <summary>
+        /// After the animation, plays again following delayBetweenLoops while the hand is shown. The
+        /// id lets DOTween.Kill(this) stop the loop when the hand hides.
+        /// </summary>
+        protected void LoopWhileShown(Sequence animation)
+        {
+            animation.AppendInterval(delayBetweenLoops)
+                .AppendCallback(() => { if (IsVisible) PlayAnimation(false); })
+                .SetId(this);
+        }
+
         public virtual void PlayAnimation(bool isFirst = true, bool delay = true)
         {
             // A delay of true waits 0.5 seconds. False passes 0.

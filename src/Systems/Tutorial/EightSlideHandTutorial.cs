@@ -28,10 +28,7 @@ namespace LanroTra.Systems.Tutorial
             animator.enabled = true;
             animator.Play(0, -1, 0f);
 
-            DOTween.Sequence()
-                .AppendInterval(duration + delayBetweenLoops)
-                .AppendCallback(() => { if (IsVisible) PlayAnimation(false); })
-                .SetId(this);
+            LoopWhileShown(DOTween.Sequence().AppendInterval(duration));
         }
     }
 }

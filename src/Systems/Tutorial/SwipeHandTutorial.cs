@@ -21,7 +21,6 @@ namespace LanroTra.Systems.Tutorial
 
         protected override void OnPreAppear()
         {
-            base.OnPreAppear();
             SetDefaults();
         }
 
@@ -31,12 +30,9 @@ namespace LanroTra.Systems.Tutorial
         /// </summary>
         protected override void PlayTutorialAnimation(bool isFirst = true)
         {
-            DOTween.Sequence()
+            LoopWhileShown(DOTween.Sequence()
                 .Append(handRectTransform.DOAnchorPos(rightTo, duration).SetEase(ease))
-                .Append(handRectTransform.DOAnchorPos(leftTo, duration).SetEase(ease))
-                .AppendInterval(delayBetweenLoops)
-                .AppendCallback(() => { if (IsVisible) PlayAnimation(false); })
-                .SetId(this);
+                .Append(handRectTransform.DOAnchorPos(leftTo, duration).SetEase(ease)));
         }
     }
 }

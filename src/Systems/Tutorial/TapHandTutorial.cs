@@ -27,12 +27,9 @@ namespace LanroTra.Systems.Tutorial
         {
             SetDefaults();
 
-            DOTween.Sequence()
+            LoopWhileShown(DOTween.Sequence()
                 .Append(tapRectTransform.DOScale(1, duration).SetEase(ease))
-                .Join(tapImage.DOFade(0, duration).SetEase(ease))
-                .AppendInterval(delayBetweenLoops)
-                .AppendCallback(() => { if (IsVisible) PlayAnimation(false); })
-                .SetId(this);
+                .Join(tapImage.DOFade(0, duration).SetEase(ease)));
         }
     }
 }
