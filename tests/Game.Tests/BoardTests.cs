@@ -145,6 +145,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GlowStopsOnACellWhosePieceIsGone()
+        {
+            TestGame.Start();
+            Cell(0, 0).GlowForLinkable();
+            Cell(0, 0).DeleteGridObject();
+            Cell(0, 0).StopGlowForLinkable();
+            EngineHost.RunFor(0.5f);
+            Assert.False(Cell(0, 0).HasGridObject);
+        }
+
+        [Fact]
         public void InputIsOffWhileNoLevelIsLoaded()
         {
             TestGame.Start();

@@ -150,6 +150,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AutoplayStopsAndItsButtonTurnsOffWhenPlayingEnds()
+        {
+            TestGame.Start();
+            FSM_UiManager.Instance.Play();
+            EngineHost.RunFor(0.5f);
+            var moves = 0;
+            Action<AutoplayMoveEvent> count = e => moves++;
+            EventManager.RegisterHandler(count);
+            TestGame.Click("AutoplayButton");
+            GameStateSystem.Instance.PauseGame();
+            EngineHost.RunFor(3f);
+            var afterEnd = moves;
+            EngineHost.RunFor(2f);
+            EventManager.UnregisterHandler(count);
+            Assert.Equal(afterEnd, moves);
+            Assert.Equal("AutoplayPassiveBG", UnityEngine.Object.FindObjectOfType<AutoplayButton>().GetComponent<Image>().sprite.name);
+        }
+
+        [Fact]
         public void AutoplayTapsNothingWhileNoChainCompletesAnOrder()
         {
             TestGame.Start();

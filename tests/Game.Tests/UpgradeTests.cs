@@ -116,6 +116,7 @@ namespace Game.Tests
             Assert.False(row.transform.Find("Content/BuyButton/Price").gameObject.activeSelf);
             Assert.False(row.transform.Find("Content/Info").gameObject.activeSelf);
             Assert.False(BuyButton(row).interactable);
+            Assert.False(row.ObjectData.TryGetNextUpgradeData(out _, LevelOf("Donut")));
         }
 
         [Fact]

@@ -59,8 +59,8 @@ namespace LanroTra.OrderLinker.Autoplay
 
         private void OnAutoplayStatusChangeEvent(AutoplayStatusChangedEvent data)
         {
-            // This re-applies the current local state without animation. It does not read the
-            // status from the event data.
+            // Applies the status from the event data without animation.
+            isActive = data.isActive;
             SetStatus();
         }
 

@@ -54,12 +54,13 @@ namespace LanroTra.OrderLinker.Autoplay
         private void RegisterEvents()
         {
             EventManager.RegisterHandler<AutoplayButtonSwitchEvent>(OnAutoplayButtonSwitchEvent);
+            EventManager.RegisterHandler<GamePlayingEndEvent>(OnGameplayingEnd);
         }
 
         private void UnregisterEvents()
         {
             EventManager.UnregisterHandler<AutoplayButtonSwitchEvent>(OnAutoplayButtonSwitchEvent);
-            
+            EventManager.UnregisterHandler<GamePlayingEndEvent>(OnGameplayingEnd);
         }
 
         private void OnGameplayingEnd(GamePlayingEndEvent data)

@@ -97,7 +97,7 @@ namespace LanroTra.OrderLinker.Grids
         public void StopGlowForLinkable()
         {
             glowLinkableTween?.Kill(false);
-            glowLinkableTween = DOVirtual.Float(1 - gridObject.shadowLinkableObject.alpha, 0, 0.2f, (value) =>
+            glowLinkableTween = DOVirtual.Float(gridObject ? 1 - gridObject.shadowLinkableObject.alpha : 0, 0, 0.2f, (value) =>
             {
                 if (gridObject)
                 {

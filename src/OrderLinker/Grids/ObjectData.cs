@@ -32,7 +32,7 @@ namespace LanroTra.OrderLinker.Grids
         /// </summary>
         public bool TryGetNextUpgradeData(out ObjectUpgradeData upgradeData, int savedUpgradeLevel)
         {
-            if (savedUpgradeLevel - 1 >= UpgradeData.Count)
+            if (savedUpgradeLevel >= UpgradeData.Count)
             {
                 upgradeData = null;
                 return false;

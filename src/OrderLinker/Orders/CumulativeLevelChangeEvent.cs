@@ -7,7 +7,7 @@ namespace LanroTra.OrderLinker.Orders
         public int CumulativeLevel { get; private set; }
         
         /// <summary>
-        /// The event is filled in but not returned to the caller.
+        /// Fills the event with the new level and sends it.
         /// </summary>
         public static void Create(int cumulativeLevel)
         {

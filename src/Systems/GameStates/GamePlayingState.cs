@@ -24,6 +24,7 @@ namespace LanroTra.Systems.GameStates
         protected override void OnStateStop()
         {
             base.OnStateStop();
+            EventManager.Send(GamePlayingEndEvent.Create());
         }
     }
 }

@@ -35,8 +35,9 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
                         throw new Exception("Cannot find canvas for dialogues.");
                     
                     // Loaded once under the dialogue canvas and left inactive; later steps reuse
-                    // the cached instance and only retarget it.
-                    _overlayInstance ??= await AddressablesManager.LoadFromAddress<GameObject>("Prefabs/Onboarding/Overlay",
+                    // the cached instance and only retarget it, until it is destroyed.
+                    if (!_overlayInstance)
+                        _overlayInstance = await AddressablesManager.LoadFromAddress<GameObject>("Prefabs/Onboarding/Overlay",
                         parentTransform:dialogueCanvas.transform, activateOnLoad:false);
                     var view = _overlayInstance.GetComponentInChildren<OverlayView>();
                     view.SetTargetUIRect(_targetUIRect);

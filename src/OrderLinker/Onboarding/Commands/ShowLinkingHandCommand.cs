@@ -43,15 +43,13 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
             _registeredGridObjects = new List<GridObject>();
             _sequenceCellCoordinates = new List<Vector2Int>();
             _handMoveCts = new CancellationTokenSource();
-            // Events are hooked before the sequence is built. For the Sequence and
-            // SequenceBetweenStartEnd types, GetCells therefore sees an empty list here and hooks
-            // no cells.
-            RegisterEvents();
-
             if (_moveType == TutorialHandMoveType.SequenceBetweenStartEnd)
                 CreateSequenceBetweenStartEnd();
             else
                 CreateSequence();
+            // Events are hooked after the sequence is built, so the Sequence and
+            // SequenceBetweenStartEnd types hook their path cells.
+            RegisterEvents();
 
             var handInstance = await AddressablesManager.LoadFromAddress<GameObject>("Prefabs/Onboarding/TutorialHand", Vector3.zero);
             var view = handInstance.GetComponentInChildren<TutorialHandView>();

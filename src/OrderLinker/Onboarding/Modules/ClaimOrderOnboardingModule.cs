@@ -144,6 +144,10 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
                         var orderClaimed = OrderSystem.Orders.Find(_ => _.OrderState == OrderSystem.OrderState.Claimed);
                         
                         var orderNewCell = orderNew.OrderUIList.Find(_ => _.CellPosition == Vector2.zero);
+                        if (orderNewCell == null)
+                        {
+                            orderNewCell = orderNew.OrderUIList[0];
+                        }
                         var orderNewString = string.Format(Language.Get(Tutorials.ORDERS_NEW), OrderSystem.OrderTimeToClaimInMinutes);
                         
                         // Assumes the claimed order has a field at cell (0, 1).

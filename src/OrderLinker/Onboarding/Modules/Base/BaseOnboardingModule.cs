@@ -47,7 +47,7 @@ namespace LanroTra.OrderLinker.Onboarding.Modules.Base
 
         protected void SaveCompletedCommands()
         {
-            _completedCommandsCount = _commands.Count;
+            _completedCommandsCount++;
             // One more command done, counted across runs.
             SaveSystem.Set(OnboardingCompletedCommandsKey, SaveSystem.Get(OnboardingCompletedCommandsKey, 0) + 1);
         }
