@@ -22,9 +22,7 @@ namespace LanroTra.Utilities
 
         public static float Slerp(float value)
         {
-            // Sin(t / 2) reaches only sin(0.5) ≈ 0.479 at t = 1, so the three-argument overload
-            // stops about halfway from start to end.
-            return Mathf.Sin(value / 2);
+            return Mathf.Sin(value * (Mathf.PI / 2));
         }
 
         public static float Slerp(float start, float end, float value)
@@ -45,7 +43,7 @@ namespace LanroTra.Utilities
 
         public static float Spring(float start, float end, float value)
         {
-            return Mathf.Lerp(start, end, Spring(value));
+            return Mathf.LerpUnclamped(start, end, Spring(value));
         }
 
         //Modeled after the parabola y = x^2 
@@ -382,7 +380,7 @@ namespace LanroTra.Utilities
 
         public static float EaseInBack(float start, float end, float value)
         {
-            return Mathf.Lerp(start, end, EaseInBack(value));
+            return Mathf.LerpUnclamped(start, end, EaseInBack(value));
         }
 
         //Modeled after overshooting cubic y = 1-((1-x)^3-(1-x)*sin((1-x)*pi))
@@ -393,7 +391,7 @@ namespace LanroTra.Utilities
 
         public static float EaseOutBack(float start, float end, float value)
         {
-            return Mathf.Lerp(start, end, EaseOutBack(value));
+            return Mathf.LerpUnclamped(start, end, EaseOutBack(value));
         }
 
         //Modeled after the piecewise overshooting cubic function:
@@ -409,7 +407,7 @@ namespace LanroTra.Utilities
 
         public static float EaseInOutBack(float start, float end, float value)
         {
-            return Mathf.Lerp(start, end, EaseInOutBack(value));
+            return Mathf.LerpUnclamped(start, end, EaseInOutBack(value));
         }
 
         public static float Punch(float amplitude, float value)
@@ -460,7 +458,7 @@ namespace LanroTra.Utilities
 
         public static float EaseInElastic(float start, float end, float value)
         {
-            return Mathf.Lerp(start, end, EaseInElastic(value));
+            return Mathf.LerpUnclamped(start, end, EaseInElastic(value));
         }
 
         //Modeled after the damped sine wave y = sin(-13pi/2*(x + 1))*Mathf.Pow(2, -10x) + 1
@@ -487,7 +485,7 @@ namespace LanroTra.Utilities
 
         public static float EaseOutElastic(float start, float end, float value)
         {
-            return Mathf.Lerp(start, end, EaseOutElastic(value));
+            return Mathf.LerpUnclamped(start, end, EaseOutElastic(value));
         }
 
         //Modeled after the piecewise non-linear
@@ -522,7 +520,7 @@ namespace LanroTra.Utilities
 
         public static float EaseInOutElastic(float start, float end, float value)
         {
-            return Mathf.Lerp(start, end, EaseInOutElastic(value));
+            return Mathf.LerpUnclamped(start, end, EaseInOutElastic(value));
         }
     }
 }

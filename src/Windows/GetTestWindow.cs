@@ -4,9 +4,9 @@ namespace LanroTra.Windows {
 
     public class GetTestWindow : MonoBehaviour {
         /// <summary>
-        /// Start runs once, so the key is checked on the first frame only.
+        /// The key is checked every frame, so F10 opens the test window whenever it is pressed.
         /// </summary>
-        private void Start() {
+        private void Update() {
             if (Input.GetKeyDown(KeyCode.F10)) {
                 WindowSystem.Instance.Show<WindowsTest>(duration: 0.4f);
             }

@@ -15,10 +15,13 @@ namespace Game.Tests
     public class ExamplesTests
     {
         [Fact]
-        public void F10OnTheFirstFrameOpensTheTestWindowAndOnlyThen()
+        public void F10OpensTheTestWindowOnTheFirstFrameOrLater()
         {
             TestGame.Start(seconds: 1);
             Assert.False(WindowSystem.Instance.Get<WindowsTest>().IsVisible);
+            EngineHost.PressKey(KeyCode.F10);
+            EngineHost.RunFor(1);
+            Assert.True(WindowSystem.Instance.Get<WindowsTest>().IsVisible);
 
             EngineHost.Quit();
             EngineHost.PressKey(KeyCode.F10);

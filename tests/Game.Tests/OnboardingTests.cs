@@ -7,7 +7,9 @@ using LanroTra.OrderLinker.Onboarding.Commands;
 using LanroTra.OrderLinker.Onboarding.Events;
 using LanroTra.OrderLinker.Onboarding.Modules;
 using LanroTra.Systems.EventSystem;
+using LanroTra.Systems.GameSettingSystem;
 using LanroTra.Systems.Input.Events;
+using LanroTra.UI.Onboarding;
 using LanroTra.UI.Windows.Upgrade;
 using UnityEngine;
 using Xunit;
@@ -109,6 +111,19 @@ namespace Game.Tests
             task = RunUpgradeModule();
             Assert.True(Done(task));
             Assert.False(Shown("DialogueBox") || Shown("InputBlocker"));
+        }
+
+        [Fact]
+        public void OrderOverlayKeepsItsHoleWidthWhenShownAgain()
+        {
+            TestGame.Start(seconds: 1);
+            var view = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Onboarding/Overlay")).GetComponent<OverlayView>();
+            var hole = (RectTransform)view.transform.Find("OrderUnmaskedArea");
+            float width = hole.sizeDelta.x * GameSettingProvider.Provider.MainCanvasUnmaskedOrdersWidth;
+            view.UpdateView(OverlayVisibilityType.Order);
+            view.UpdateView(OverlayVisibilityType.Order);
+            Assert.True(hole.gameObject.activeSelf);
+            Assert.Equal(width, hole.sizeDelta.x, 3);
         }
 
         [Fact]

@@ -14,6 +14,7 @@ using LanroTra.Systems.Windows.MainUIWindows;
 using LanroTra.UI.Footer.Events;
 using LanroTra.UI.GameOpenLoadings;
 using LanroTra.UI.Level;
+using LanroTra.UI.Stars.Cursors;
 using LanroTra.UI.Windows.AnimatedItem;
 using LanroTra.UI.Windows.LevelUp;
 using TMPro;
@@ -91,11 +92,34 @@ namespace Game.Tests
             var canvas = Object.FindObjectOfType<StaticMainCanvas>();
             var target = RectTransformUtility.WorldToScreenPoint(canvas.GetComponent<Canvas>().worldCamera, canvas.OrderLinkerCollectible.CollectedItemImageParentRect.position);
             var last = Vector3.zero;
-            Assert.True(EngineHost.RunUntil(() => { if (flying[0].gameObject.activeSelf) last = flying[0].transform.position; return !flying[0].gameObject.activeSelf; }, 15f));
+            // The overshoot carries each item on past its drift, never off to the screen's corner.
+            float nearestCorner = float.MaxValue;
+            Assert.True(EngineHost.RunUntil(() =>
+            {
+                foreach (var v in flying.Where(v => v.gameObject.activeSelf)) nearestCorner = Mathf.Min(nearestCorner, ((Vector2)v.transform.position).magnitude);
+                if (flying[0].gameObject.activeSelf) last = flying[0].transform.position;
+                return !flying[0].gameObject.activeSelf;
+            }, 15f));
             Assert.True(Vector2.Distance(target, last) < 1f, $"{last} vs {target}");
+            Assert.True(nearestCorner > 200f, $"{nearestCorner}");
             EngineHost.RunFor(2f);
             Assert.Empty(pool.GetComponentsInChildren<AnimatedItemView>());
             Assert.All(flying, v => Assert.False(v.gameObject.activeSelf));
+            // Landings close together pulse the collected-item panel, which settles back to its own scale.
+            EngineHost.RunFor(1f);
+            Assert.Equal(Vector3.one, canvas.OrderLinkerCollectible.CollectedItemInfoRect.localScale);
+        }
+
+        [Fact]
+        public void FingerCursorShrinksWhilePressedAndRestoresItsScale()
+        {
+            var go = new GameObject("Cursor", typeof(RectTransform));
+            go.transform.localScale = Vector3.one * 2f;
+            var cursor = go.AddComponent<FingerCursor>();
+            cursor.SetState(true);
+            Assert.Equal(Vector3.one * 2f * 0.7f, cursor.transform.localScale);
+            cursor.SetState(false);
+            Assert.Equal(Vector3.one * 2f, cursor.transform.localScale);
         }
 
         [Fact]

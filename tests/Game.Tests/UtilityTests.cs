@@ -154,13 +154,25 @@ namespace Game.Tests
             Assert.Equal(0.25f, EaseFunctionHelper.EaseInQuad(0.5f), 4);
             Assert.Equal(0.75f, EaseFunctionHelper.EaseOutQuad(0.5f), 4);
             Assert.Equal(35f, EaseFunctionHelper.EaseInQuad(10f, 110f, 0.5f), 3);
-            // Slerp stops about halfway; Linear's blend clamps, EaseInQuad's does not.
-            Assert.Equal(Mathf.Sin(0.5f), EaseFunctionHelper.Slerp(1f), 4);
+            // Slerp reaches the end; Linear's blend clamps, EaseInQuad's does not, nor the curves that overshoot or dip.
+            Assert.Equal(10f, EaseFunctionHelper.Slerp(0f, 10f, 1f), 3);
             Assert.Equal(10f, EaseFunctionHelper.Linear(0f, 10f, 2f), 3);
             Assert.Equal(40f, EaseFunctionHelper.EaseInQuad(0f, 10f, 2f), 3);
+            Assert.True(EaseFunctionHelper.Spring(0f, 10f, 0.5f) > 10f);
+            Assert.True(EaseFunctionHelper.EaseInBack(0f, 10f, 0.5f) < 0f);
+            Assert.True(EaseFunctionHelper.EaseOutElastic(0f, 10f, 0.1f) > 10f);
             // Spring clamps its input, so out-of-range progress gives no NaN.
             Assert.Equal(1f, EaseFunctionHelper.Spring(2f), 3);
             Assert.Equal(0f, EaseFunctionHelper.Spring(-1f), 3);
+        }
+
+        [Fact]
+        public void ScreenRectOfACentredElementCoversTheElement()
+        {
+            var rect = (RectTransform)new GameObject("Element", typeof(RectTransform)).transform;
+            rect.position = new Vector3(300, 500);
+            rect.sizeDelta = new Vector2(200, 100);
+            Assert.Equal(new Rect(200, 450, 200, 100), rect.RectTransformToScreenSpace(null));
         }
 
         [Fact]

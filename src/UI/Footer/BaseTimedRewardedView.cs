@@ -106,9 +106,9 @@ namespace LanroTra.UI.Footer
                     return;
                 }
 
-                // Only on Android and iOS does one real second count as one second; elsewhere each
-                // second takes off 60, so a 60 minute timer runs out in 60 seconds.
-                if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+                // One real second counts as one second on every build; only in the editor does each
+                // second take off 60, so a 60 minute timer runs out in 60 seconds there.
+                if (!Application.isEditor)
                     remaining--;
                 else
                     remaining -= 60;

@@ -30,6 +30,7 @@ namespace LanroTra.UI.Onboarding
         [SerializeField] private CanvasGroup _CanvasGroup;
 
         private RectTransform _targetUIRect;
+        private float? _orderUnmaskedAreaWidth;
 
         public void UpdateView(OverlayVisibilityType visibilityType)
         {
@@ -99,9 +100,10 @@ namespace LanroTra.UI.Onboarding
 
         private void UpdateOrderUnmaskedArea()
         {
-            // This multiplies the current width, so every call scales it again. Two calls with a
-            // factor of 0.8 leave 0.64 of the width.
-            var x = _OrderUnmaskedAreaRect.sizeDelta.x * GameSettingProvider.Provider.MainCanvasUnmaskedOrdersWidth;
+            // The width as laid out is kept from the first call, so every call scales that same
+            // width; with a factor of 0.8 the hole stays at 0.8 of it.
+            _orderUnmaskedAreaWidth ??= _OrderUnmaskedAreaRect.sizeDelta.x;
+            var x = _orderUnmaskedAreaWidth.Value * GameSettingProvider.Provider.MainCanvasUnmaskedOrdersWidth;
             _OrderUnmaskedAreaRect.sizeDelta = new Vector2(x, _OrderUnmaskedAreaRect.sizeDelta.y);
         }
 

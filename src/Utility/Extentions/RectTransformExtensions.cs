@@ -8,8 +8,9 @@ namespace LanroTra.Utility.Extentions
         {
              // The size includes the scale of all parents through lossyScale.
              Vector2 size = Vector2.Scale(transform.rect.size, transform.lossyScale);
-             // The position is the world position of the pivot, not a corner of the rect.
-             Vector2 position = transform.position;
+             // The position is the rect's minimum corner: the pivot's world position less the
+             // pivot's share of the size.
+             Vector2 position = (Vector2)transform.position - Vector2.Scale(size, transform.pivot);
              
              if (cutDecimals)
              {

@@ -3,7 +3,7 @@ namespace LanroTra.UI.Stars.Cursors {
     using UnityEngine.UI;
 
     public class FingerCursor : BaseCursor {
-        [SerializeField] private RectTransform rectTransform;
+        private RectTransform rectTransform;
         private Image image;
 
         private Vector3 defaultScale;
@@ -13,6 +13,7 @@ namespace LanroTra.UI.Stars.Cursors {
         /// compounding.
         /// </summary>
         private void Awake() {
+            rectTransform = GetComponent<RectTransform>();
             defaultScale = rectTransform.localScale;
         }
 

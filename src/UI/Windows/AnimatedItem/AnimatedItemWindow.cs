@@ -230,15 +230,18 @@ swingSeq.Join(itemTransform
             await seq.SetUpdate(true);
 
             // No pulse if the view was destroyed during the flight; the target rect depends on the
-            // same target type as the landing point.
+            // same target type as the landing point. A pulse still running is completed first, so
+            // the new one starts from the rect's resting scale.
             if (itemView.destroyCancellationToken.IsCancellationRequested == false)
             {
-                (target switch
+                RectTransform targetRect = target switch
                 {
                     AnimatedItemTargetType.Orders => StaticMainCanvas.OrderLinkerCollectible.OrderShowcaseRect,
                     AnimatedItemTargetType.Order => StaticMainCanvas.OrderLinkerCollectible.CollectedItemInfoRect,
                     _ => StaticMainCanvas.OrderLinkerCollectible.OrderShowcaseRect
-                }).DOPunchScale(new Vector3(0.5f, 0.5f, 0.5f), 0.5f);
+                };
+                targetRect.DOComplete();
+                targetRect.DOPunchScale(new Vector3(0.5f, 0.5f, 0.5f), 0.5f);
             }
 
             LeanPool.Despawn(itemView.gameObject);
