@@ -20,9 +20,9 @@ namespace RennoNia.Advertisements
 
         public static bool HasRewardedAd(string[] adUnitIds) => true;
 
-        public static void ShowInterstitialAd()
+        public static void ShowInterstitialAd(RollicInterstitialAd.InterstitialAdSource source = default)
         {
-            Debug.Log("[Ads] interstitial shown");
+            Debug.Log("[Ads] interstitial shown " + source);
             MonetizationEvents.onInterstitialShown?.Invoke(Model.RLAdFormat.Interstitial);
         }
     }

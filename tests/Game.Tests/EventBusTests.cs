@@ -40,5 +40,20 @@ namespace Game.Tests
             EventManager.Send(StartEvent.Create("3"));
             Assert.Equal(new[] { "a:1", "b:1", "b:2" }, calls);
         }
+
+        [Fact]
+        public void AHandlerThatUnregistersItselfLetsTheNextOnesRun()
+        {
+            var calls = new List<string>();
+            Action<StartEvent> once = null;
+            once = e => { calls.Add("once"); EventManager.UnregisterHandler(once); };
+            Action<StartEvent> b = e => calls.Add("b");
+            EventManager.RegisterHandler(once);
+            EventManager.RegisterHandler(b);
+            EventManager.Send(StartEvent.Create("1"));
+            EventManager.Send(StartEvent.Create("2"));
+            EventManager.UnregisterHandler(b);
+            Assert.Equal(new[] { "once", "b", "b" }, calls);
+        }
     }
 }

@@ -9,6 +9,7 @@ using LanroTra.OrderLinker.Orders;
 using LanroTra.RateUs;
 using LanroTra.Systems.EventSystem;
 using LanroTra.Systems.GameStates;
+using LanroTra.Systems.Levels;
 using LanroTra.Systems.Premium;
 using LanroTra.Systems.Publishing;
 using LanroTra.Systems.Publishing.RemoteConfig;
@@ -93,6 +94,30 @@ namespace Game.Tests
             Assert.True(fetched);
             Assert.Equal(0, RemoteConfigurationSystem.RCInterstitialFrequency);
             Assert.Equal(7, RemoteConfigurationSystem.TryGetJson("{not json", 7));
+        }
+
+        [Fact]
+        public void InterstitialWaitsForItsStartLevelAndFrequencyAndNamesItsSource()
+        {
+            RemoteConfigurationSystem.InterstitialStartLevel = 2;
+            RemoteConfigurationSystem.RCInterstitialFrequency = 5;
+            try
+            {
+                TestGame.Start(seconds: 6);
+                EventManager.Send(ShowInterstitialAdEvent.Create("Home"));
+                Assert.Equal(0, CountLogs("[Ads] interstitial shown"));
+                LevelSystem.Instance.AddCumulativeLevelComplete();
+                EventManager.Send(ShowInterstitialAdEvent.Create("Home"));
+                EventManager.Send(ShowInterstitialAdEvent.Create("Home"));
+                Assert.Equal(1, CountLogs("[Ads] interstitial shown Home"));
+                EngineHost.RunFor(5.1f);
+                EventManager.Send(ShowInterstitialAdEvent.Create("Home"));
+                Assert.Equal(2, CountLogs("[Ads] interstitial shown Home"));
+            }
+            finally
+            {
+                RemoteConfigurationSystem.InterstitialStartLevel = RemoteConfigurationSystem.RCInterstitialFrequency = 0;
+            }
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System.Linq;
 using LanroTra.Systems.AudioSystems.MusicSystem;
 using LanroTra.Systems.AudioSystems.SoundSystem;
+using LanroTra.Systems.Cameras;
 using LanroTra.Systems.GameStates;
 using LanroTra.Systems.TimeScale;
 using LanroTra.Systems.Vibration;
@@ -85,6 +86,32 @@ namespace Game.Tests
             GameStateSystem.Instance.WinGame();
             EngineHost.RunFor(1);
             Assert.Equal(1, Haptics("Success"));
+        }
+
+        [Fact]
+        public void MusicTurnedOffStaysOffAfterARestart()
+        {
+            TestGame.Start();
+            Assert.True(MusicSystem.Instance.AudioSource.isPlaying);
+            MusicSystem.Instance.ChangeMusicStatus();
+            TestGame.Restart();
+            Assert.False(MusicSystem.Instance.IsMusicEnabled);
+            Assert.False(MusicSystem.Instance.AudioSource.isPlaying);
+            MusicSystem.Instance.ChangeMusicStatus();
+            Assert.True(MusicSystem.Instance.AudioSource.isPlaying);
+        }
+
+        [Fact]
+        public void ASecondShakeDuringTheFirstLeavesTheCameraWhereItWas()
+        {
+            TestGame.Start(seconds: 1);
+            var camera = CameraSystem.Instance.MainCamera.transform;
+            var rest = camera.localPosition;
+            CameraSystem.Instance.Shake();
+            EngineHost.RunFor(0.3f);
+            CameraSystem.Instance.Shake();
+            EngineHost.RunFor(2f);
+            Assert.Equal(rest, camera.localPosition);
         }
 
         [Fact]

@@ -136,6 +136,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CoinFlowCountsToTheNewBalanceAndDespawnsEveryParticle()
+        {
+            TestGame.Start();
+            // What AddCurrency with a sender point hands the panel when the currency tracks its flow: the new balance.
+            CurrencySystem.Instance.GetCurrency(GalnonoConstants.GOLD_CURRENCY).OnCurrencyUpdateFlow(500, Vector3.zero, null);
+            EngineHost.RunFor(6f);
+            Assert.Equal("500", Text<CurrencyPanelHandler>());
+            Assert.DoesNotContain(Object.FindObjectsOfType<Image>(), i => i.name == "CurrencyParticle");
+        }
+
+        [Fact]
         public void StartUpLoadingBarShowsThePercentageAndHidesAtHundred()
         {
             TestGame.Start(seconds: 0);

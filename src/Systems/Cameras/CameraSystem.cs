@@ -27,11 +27,15 @@ namespace LanroTra.Systems.Cameras
                 camera = mainCamera;
             }
 
+            // A shake still running on this camera is completed first, so it puts the camera back
+            // before the pose is captured.
+            DOTween.Kill(camera, true);
+
             // Captured before the tween starts so the camera returns exactly to its pre-shake
             // pose, even if a shake with no fade-out ends off-centre.
             var startPos = camera.transform.localPosition;
             var startRot = camera.transform.localRotation;
-            DOTween.Sequence()
+            DOTween.Sequence().SetId(camera)
                 .Append(camera.transform.DOShakePosition(duration, strength, vibrato, randomness, false, fadeOut))
                 .Join(camera.transform.DOShakeRotation(duration, strength, vibrato, randomness + 25, fadeOut))
                 .OnComplete(() =>

@@ -93,10 +93,8 @@ namespace LanroTra.Systems.Currency
             {
                 if (!amount.HasValue) {
                     SoundSystem.Instance.PlayUI(currencyData.Sound, musicType: SoundType.CurrencyUpdate);
-                    // Adds one tenth of the passed total; e.g. shown 100 and currency 500 gives
-                    // 150.
-                    animatingCurrency = shownCurrency + (currency / 10);
-                    shownCurrency = animatingCurrency;
+                    // The passed value is the new balance; the shown value counts up to it.
+                    animatingCurrency = currency;
                     onComplete?.Invoke();
                 }
                 if (currentRoutine != null)

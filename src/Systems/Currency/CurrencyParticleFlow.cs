@@ -62,11 +62,11 @@ namespace LanroTra.Systems.Currency
                     particle.transform.LeanScale(Vector3.one * UnityEngine.Random.Range(startScale, 5f) / 10f,
                         UnityEngine.Random.Range(-time, time));
                     particle.transform.LeanMove(worldPos, UnityEngine.Random.Range(time, 3f));
-                    // Only the last particle reports completion; the others return to the pool on
-                    // arrival.
+                    // Only the last particle reports completion; every particle returns to the pool
+                    // on arrival.
                     if (i >= count - 1)
                         particle.transform.LeanMove(worldPos, UnityEngine.Random.Range(2.5f, 3f))
-                            .setOnComplete(() => { onComplete?.Invoke(currencyAmount); });
+                            .setOnComplete(() => { onComplete?.Invoke(currencyAmount); LeanPool.Despawn(particle); });
                     else
                         particle.transform.LeanMove(worldPos, UnityEngine.Random.Range(time, 3f))
                             .setOnComplete(() => LeanPool.Despawn(particle));

@@ -69,14 +69,14 @@ namespace LanroTra.Systems.EventSystem
             }
 
             /// <summary>
-            /// Calls handlers in registration order. Registering or unregistering during dispatch
-            /// changes the list and makes the foreach throw.
+            /// Calls handlers in registration order. The list is copied first, so registering or
+            /// unregistering during dispatch takes effect from the next send.
             /// </summary>
             public static void Handle(EventType eventData)
             {
                 if (instance == null) return;
                 
-                foreach (Action<EventType> handler in instance.handlers)
+                foreach (Action<EventType> handler in instance.handlers.ToArray())
                 {
                     handler(eventData);
                 }

@@ -618,8 +618,13 @@ namespace LanroTra.Systems.Publishing
             {
                 source = GetInterstitialAdSource(showInterstitialAdEvent.Source);
             }
+
+            // Shown from the start level on (the first level is 1), and only once the frequency in
+            // seconds has passed since the last one.
+            if (levelSystem.CumulativeLevelNumber + 1 < interstitialStartLevel
+                || Time.time - lastTimeInterstitialShown < interstitialFrequency) return;
             
-            MonetizationManager.ShowInterstitialAd();
+            MonetizationManager.ShowInterstitialAd(source);
 
 #endif
         }

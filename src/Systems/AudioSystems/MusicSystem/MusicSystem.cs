@@ -72,9 +72,14 @@ namespace LanroTra.Systems.AudioSystems.MusicSystem
                     return _transition;
                 });
 
-            // The saved on/off flag was already overwritten with true above, so startup music
-            // always starts.
+            // The saved on/off flag is read after this (true is its default); PostLoad pauses the
+            // music when the player had turned it off.
             Play(musicType: GetMusicType());
+        }
+
+        public override void PostLoad()
+        {
+            if (!IsMusicEnabled) Pause();
         }
         
         public void Play(string name = null, MusicType musicType = MusicType.None)
