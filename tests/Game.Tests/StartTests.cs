@@ -64,6 +64,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FrameRateIsTheSmallestSupportedRateAtOrAboveTheTarget()
+        {
+            TestGame.Start(seconds: 0);
+            AppSystem.Instance.SetFrameRate(60);
+            Assert.Equal(60, Application.targetFrameRate);
+            AppSystem.Instance.SetFrameRate(100);
+            Assert.Equal(120, Application.targetFrameRate);
+        }
+
+        [Fact]
         public void AppSystemStartSequenceReachesTheMainMenu()
         {
             TestGame.Start(seconds: 0);

@@ -57,7 +57,7 @@ namespace LanroTra.Systems.App
                 {
                     foreach (var _supportedRefreshRate in GetRefreshRates())
                     {
-                        if (Application.targetFrameRate == _supportedRefreshRate && _supportedRefreshRate >= targetRate)
+                        if (_supportedRefreshRate >= targetRate)
                             Application.targetFrameRate = (int)_supportedRefreshRate;
                     }
                     break;

@@ -6,8 +6,7 @@ using UnityEngine;
 namespace LanroTra.Systems.GameStates
 {
     /// <summary>
-    /// OnStateStart is not overridden here, so GamePausedStarted is not raised when this state
-    /// starts.
+    /// Raises GamePausedStarted as soon as the state starts.
     /// </summary>
     [CreateAssetMenu(fileName = "GamePausedState", menuName = "ScriptableObject/GameState/GamePausedState")]
     public class GamePausedState : BaseGameState
@@ -15,6 +14,12 @@ namespace LanroTra.Systems.GameStates
         protected override void InvokeStateStartEvent()
         {
             EventManager.Send(GamePausedEvent.Create(this));
+        }
+
+        protected override void OnStateStart()
+        {
+            base.OnStateStart();
+            InvokeStateStartEvent();
         }
     }
 }

@@ -17,6 +17,8 @@ namespace LanroTra.Systems.GameStates
         protected override void OnStateStart()
         {
             base.OnStateStart();
+            // An asset gets no Start message, so its Start runs on the state system.
+            GameStateSystem.Instance.StartCoroutine(Start());
             // The GameReady event is raised 0.05 seconds later through a MEC coroutine, not during
             // StartState.
             Timing.RunCoroutine(DelayedStart());

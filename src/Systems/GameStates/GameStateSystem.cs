@@ -93,8 +93,8 @@ namespace LanroTra.Systems.GameStates
 			{
 				GameStateHistory = new Stack<Type>();
 				// With no saved history, this keeps an already assigned state instead of forcing
-				// the initial one; it requires CurrentGameState to be non-null here.
-				if(useHistoryForInitialState && TryGetGameState(CurrentGameState.GetType()) != null) return;
+				// the initial one; with no state assigned yet, the initial one starts.
+				if(useHistoryForInitialState && CurrentGameState != null && TryGetGameState(CurrentGameState.GetType()) != null) return;
 
 				MoveToStateInstantly(typeof(GameInitialState), true);
 			}

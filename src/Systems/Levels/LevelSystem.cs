@@ -197,7 +197,8 @@ namespace LanroTra.Systems.Levels
         {
             IsLevelReady = false;
 
-            // The controller is kept, as SetLevel's type match never finds one.
+            // The controller of the last load is kept, so SetLevelContoller hands it on as the
+            // previous one.
             var levelController = currentLevelController;
             SetLevel();
             currentLevelController = levelController;
@@ -430,7 +431,6 @@ namespace LanroTra.Systems.Levels
                 if (previousLevelController != null)
                 {
                     previousLevelController = currentLevelController;
-                    return;
                 }
 
             int currentLevelIndex = CurrentLevelNumber;

@@ -181,11 +181,11 @@ namespace LanroTra.Systems.Scenes
                 sceneRootObject.transform.SetSiblingIndex(sceneOrderIndex);
             }
 
-            // Only switches the active scene after the chosen root object becomes inactive in the
-            // hierarchy, so it waits on whatever deactivates it.
+            // Only switches the active scene once the chosen root object, if any, is active in the
+            // hierarchy.
             if (MAKE_LAST_ADDITIVE_SCENE_ACTIVE)
             {
-                yield return new WaitUntil((() => sceneRootObject.activeInHierarchy == false));
+                yield return new WaitUntil((() => sceneRootObject == null || sceneRootObject.activeInHierarchy));
                 SceneManager.SetActiveScene(SceneManager.GetSceneByName(sceneName));
             }
 

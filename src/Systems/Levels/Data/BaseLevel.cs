@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using LanroTra.Systems.Levels.LevelController;
 
 namespace LanroTra.Systems.Levels.Data
 {
@@ -8,9 +9,10 @@ namespace LanroTra.Systems.Levels.Data
     {
         [SerializeField] protected string id;
         /// <summary>
-        /// Always resolves to the BonusLevelData type in this namespace, whatever the subclass.
+        /// The controller that loads this kind of level: the bonus one for bonus levels, else the
+        /// default one.
         /// </summary>
-        public Type LevelControllerType => Type.GetType(GetType().Namespace + $".{nameof(BonusLevelData)}");
+        public Type LevelControllerType => this is BonusLevelData ? typeof(BonusLevelController) : typeof(DefaultLevelController);
         public string ID
         {
             get => id;

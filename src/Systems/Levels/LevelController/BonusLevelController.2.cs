@@ -24,9 +24,9 @@ namespace LanroTra.Systems.Levels.LevelController
 			{
 				_currentStartRampProps = LeanPool.Spawn(_config.StartRampGenerator, _levelStartPoint).GetComponent<BaseLevelProperties>();
 			}
-			// Ground starts just past the start ramp. The ramp length is cast to int, so a length
-			// of 12.7 with an offset of 2 gives z = 14.
-			_groundSpawnPosition = Vector3.forward * ((int)_currentStartRampProps.Data.LevelLength + LevelLengthOffset);
+			// Ground starts just past the start ramp, if any. The ramp length is cast to int, so a
+			// length of 12.7 with an offset of 2 gives z = 14.
+			_groundSpawnPosition = Vector3.forward * ((_currentStartRampProps ? (int)_currentStartRampProps.Data.LevelLength : 0) + LevelLengthOffset);
 			// Random.Range with ints excludes the upper bound, so every index of
 			// AvailableLevelGenerators can be picked and none past the end.
 			int selectedLevel = UnityEngine.Random.Range(0, _config.AvailableLevelGenerators.Length);

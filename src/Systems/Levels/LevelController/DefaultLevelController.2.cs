@@ -25,7 +25,7 @@ namespace LanroTra.Systems.Levels.LevelController
             {
                 _currentStartRampProps = LeanPool.Spawn(_config.StartRampGenerator, _levelStartPoint).GetComponent<BaseLevelProperties>();
             }
-            _groundSpawnPosition = Vector3.forward * ((int)_currentStartRampProps.Data.LevelLength + LevelLengthOffset);
+            _groundSpawnPosition = Vector3.forward * ((_currentStartRampProps ? (int)_currentStartRampProps.Data.LevelLength : 0) + LevelLengthOffset);
 
             // Generate Ground
             foreach (var groundGenerator in _levelData.GroundGenerators)

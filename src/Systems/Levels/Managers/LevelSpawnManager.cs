@@ -20,11 +20,11 @@ namespace LanroTra.Systems.Levels.Managers
             if (themeName != null)
                 instantiatedGridManager = Instantiate(Resources.Load($"Prefabs/GridManager/" + themeName)) as GameObject;
 
-            // The environment is loaded by the same theme name, so with a custom theme this path
-            // ends in a trailing slash.
+            // The environment is loaded by the same theme name; a custom theme has no name, so
+            // the level's own environment prefab is used.
             if (data.hasThemeEnvironment)
             {
-                instantiatedThemeEnvironment = Instantiate(Resources.Load($"Prefabs/Environment/" + themeName)) as GameObject;
+                instantiatedThemeEnvironment = Instantiate(themeName != null ? Resources.Load($"Prefabs/Environment/" + themeName) : data.ThemeEnvironmentPrefab) as GameObject;
             }
 
           
