@@ -115,8 +115,8 @@ namespace LanroTra.OrderLinker.Grids
         /// </summary>
         public bool IsLinkable(GridObject gridObject)
         {
-            var temp = (gridObject.transform.position - transform.position).sqrMagnitude;
-            if (temp < 6)
+            var sqrDistance = (gridObject.transform.position - transform.position).sqrMagnitude;
+            if (sqrDistance < 6)
             {
                 if (grid == null || gridObject.grid == null)
                 {

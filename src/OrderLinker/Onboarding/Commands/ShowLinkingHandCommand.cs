@@ -54,18 +54,18 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
             var handInstance = await AddressablesManager.LoadFromAddress<GameObject>("Prefabs/Onboarding/TutorialHand", Vector3.zero);
             var view = handInstance.GetComponentInChildren<TutorialHandView>();
 
-            var worldPositions = new List<Vector2>();
+            var screenPositions = new List<Vector2>();
 
             // On a rerun after some links, the path resumes from the first unlinked cell. For
             // example, with 5 path points and 2 done, the hand shows points 2 to 4. This path
             // loops without waiting for completion and leaves the hand in place.
             if (_linkDoneCount >= 1 && _moveType == TutorialHandMoveType.SequenceBetweenStartEnd)
             {
-                var vector2List = CreatePathPointsOnScreen();
-                for (var i = _linkDoneCount; i < vector2List.Count; i++)
-                    worldPositions.Add(vector2List[i]);
+                var pathPoints = CreatePathPointsOnScreen();
+                for (var i = _linkDoneCount; i < pathPoints.Count; i++)
+                    screenPositions.Add(pathPoints[i]);
                 
-                view.PlayLinking(worldPositions, _handMoveCts.Token);
+                view.PlayLinking(screenPositions, _handMoveCts.Token);
                 
                 return;
             }
@@ -83,21 +83,21 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
                     var startCell = GridManager.GridElements[_startCell];
                     var endCell = GridManager.GridElements[_endCell];
                     var camera = Camera.main;
-                    worldPositions.Add(camera.WorldToScreenPoint(startCell.transform.position));
-                    worldPositions.Add(camera.WorldToScreenPoint(endCell.transform.position));            
+                    screenPositions.Add(camera.WorldToScreenPoint(startCell.transform.position));
+                    screenPositions.Add(camera.WorldToScreenPoint(endCell.transform.position));            
                     break;
                 case TutorialHandMoveType.Sequence:
-                    worldPositions = CreatePathPointsOnScreen();
+                    screenPositions = CreatePathPointsOnScreen();
                     break;
                 case TutorialHandMoveType.SequenceBetweenStartEnd:
-                    worldPositions = CreatePathPointsOnScreen();
+                    screenPositions = CreatePathPointsOnScreen();
                     break;
                 case TutorialHandMoveType.BetweenCells:
                     break;
             }
 
             // Single and BetweenCells reach here with an empty position list.
-            view.PlayLinking(worldPositions, _handMoveCts.Token);
+            view.PlayLinking(screenPositions, _handMoveCts.Token);
             
             // Only an order completing ends this wait. Collecting the sequence cells just cancels
             // the hand movement.
@@ -186,8 +186,8 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
             }
             else
             {
-                var boolEnumerable = GridManager.GridElements.Values;
-                _sequenceCellCoordinates.AddRange(from cell in boolEnumerable where !cell.HasGridObject select cell.Coordinates);
+                var gridElements = GridManager.GridElements.Values;
+                _sequenceCellCoordinates.AddRange(from cell in gridElements where !cell.HasGridObject select cell.Coordinates);
             }
         }
 

@@ -11,7 +11,7 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
     /// </summary>
     public class ShowTappingHandCommand : Base.IOnboardingCommand
     {
-        private Func<Vector2> screenPositionCallbackCallback;
+        private Func<Vector2> _screenPositionCallback;
         private bool _invertX;
 
         public async UniTask Execute()
@@ -20,7 +20,7 @@ namespace LanroTra.OrderLinker.Onboarding.Commands
             var view = handInstance.GetComponentInChildren<TutorialHandView>();
             // Not awaited and never destroyed here, so the step finishes right away and the hand
             // stays.
-            view.PlayClicking(screenPositionCallbackCallback());
+            view.PlayClicking(_screenPositionCallback());
         }
     }
 }
