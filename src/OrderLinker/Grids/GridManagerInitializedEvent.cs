@@ -10,8 +10,7 @@ namespace LanroTra.OrderLinker.Grids
     {
         public static void Create()
         {
-            GridManagerInitializedEvent gridSizeInitializedEvent = new GridManagerInitializedEvent();
-            SendEvent(gridSizeInitializedEvent);
+            SendEvent(new GridManagerInitializedEvent());
         }
     }
 }

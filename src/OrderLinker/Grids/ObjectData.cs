@@ -47,8 +47,7 @@ namespace LanroTra.OrderLinker.Grids
         /// </summary>
         public ObjectUpgradeData GetCurrentUpgradeData(int savedUpgradeLevel)
         {
-            var upgrades = UpgradeData.Find(item => item.upgradeLevel == savedUpgradeLevel);
-            return upgrades;
+            return UpgradeData.Find(item => item.upgradeLevel == savedUpgradeLevel);
         }
 
         public int CalculateUpgradePrice(int savedUpgradeLevel)

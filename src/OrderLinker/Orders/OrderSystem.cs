@@ -349,13 +349,11 @@ namespace LanroTra.OrderLinker.Orders {
       List<ObjectData> previousAvailableItems = new();
       availableObjectDatas.Shuffle();
 
-      List<ObjectData> allItems =
-          availableObjectDatas
+      return availableObjectDatas
               .Where(item => previousAvailableItems.All(x => x
                   != item))
               .Take(itemCount)
               .ToList();
-      return allItems;
     }
 
     /// <summary>
@@ -373,8 +371,7 @@ namespace LanroTra.OrderLinker.Orders {
     /// The layout of the highest board level reached, read from the current level's data.
     /// </summary>
     public BoardObjects GetBoardObjects() {
-      var currentBoardObjects = (LevelSystem.Instance.CurrentLevel as LevelData).GridObjectsData.boardObjectsList.LastOrDefault(x => x.Level <= level);
-      return currentBoardObjects;
+      return (LevelSystem.Instance.CurrentLevel as LevelData).GridObjectsData.boardObjectsList.LastOrDefault(x => x.Level <= level);
     }
 
     /// <summary>

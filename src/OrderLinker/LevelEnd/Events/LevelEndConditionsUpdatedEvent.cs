@@ -21,15 +21,13 @@ namespace LanroTra.OrderLinker.LevelEnd.Events
         public static LevelEndConditionsUpdatedEvent Create(bool currencyCondition,
             bool gridLevelCondition, bool objectUpgradeCondition, bool readyForLevelUp)
         {
-            var levelEndConditionsUpdatedEvent = new LevelEndConditionsUpdatedEvent()
+            return new LevelEndConditionsUpdatedEvent()
             {
                 CurrencyConditionSatisfied = currencyCondition,
                 GridLevelConditionSatisfied = gridLevelCondition,
                 ObjectUpgradeConditionSatisfied = objectUpgradeCondition,
                 IsReadyForLevelUp = readyForLevelUp,
             };
-
-            return levelEndConditionsUpdatedEvent;
         }
     }
 }

@@ -9,11 +9,9 @@ namespace LanroTra.OrderLinker.LevelEnd.Events
     {
         public static StageEndClickedEvent Create()
         {
-            var stageEndClickedEvent = new StageEndClickedEvent()
+            return new StageEndClickedEvent()
             {        
             };
-
-            return stageEndClickedEvent;
         }
     }
 }
