@@ -23,10 +23,10 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
         protected sealed override void CreateCommands()
         {
             {
-                // Stores the order system's GridWeirdnessLevel, cast to int, under the
+                // Stores the order system's GridWeirdnessLevel under the
                 // night-background key.
                 _commands.Add(new ApplyActionCommand(
-                    () => SaveSystem.Set(Constants.BACKGROUND_UNLOCKED_NIGHT_KEY_STRING, (int)OrderSystem.GridWeirdnessLevel)
+                    () => SaveSystem.Set(Constants.BACKGROUND_UNLOCKED_NIGHT_KEY_STRING, OrderSystem.GridWeirdnessLevel)
                 ));
                 _commands.Add(new ApplyActionCommand(
                     () => CityWeatherManager.Instance.ApplyShuffledWeathers()
