@@ -57,9 +57,9 @@ namespace LanroTra.OrderLinker.Grids
 
         #endregion
 
-        public void Init(int x, int z)
+        public void Init(int x, int y)
         {
-            gridPos = new Vector2Int(x, z);
+            gridPos = new Vector2Int(x, y);
         }
 
         public void SetEmpty()

@@ -53,8 +53,8 @@ namespace LanroTra.OrderLinker.Grids
         /// </summary>
         public bool IsForceBoardObjectsAvailable(int level)
         {
-            var objects = boardObjectsList.Find(x => x.Level == level);
-            return objects != null;
+            var boardObjects = boardObjectsList.Find(x => x.Level == level);
+            return boardObjects != null;
         }
 
         public float GetExperience(int level)

@@ -137,10 +137,10 @@ namespace LanroTra.OrderLinker.Onboarding.Modules
         private Vector2 GetUpgradeButtonScreenPosition()
         {
             var gridManager = Object.FindObjectOfType<LanroTra.OrderLinker.Grids.GridManager>();
-            var gridCenter = gridManager.BottomRight;
+            var gridBottomRight = gridManager.BottomRight;
 
             Vector3 offset = new Vector3(0f, -0.5f);
-            var upgradeButtonWorldPosition = gridCenter + offset;
+            var upgradeButtonWorldPosition = gridBottomRight + offset;
             var upgradeButtonScreenPosition = Camera.main.WorldToScreenPoint(upgradeButtonWorldPosition);
         
             return upgradeButtonScreenPosition;

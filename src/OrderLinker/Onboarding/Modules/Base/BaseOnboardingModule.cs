@@ -71,11 +71,11 @@ namespace LanroTra.OrderLinker.Onboarding.Modules.Base
             {
                 // IndexOf is a linear search and returns the first match, so a command instance
                 // added twice reports its first index.
-                var completedCommandsCount = _commands.IndexOf(command);
+                var commandIndex = _commands.IndexOf(command);
                 if (_isSetAsRestarted)
                 {
-                    if (completedCommandsCount != 0 &&
-                        completedCommandsCount == _completedCommandsCount)
+                    if (commandIndex != 0 &&
+                        commandIndex == _completedCommandsCount)
                     {
                         _completedCommandsCount = 0;
                         _isSetAsRestarted = false;
