@@ -10,8 +10,7 @@ namespace LanroTra.Systems.Input
         public static FirstInputEvent Create()
         {
             // A new instance, through Get.
-            FirstInputEvent anEvent = Get<FirstInputEvent>();
-            return anEvent;
+            return Get<FirstInputEvent>();
         }
     }
 }

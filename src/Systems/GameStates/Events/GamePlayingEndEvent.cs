@@ -8,8 +8,7 @@ namespace LanroTra.Systems.GameStates.Events
 	{
 		public static GamePlayingEndEvent Create()
 		{
-			GamePlayingEndEvent gamePlayingEndEvent = Get<GamePlayingEndEvent>();
-			return gamePlayingEndEvent;
+			return Get<GamePlayingEndEvent>();
 		}
 	}
 }

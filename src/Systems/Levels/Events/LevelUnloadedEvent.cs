@@ -6,9 +6,7 @@ namespace LanroTra.Systems.Levels.Events
     {
         public static LevelUnloadedEvent Create()
         {
-            var @event = Get<LevelUnloadedEvent>();
-
-            return @event;
+            return Get<LevelUnloadedEvent>();
         }
     }
 }

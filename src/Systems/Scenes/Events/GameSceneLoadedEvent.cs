@@ -23,11 +23,10 @@ namespace LanroTra.Systems.Scenes.Events
         /// </summary>
         public static GameSceneLoadedEvent Create(Scene scene)
         {
-            GameSceneLoadedEvent gameSceneLoadedEvent = new GameSceneLoadedEvent
+            return new GameSceneLoadedEvent
             {
                 Scene = scene
             };
-            return gameSceneLoadedEvent;
         }
 
         #endregion

@@ -24,11 +24,10 @@ namespace LanroTra.Systems.Scenes.Events
         /// </summary>
         public static GameSceneUnloadedEvent Create(Scene scene)
         {
-            GameSceneUnloadedEvent gameSceneUnloadedEvent = new GameSceneUnloadedEvent
+            return new GameSceneUnloadedEvent
             {
                 Scene = scene
             };
-            return gameSceneUnloadedEvent;
         }
 
         #endregion

@@ -23,11 +23,10 @@ namespace LanroTra.Systems.Scenes.Events
         /// </summary>
         public static SceneLoadedEvent Create(Scene scene)
         {
-            SceneLoadedEvent sceneLoadedEvent = new SceneLoadedEvent
+            return new SceneLoadedEvent
             {
                 Scene = scene
             };
-            return sceneLoadedEvent;
         }
 
         #endregion

@@ -23,11 +23,10 @@ namespace LanroTra.Systems.Scenes.Events
         /// </summary>
         public static SceneUnloadedEvent Create(Scene scene)
         {
-            SceneUnloadedEvent sceneUnloadedEvent = new SceneUnloadedEvent
+            return new SceneUnloadedEvent
             {
                 Scene = scene
             };
-            return sceneUnloadedEvent;
         }
 
         #endregion

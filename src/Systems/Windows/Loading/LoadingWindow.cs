@@ -43,7 +43,7 @@ namespace LanroTra.Systems.Windows.Loading
             var fading = true;
             // Fades alpha from 0 to 1 over one second. The coroutine waits on the completion flag,
             // so appearing ends only after the fade has finished.
-            var fadeingTween = DOTween.To(() => 0f, x => SetCanvasGroupAlpha(x), 1, 1).OnComplete(() => fading = false);
+            DOTween.To(() => 0f, x => SetCanvasGroupAlpha(x), 1, 1).OnComplete(() => fading = false);
             yield return new WaitUntil(() => !fading);
         }
 
@@ -60,7 +60,7 @@ namespace LanroTra.Systems.Windows.Loading
         {
             var fading = true;
             // Mirrors the appear fade, from 1 to 0 over one second.
-            var fadeingTween = DOTween.To(() => 1f, x => SetCanvasGroupAlpha(x), 0, 1)
+            DOTween.To(() => 1f, x => SetCanvasGroupAlpha(x), 0, 1)
                 .OnComplete(() => fading = false);
             yield return new WaitUntil(() => !fading);
         }
