@@ -69,7 +69,7 @@ namespace LanroTra.Systems.App
 
             Debug.Log(
                 "Currently supported FrameRates are " +
-                (UnityEngine.Input.touchSupported ? $"{GetRefreshRates()}\nFrame Rate Target Set To {(int?)Application.targetFrameRate}" : $"None"));
+                (UnityEngine.Input.touchSupported ? $"{GetRefreshRates()}\nFrame Rate Target Set To {Application.targetFrameRate}" : $"None"));
         }
 
         private List<float> GetRefreshRates()

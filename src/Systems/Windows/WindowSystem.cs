@@ -29,7 +29,7 @@ namespace LanroTra.Systems.Windows {
 
             // Each serialized prefab reference is registered directly, so Get returns that very
             // object, not a spawned copy.
-            foreach (var window in windowList.Select(item => (IWindow)item)) {
+            foreach (IWindow window in windowList) {
                 Add(window);
             }
         }

@@ -64,11 +64,11 @@ namespace LanroTra.Systems.Levels.LevelController
 
             // When the level needs no assets, the loading screen is shown again, that level is
             // destroyed, and a second one is spawned in its place.
-            if (!((Level)spawnLevel).NeedsToLoadAssets())
+            if (!spawnLevel.NeedsToLoadAssets())
             {
                 yield return loadingSystem.AppearLoadingSystem().WaitForCompletion();
 
-                ((Level)spawnLevel).OnSkipAssetLoad();
+                spawnLevel.OnSkipAssetLoad();
                 
                 levelSpawnerSystem.Destroy(spawnLevel.gameObject);
                 

@@ -45,7 +45,7 @@ namespace LanroTra.Systems.Levels.LevelController
 				Debug.Log("Generate level splitters");
 				// This reads _path[1][2], so the path must already hold at least two entries and
 				// the second must hold at least three points.
-				_levelSplitters = LeanPool.Spawn(_levelData.LevelSplitter, (Vector3)_path[1][2]+Vector3.left + Vector3.forward * 4f, Quaternion.identity, transform);
+				_levelSplitters = LeanPool.Spawn(_levelData.LevelSplitter, _path[1][2]+Vector3.left + Vector3.forward * 4f, Quaternion.identity, transform);
 				var levelSplitters = _levelSplitters.GetComponent<LevelSplitter>();
 				var avLevels = levelSplitters.AvailableLevelGenerators;
 				for (int i = 0; i < avLevels.Length; i++)
@@ -119,7 +119,7 @@ namespace LanroTra.Systems.Levels.LevelController
 									_randomlySelectedLevelGenerator.Data.PossiblePathAddiions = _randomlySelectedLevelGenerator.Data.PossiblePathAddiions.OrderBy(x =>
 										UnityEngine.Random.value).ToArray();
 									LeanPool.Despawn(_levelProperties.Last().gameObject);
-									_currentObstacleProps = LeanPool.Spawn(_config.StartRampGenerator, (Vector3)_path.Last()[0] + new Vector3(0, _config.BaseY, 0), Quaternion.identity,_levelParent);
+									_currentObstacleProps = LeanPool.Spawn(_config.StartRampGenerator, _path.Last()[0] + new Vector3(0, _config.BaseY, 0), Quaternion.identity,_levelParent);
 									if (_currentStartRampProps != null)
 									{
 										LeanPool.Despawn(_currentStartRampProps.gameObject);
@@ -163,7 +163,7 @@ namespace LanroTra.Systems.Levels.LevelController
 									HandleFallBackLevel();
 									_randomlySelectedLevelGenerator.obstacleAvailable = false;
 									LeanPool.Despawn(_levelProperties.Last().gameObject);
-									_currentObstacleProps = LeanPool.Spawn(_config.StartRampGenerator, (Vector3)_path.Last()[0] + new Vector3(0, _config.BaseY, 0), Quaternion.identity,_levelParent);
+									_currentObstacleProps = LeanPool.Spawn(_config.StartRampGenerator, _path.Last()[0] + new Vector3(0, _config.BaseY, 0), Quaternion.identity,_levelParent);
 									if (_currentStartRampProps != null)
 									{
 										LeanPool.Despawn(_currentStartRampProps.gameObject);
@@ -206,7 +206,7 @@ namespace LanroTra.Systems.Levels.LevelController
 				Debug.Log("Generate predefined levels");
 
 				// This reads _path[2][2], so the path needs at least three entries here.
-				var selectedSplitter = LeanPool.Spawn(_config.LevelSplitter, (Vector3)_path[2][2]+Vector3.left + _groundSpawnPosition, Quaternion.identity, transform);
+				var selectedSplitter = LeanPool.Spawn(_config.LevelSplitter, _path[2][2]+Vector3.left + _groundSpawnPosition, Quaternion.identity, transform);
 				var levelSplitters = selectedSplitter.GetComponent<LevelSplitter>();
 				var avLevels = levelSplitters.AvailableLevelGenerators;
 				for (int i = 0; i < avLevels.Length; i++)

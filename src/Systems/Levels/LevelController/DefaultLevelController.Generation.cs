@@ -114,7 +114,7 @@ namespace LanroTra.Systems.Levels.LevelController
 										UnityEngine.Random.value).ToArray();
 									LeanPool.Despawn(_levelProperties.Last().gameObject);
 
-									_currentObstacleProps = LeanPool.Spawn(_config.StartRampGenerator, (Vector3)_path.Last()[0] + new Vector3(0, _config.BaseY, 0),
+									_currentObstacleProps = LeanPool.Spawn(_config.StartRampGenerator, _path.Last()[0] + new Vector3(0, _config.BaseY, 0),
 										Quaternion.identity, _levelParent);
 									if (_currentStartRampProps != null)
 									{
@@ -158,7 +158,7 @@ namespace LanroTra.Systems.Levels.LevelController
 
                                     _randomlySelectedLevelGenerator.obstacleAvailable = false;
 									LeanPool.Despawn(_levelProperties.Last().gameObject);
-									_currentObstacleProps = LeanPool.Spawn(_config.StartRampGenerator, (Vector3)_path.Last()[0] + new Vector3(0, _config.BaseY, 0),
+									_currentObstacleProps = LeanPool.Spawn(_config.StartRampGenerator, _path.Last()[0] + new Vector3(0, _config.BaseY, 0),
 										Quaternion.identity, _levelParent);
 									if (_currentStartRampProps != null)
 									{
