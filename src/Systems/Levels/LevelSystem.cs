@@ -337,7 +337,7 @@ namespace LanroTra.Systems.Levels
                 {
 
                     CurrentLevelNumber = LOOP_LEVEL_INDEX;
-                    currentLevel = allLeves.Levels[1];
+                    currentLevel = allLeves.Levels[LOOP_LEVEL_INDEX];
 
                     currentLevelController = levelControllers.FirstOrDefault(c => c.GetType() == currentLevel.LevelControllerType);
 
