@@ -215,11 +215,11 @@ namespace LanroTra.Systems.Levels
             if (allLeves == null)
                 return;
             // Throws on an empty list, so at least one entry is required.
-            var outdData = allLeves.Levels[0];
+            var firstLevel = allLeves.Levels[0];
 
 
-            currentLevel = outdData;
-            currentLevelController = levelControllers.FirstOrDefault(c => c.GetType() == outdData.LevelControllerType);
+            currentLevel = firstLevel;
+            currentLevelController = levelControllers.FirstOrDefault(c => c.GetType() == firstLevel.LevelControllerType);
 
 
             if (currentLevel == null)

@@ -100,9 +100,9 @@ namespace LanroTra.Systems.Save
             {
                 // For example, a last write at 0 s allows the next one at 90 s or later, checked
                 // once per frame.
-                var timeBetweenWhen = (DateTime.UtcNow - sawSaveFlagAtTime).TotalSeconds >= HIBRIT_SAVE_DURATION;
+                var isIntervalPassed = (DateTime.UtcNow - sawSaveFlagAtTime).TotalSeconds >= HIBRIT_SAVE_DURATION;
 
-                if (hibritSave & timeBetweenWhen)
+                if (hibritSave & isIntervalPassed)
                 {
                     Write();
 

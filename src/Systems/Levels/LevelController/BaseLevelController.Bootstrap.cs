@@ -27,13 +27,13 @@ namespace LanroTra.Systems.Levels.LevelController
             var existingLevels = new List<T>();
             for (int i = 0; i < SceneManager.sceneCount; i++)
             {
-                var l = SceneManager.GetSceneAt(i);
+                var scene = SceneManager.GetSceneAt(i);
 
-                if (l.isLoaded)
+                if (scene.isLoaded)
                 {
-                    foreach (var VARIABLE in SceneManager.GetSceneAt(i).GetRootGameObjects())
+                    foreach (var rootObject in SceneManager.GetSceneAt(i).GetRootGameObjects())
                     {
-                        if (VARIABLE.TryGetComponent<T>(out var level) && !existingLevels.Contains(level))
+                        if (rootObject.TryGetComponent<T>(out var level) && !existingLevels.Contains(level))
                         {
                             existingLevels.Add(level);
                         }

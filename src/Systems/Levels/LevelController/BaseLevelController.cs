@@ -80,14 +80,14 @@ namespace LanroTra.Systems.Levels.LevelController
 
             // Every transition material is reset to full progress and added again on each load, so
             // the shared list grows by one set of entries per load.
-            var old = Resources.LoadAll<Material>("Materials/LevelTransition");
+            var transitionMaterials = Resources.LoadAll<Material>("Materials/LevelTransition");
 
-            for (int i = 0; i < old.Length; i++)
+            for (int i = 0; i < transitionMaterials.Length; i++)
             {
-                old[i].SetFloat("_Progress", 1);
-                old[i].SetFloat("_Progress", 1);
-                old[i].SetInt("_dir", (int)LevelTransitionScreen.Direction);
-                LevelTransitionScreen.Materials.Add(old[i]);
+                transitionMaterials[i].SetFloat("_Progress", 1);
+                transitionMaterials[i].SetFloat("_Progress", 1);
+                transitionMaterials[i].SetInt("_dir", (int)LevelTransitionScreen.Direction);
+                LevelTransitionScreen.Materials.Add(transitionMaterials[i]);
             }
             LevelTransitionScreen.Direction = LevelTransitionDirection.Left;
             LevelTransitionScreen.Animate = false;
