@@ -5,7 +5,7 @@ using UnityEngine;
 namespace LanroTra.Systems.GameStates
 {
     /// <summary>
-    /// Raises GameFailedStarted on entry.
+    /// Raises GameFailedEvent on entry.
     /// </summary>
     [CreateAssetMenu(fileName = "GameFailedState", menuName = "ScriptableObject/GameState/GameFailedState")]
     public class GameFailedState : BaseGameState

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace LanroTra.Systems.GameStates
 {
     /// <summary>
-    /// Raises GameInitialized on entry.
+    /// Raises GameInitialEvent on entry.
     /// </summary>
     [CreateAssetMenu(fileName = "GameInitialState", menuName = "ScriptableObject/GameState/GameInitialState")]
     public class GameInitialState : BaseGameState

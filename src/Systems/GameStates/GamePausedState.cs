@@ -6,7 +6,7 @@ using UnityEngine;
 namespace LanroTra.Systems.GameStates
 {
     /// <summary>
-    /// Raises GamePausedStarted as soon as the state starts.
+    /// Raises GamePausedEvent as soon as the state starts.
     /// </summary>
     [CreateAssetMenu(fileName = "GamePausedState", menuName = "ScriptableObject/GameState/GamePausedState")]
     public class GamePausedState : BaseGameState

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace LanroTra.Systems.GameStates
 {
     /// <summary>
-    /// Raises GameStarted as soon as the state starts.
+    /// Raises GamePlayingEvent as soon as the state starts.
     /// </summary>
     [CreateAssetMenu(fileName = "GamePlayingState", menuName = "ScriptableObject/GameState/GamePlayingState", order = 1)]
     public class GamePlayingState : BaseGameState

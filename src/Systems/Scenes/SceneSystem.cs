@@ -20,7 +20,7 @@ namespace LanroTra.Systems.Scenes
 {
     /// <summary>
     /// Runs late (order 999) so the other systems exist before Start checks them through
-    /// MainSystem.
+    /// Galnono.
     /// </summary>
     [DefaultExecutionOrder(999)]
     [DisallowMultipleComponent]
