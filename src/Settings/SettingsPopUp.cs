@@ -75,7 +75,7 @@ namespace LanroTra.Settings
             // A sample plays only when sound is switched on, so the change is audible at once.
             // Muting plays nothing.
             if (status)
-                SoundSystem.Instance.PlayUI(musicType: SoundType.ToggleButtonEnabled);
+                SoundSystem.Instance.PlayUI(soundType: SoundType.ToggleButtonEnabled);
 
             soundSlider.OnStatusChange(status, 0.45f);
         }

@@ -56,11 +56,11 @@ namespace Game.Tests
             TestGame.Start();
             if (SoundSystem.Instance.IsSoundEnabled) SoundSystem.Instance.ChangeSoundStatus();
             AudioSource.Played.Clear();
-            SoundSystem.Instance.PlayUI(musicType: SoundType.ButtonClick);
+            SoundSystem.Instance.PlayUI(soundType: SoundType.ButtonClick);
             Assert.Empty(AudioSource.Played);
 
             SoundSystem.Instance.ChangeSoundStatus();
-            SoundSystem.Instance.PlayUI(musicType: SoundType.ButtonClick);
+            SoundSystem.Instance.PlayUI(soundType: SoundType.ButtonClick);
             Assert.Single(AudioSource.Played);
         }
 

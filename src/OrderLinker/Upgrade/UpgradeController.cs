@@ -180,7 +180,7 @@ namespace LanroTra.OrderLinker.Upgrade
             {
                 VibrationSystem.Instance.TriggerSuccess();
 
-                SoundSystem.Instance.PlayUI(musicType: SoundType.CurrencyUpdate);
+                SoundSystem.Instance.PlayUI(soundType: SoundType.CurrencyUpdate);
                 MusicSystem.Instance.AudioSource.volume = 2.6f;
                 SoundSystem.Instance.AudioSource.volume = 0.6f;
                 

@@ -92,7 +92,7 @@ namespace LanroTra.Systems.Currency
             void OnReach(double? amount)
             {
                 if (!amount.HasValue) {
-                    SoundSystem.Instance.PlayUI(currencyData.Sound, musicType: SoundType.CurrencyUpdate);
+                    SoundSystem.Instance.PlayUI(currencyData.Sound, soundType: SoundType.CurrencyUpdate);
                     // The passed value is the new balance; the shown value counts up to it.
                     animatingCurrency = currency;
                     onComplete?.Invoke();

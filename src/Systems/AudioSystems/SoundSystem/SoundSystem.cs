@@ -76,10 +76,10 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem
         /// A non-empty name wins over the type. Passing neither, or matching no entry in uiSounds,
         /// throws. With duplicates, the first match wins.
         /// </summary>
-        private ISoundData GetSoundData(string name = "", SoundType musicType = SoundType.None)
+        private ISoundData GetSoundData(string name = "", SoundType soundType = SoundType.None)
         {
             ISoundData soundData;
-            if (string.IsNullOrEmpty(name) && musicType == SoundType.None)
+            if (string.IsNullOrEmpty(name) && soundType == SoundType.None)
             {
                 throw new System.Exception("Music Type Or name is not assigned to Sound");
             }
@@ -94,7 +94,7 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem
             }
             else
             {
-                soundData = uiSounds.FirstOrDefault(x => x.TypeEnum == musicType);
+                soundData = uiSounds.FirstOrDefault(x => x.TypeEnum == soundType);
 
                 if (soundData == null)
                 {
@@ -109,7 +109,7 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem
         /// Passed data is used as given; only when it is null is a lookup done by name or type. The
         /// muted check runs first, so even a bad lookup does not throw while sound is off.
         /// </summary>
-        public void PlayUI(ISoundData soundData = null, string name = "", SoundType musicType = SoundType.None)
+        public void PlayUI(ISoundData soundData = null, string name = "", SoundType soundType = SoundType.None)
         {
             if (!IsSoundEnabled)
             {
@@ -118,7 +118,7 @@ namespace LanroTra.Systems.AudioSystems.SoundSystem
 
             if (soundData == null)
             {
-                soundData = GetSoundData(name, musicType);
+                soundData = GetSoundData(name, soundType);
             }
             
             uiStaticAudioSource.Play(soundData);
