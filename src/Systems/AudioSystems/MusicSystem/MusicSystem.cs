@@ -67,9 +67,7 @@ namespace LanroTra.Systems.AudioSystems.MusicSystem
                 {
                     // The transition music is the first Music whose type matches the current
                     // track's TransitionMusicType; if none matches, null is returned.
-                    var _transition = musicList.Find(_musicData => (int)_musicData.TypeEnum == (int)_music.TransitionMusicType);
-
-                    return _transition;
+                    return musicList.Find(_musicData => _musicData.TypeEnum == _music.TransitionMusicType);
                 });
 
             // The saved on/off flag is read after this (true is its default); PostLoad pauses the
