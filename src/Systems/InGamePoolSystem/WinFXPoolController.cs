@@ -12,9 +12,7 @@ namespace LanroTra.Systems.InGamePoolSystem
 
         public ParticleSystem SetWinFx(Vector3 position, Quaternion rotation)
         {
-            ParticleSystem winFX = Spawn(winFXPrefab, position, rotation);
-
-            return winFX;
+            return Spawn(winFXPrefab, position, rotation);
         }
 
         public override void Initialize()

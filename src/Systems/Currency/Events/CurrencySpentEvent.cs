@@ -14,11 +14,10 @@ namespace LanroTra.Systems.Currency.Events
 
         public static CurrencySpentEvent Create(float amount)
         {
-            CurrencySpentEvent currencyUpdatedEvent = new CurrencySpentEvent
+            return new CurrencySpentEvent
             {
                 Amount = amount
             };
-            return currencyUpdatedEvent;
 
         }
     }

@@ -16,12 +16,11 @@ namespace LanroTra.Systems.Currency.Events
         public CurrencyUpdatedEvent(){}
         public static CurrencyUpdatedEvent Create(string currencyName, double amount)
         {
-            CurrencyUpdatedEvent currencyUpdatedEvent = new CurrencyUpdatedEvent
+            return new CurrencyUpdatedEvent
             {
                 CurrencyName = currencyName,
                 Amount = amount
             };
-            return currencyUpdatedEvent;
 
         }
     }

@@ -20,13 +20,12 @@ namespace LanroTra.Systems.Currency.Events
         /// </summary>
         public static IsCurrencyEnoughEvent Create(float price, Action haveEnoughCallback, Action notHaveEnoughCallback)
         {
-            IsCurrencyEnoughEvent isCurrencyEnoughEvent = new IsCurrencyEnoughEvent
+            return new IsCurrencyEnoughEvent
             {
                 HaveEnoughCallback = haveEnoughCallback,
                 NotHaveEnoughCallback = notHaveEnoughCallback,
                 Price = price
             };
-            return isCurrencyEnoughEvent;
         }
     }
 }
