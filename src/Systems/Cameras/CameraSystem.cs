@@ -49,9 +49,9 @@ namespace LanroTra.Systems.Cameras
         {
             // Goes through viewport space (0..1 on each axis) so the mapping holds even when the
             // two cameras differ in size or projection.
-            Vector3 screenPoint = mainCamera.WorldToViewportPoint(position);
+            Vector3 viewportPoint = mainCamera.WorldToViewportPoint(position);
 
-            Vector3 uiWorldPosition = uiCamera.ViewportToWorldPoint(screenPoint);
+            Vector3 uiWorldPosition = uiCamera.ViewportToWorldPoint(viewportPoint);
             // Depth is flattened so the result lies on the UI plane instead of keeping the
             // viewport depth carried over from the main camera.
             uiWorldPosition.z = 0;

@@ -29,8 +29,8 @@ namespace LanroTra.Systems.Feedback
         var typeString = typeof(T).ToString();
         // Find returns null when no prefab of type T is registered, and the spawn is then given
         // null.
-        var prefab2 = feedbackPrefabs.Find(x => x.GetType().ToString() == typeString);
-        var feedback = LeanPool.Spawn(prefab2, canvas.transform);
+        var matchingPrefab = feedbackPrefabs.Find(x => x.GetType().ToString() == typeString);
+        var feedback = LeanPool.Spawn(matchingPrefab, canvas.transform);
 
         return (T)WindowFeedback(feedback);
       }

@@ -55,10 +55,10 @@ namespace LanroTra.Systems.InGamePoolSystem
             return instance;
         }
 
-        public virtual void Despawn(T prefab)
+        public virtual void Despawn(T instance)
         {
-            spawnedObjects.Remove(prefab);
-            LeanPool.Despawn(prefab);
+            spawnedObjects.Remove(instance);
+            LeanPool.Despawn(instance);
         }
 
         public virtual void DespawnAll()

@@ -41,11 +41,11 @@ namespace LanroTra.Systems.InGamePoolSystem
         /// Unparents and deactivates without calling LeanPool.Despawn, so the object is not
         /// returned to LeanPool.
         /// </summary>
-        public override void Despawn(GridObject prefab)
+        public override void Despawn(GridObject instance)
         {
-            prefab.transform.SetParent(null);
-            spawnedObjects.Remove(prefab);
-            prefab.gameObject.SetActive(false);
+            instance.transform.SetParent(null);
+            spawnedObjects.Remove(instance);
+            instance.gameObject.SetActive(false);
         }
     }
 }
