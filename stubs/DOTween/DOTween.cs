@@ -11,7 +11,7 @@ namespace DG.Tweening
 
         public static Sequence Sequence() => new Sequence();
 
-        /// <summary>The library returns TweenerCore&lt;float, float, FloatOptions&gt;, a Tweener from namespaces not declared here (utilities-sdk §5).</summary>
+        /// <summary>The library returns TweenerCore&lt;float, float, FloatOptions&gt;, a Tweener from namespaces not declared here.</summary>
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>
             Tweens.Float(null, getter, setter, endValue, duration);
 

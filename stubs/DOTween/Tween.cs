@@ -7,7 +7,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
     public delegate void TweenCallback<in T>(T value);
-    /// <summary>In the library DOGetter and DOSetter live in DG.Tweening.Core, a namespace not declared here (utilities-sdk §5); src passes lambdas only.</summary>
+    /// <summary>In the library DOGetter and DOSetter live in DG.Tweening.Core, a namespace not declared here; src passes lambdas only.</summary>
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
 

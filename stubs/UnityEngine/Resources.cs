@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources: reads the JSON assets under the host's asset folder (DESIGN section 6).
+// Stand-in for UnityEngine.Resources: reads the JSON assets under the host's asset folder.
 // A ScriptableObject is {"$type": ..., fields}; a prefab is {"name", "active", "components": [...], "children": [...]};
 // {"$ref": "Path"} names another asset, {"$ref": "#Child/Path:Type"} an object inside the same prefab.
 // Art that is not there (sprites, clips, materials, ...) is a blank placeholder named after its path.
