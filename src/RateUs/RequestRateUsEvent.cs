@@ -9,8 +9,7 @@ namespace LanroTra.RateUs
     {
         public static RequestRateUsEvent Create()
         {
-            var newEvent = new RequestRateUsEvent();
-            return newEvent;
+            return new RequestRateUsEvent();
         }
     }
 }

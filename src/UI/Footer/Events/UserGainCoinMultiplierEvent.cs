@@ -11,9 +11,7 @@ namespace LanroTra.UI.Footer.Events {
         /// Builds an event carrying the given multiplier; the value is stored unchanged.
         /// </summary>
         public static UserGainCoinMultiplierEvent Create(float multiplier) {
-            var result = new UserGainCoinMultiplierEvent {AddingMultiplier = multiplier};
-
-            return result;
+            return new UserGainCoinMultiplierEvent {AddingMultiplier = multiplier};
         }
     }
 }

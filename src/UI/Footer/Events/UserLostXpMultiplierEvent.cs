@@ -11,9 +11,7 @@ namespace LanroTra.UI.Footer.Events {
         /// Builds an event carrying the given multiplier; the value is stored unchanged.
         /// </summary>
         public static UserLostXpMultiplierEvent Create(float multiplier) {
-            var result = new UserLostXpMultiplierEvent {Multiplier = multiplier};
-
-            return result;
+            return new UserLostXpMultiplierEvent {Multiplier = multiplier};
         }
     }
 }
