@@ -15,7 +15,7 @@ namespace LanroTra.UI.Footer
     {
         #region PrivateFields
         private bool _durationInProcess;
-        protected float _durationInMins;
+        protected float _durationInSecs;
         private CancellationTokenSource _timingCts;
         #endregion
 
@@ -29,9 +29,8 @@ namespace LanroTra.UI.Footer
         #region Unity Events
         private void Start()
         {
-            // Despite the name this holds seconds: TimerDuration in minutes times 60, e.g. 3
-            // becomes 180.
-            _durationInMins = TimerDuration * 60f;
+            // TimerDuration is in minutes; times 60 gives seconds, e.g. 3 becomes 180.
+            _durationInSecs = TimerDuration * 60f;
         }
 
         private void OnDestroy()
@@ -93,7 +92,7 @@ namespace LanroTra.UI.Footer
             // Set before the first await, so TryShowRewarded refuses another ad from now on.
             _durationInProcess = true;
 
-            int remaining = (int)_durationInMins;
+            int remaining = (int)_durationInSecs;
             OnTimerStarted(remaining);
 
             while (remaining > 0)

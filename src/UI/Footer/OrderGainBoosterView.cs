@@ -69,8 +69,8 @@ namespace LanroTra.UI.Footer
             }
 
             SetActive(true, true);
-            // _durationInMins holds seconds, so this shows e.g. 3600s.
-            timerText.text = $"{_durationInMins}s";
+            // Shows the whole duration in seconds, e.g. 3600s.
+            timerText.text = $"{_durationInSecs}s";
 
             FSM_UiManager.Instance.AutomaticClaimGainButton.SetAutomaticClaimGainStatus(true);
             PlayerPrefs.SetInt("PowerUp", PlayerPrefs.GetInt("PowerUp", 0) + 1);
