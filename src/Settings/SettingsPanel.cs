@@ -10,9 +10,7 @@ namespace LanroTra.Settings
         /// </summary>
         public void _OpenSettingsPopUp()
         {
-            {
-                LanroTra.Systems.PopUp.PopUpSystem.Instance.Show<SettingsPopUp>();
-            }
+            LanroTra.Systems.PopUp.PopUpSystem.Instance.Show<SettingsPopUp>();
         }
     }
 }
