@@ -22,7 +22,7 @@ namespace UnityEngine
                 var own = new List<FieldInfo>();
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.Attributes.HasFlag((FieldAttributes)128)) continue;
+                    if (f.IsInitOnly || f.Attributes.HasFlag(FieldAttributes.NotSerialized)) continue;
                     if (f.IsPublic || f.IsDefined(typeof(SerializeField), true) || f.IsDefined(typeof(SerializeReference), true) || IsOdinSerialized(f))
                         own.Add(f);
                 }
