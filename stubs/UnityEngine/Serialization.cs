@@ -113,7 +113,7 @@ namespace UnityEngine
                 case GameObject go:
                     return CloneGameObject(go, parent, pose, worldPositionStays);
                 case Component c:
-                    var root = CloneGameObject(c.gameObject, parent, pose, worldPositionStays, out var map);
+                    CloneGameObject(c.gameObject, parent, pose, worldPositionStays, out var map);
                     return map[c];
                 case ScriptableObject so:
                     var copy = (ScriptableObject)UnitySerializer.NewInstance(so.GetType());
