@@ -195,9 +195,9 @@ namespace LanroTra.UI.Windows.AnimatedItem
                     }, 1f,
                         GameSettingProvider.Provider.AssetsData.GetAnimatedItem.SwingDuration)
                 .SetEase(Ease.InOutCubic));
-// Half the swing duration with a two-loop yoyo tilts the item and brings it back level by the time
-// the swing ends.
-swingSeq.Join(itemTransform
+            // Half the swing duration with a two-loop yoyo tilts the item and brings it back level by the time
+            // the swing ends.
+            swingSeq.Join(itemTransform
                     .DORotate(
                         Vector3.forward * Random.Range(
                             GameSettingProvider.Provider.AssetsData.GetAnimatedItem.MinSwingDegree,
