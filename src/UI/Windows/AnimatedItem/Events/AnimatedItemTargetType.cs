@@ -1,7 +1,7 @@
 namespace LanroTra.UI.Windows.AnimatedItem.Events
 {
     /// <summary>
-    /// Values run 0 to 2 by position, so append new targets at the end.
+    /// Values run 0 to 4 by position, so append new targets at the end.
     /// </summary>
     public enum AnimatedItemTargetType
     {
